@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface ICaptchaValidateEnabled {
+		string GetCaptcha();
+		bool CaptchaValid { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface ICreateAccountAction {
+		int? CustomerId { get; }
+		bool IsRegulation { get; }
+	}
+}

@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public interface IPayoutInfo {
+		decimal Payout { get; }
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	[Serializable]
+	public class GameAudioClipSet : GameResourceBase
+	{
+		public AudioClip Clip;
+	}
+}

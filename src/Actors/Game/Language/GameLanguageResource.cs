@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+
+namespace AssemblyCSharp
+{
+	public abstract class GameLanguageResource : IGameLanguageResource
+	{
+		Dictionary<string, string> mStrings;
+		
+		protected GameLanguageResource (Dictionary<string, string> strings)
+		{
+			mStrings = strings;	
+		}
+		
+		public void AddValue (string key, string value)
+		{
+			mStrings.Add (key, value);
+		}
+		
+		#region IGameLanguageResource implementation
+		public virtual void OnStart ()
+		{
+			
+		}
+		
+		public string GetByKey (string key)
+		{
+			return Terms.GetVaulueByKey(key);
+		}
+		
+		public bool HasKey (string key)
+		{
+			return Terms.HasKey(key);
+		}
+		#endregion
+
+
+	}
+}

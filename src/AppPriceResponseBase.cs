@@ -1,0 +1,11 @@
+namespace AssemblyCSharp
+{
+	public abstract class AppPriceResponseBase : IJsonParsable
+	{
+		public abstract bool IsValid();
+
+		public AppPriceResponseBase()
+		{
+		}
+	}
+}

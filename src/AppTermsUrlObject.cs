@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace AssemblyCSharp
+{
+	public class AppTermsUrlObject
+	{
+		public AppTermsUrlObject()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	public interface IMaterial
+	{
+		bool Start();
+	}
+}

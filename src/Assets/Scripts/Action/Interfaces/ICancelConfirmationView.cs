@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public interface ICancelConfirmationView : IDataView<AppTakePositionData>, IConfirmationView {
+		void EnterCancelMode(AppTakePositionData data);
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface ICancelConfirmationViewInput : IConfirmationViewInput, IDataViewInput {
+		event Action OperationCancelled;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace AssemblyCSharp
+{
+	public interface ILoginInput {
+		event Action < Dictionary<string, string> > Login;
+	}
+}

@@ -1,0 +1,8 @@
+namespace AssemblyCSharp{
+	public class AppSyndicationManager{
+
+		public AppSyndicationManager ()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace AssemblyCSharp{
+	public class AppSyndicationSource {
+		public String Url;
+		public String Name;
+		public String ImageUrl;
+	}//AppSyndicationSource
+}

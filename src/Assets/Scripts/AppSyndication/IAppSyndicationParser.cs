@@ -1,0 +1,7 @@
+using System;
+
+namespace AssemblyCSharp{
+	public interface IAppSyndicationParser{
+		AppSyndicationDocument ParseDocument( string sourceUrl, String xml );
+	}
+}

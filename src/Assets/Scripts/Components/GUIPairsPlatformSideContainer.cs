@@ -1,0 +1,40 @@
+namespace AssemblyCSharp
+{
+public class GUIPairsPlatformSideContainer : GUIBinarySideContainerBase
+{
+	public GUIPairsPlatformSideContainer(PrivotiaApplicationBase app, GUIContainerPlatformBinary parent) 
+		: base(app, AppLayoutNames.Unity_PAIRS_Container_Take_Position, parent)
+	{
+	}
+
+
+	protected override GUIPositionButton CreateCallButton (PrivotiaApplicationBase app)
+	{
+		return GUIPositionButton.CreatePairsCallButton (app, AppLayoutNames.Unity_PAIRS_Label_Call);
+	}
+	
+	protected override GUIPositionButton CreatePutButton (PrivotiaApplicationBase app)
+	{
+		return GUIPositionButton.CreatePairsPutButton(app, AppLayoutNames.Unity_PAIRS_Btn_Put);
+	}
+
+	private void ButtonFromAssetId(GUIPositionButton btn, int? id)
+	{
+		if(id == null)
+		{
+			btn.FillAsset(null);
+			return;
+		}
+		
+		var asset = Game.Model.GetAssetById(id.Value);
+		btn.FillAsset(asset);
+	}
+	
+	public override void SetAsset (AppPlatformAssetData data, GameStreamingAsset asset, int tailDigits, int pipTailDigits)
+	{
+		base.SetAsset (data, asset, tailDigits, pipTailDigits);
+		ButtonFromAssetId(mPut, data.pairsPut);
+		ButtonFromAssetId(mCall, data.pairsCall);
+	}
+}
+}

@@ -1,0 +1,9 @@
+using LitJson;
+
+namespace AssemblyCSharp
+{
+	public interface IMultipleError
+	{
+		JsonData GetErrors();
+	}
+}

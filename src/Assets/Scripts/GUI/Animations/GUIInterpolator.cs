@@ -1,0 +1,11 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	[Serializable]
+	public enum GUIInterpolator
+	{
+		BounceIn, BounceOut, Climax, Linear,
+		ElasticInOut, ElasticOut
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IErrorClearable{
+		void Clear();
+		void ClearError();
+	}
+}

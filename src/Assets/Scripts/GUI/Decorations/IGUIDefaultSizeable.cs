@@ -1,0 +1,10 @@
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// I gui defaultsizeable.
+	/// </summary>
+	public interface IGUIDefaultSizeable  {
+		int DefaultSizeX{ get; }
+		int DefaultSizeY{ get; }
+	}
+}

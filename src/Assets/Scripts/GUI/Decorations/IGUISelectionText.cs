@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public interface IGUISelectionText : IGUITextEnabled  {
+		string SelectionText { get; }
+	}
+}

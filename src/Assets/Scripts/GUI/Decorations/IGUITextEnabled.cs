@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public interface IGUITextEnabled  {
+		string Text { get; }
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace AssemblyCSharp{
+	public interface INameString
+	{
+		String GetName ();
+	}
+}

@@ -1,0 +1,9 @@
+namespace AssemblyCSharp
+{
+	public interface IPageTabItem
+	{
+		void Enter ();
+		bool CanEnter();
+		void Exit ();
+	}
+}

@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public enum GUIMediatorEventType {
+		MouseDown, MouseUp, None
+	}
+}

@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public enum BinaryMode{
+		Binary, LongTerm, Pairs
+	}
+}

@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public enum GamePositionDirection{
+		Call, Put
+	}
+}

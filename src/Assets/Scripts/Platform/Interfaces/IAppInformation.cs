@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace AssemblyCSharp
+{
+	public interface IAppInformation {
+		Dictionary<int, GameAssetInfo> Assets { get; }
+	}
+}

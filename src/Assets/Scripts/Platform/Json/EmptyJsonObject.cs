@@ -1,0 +1,8 @@
+using LitJson;
+
+namespace AssemblyCSharp
+{
+    public class EmptyJsonObject : IJsonParsable
+    {
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+    public class AppConncetionQualityModel : AppInnerModelBase
+    {
+        private bool mFailed = false;
+        private bool mShowLogin = true;
+
+        public AppConncetionQualityModel(AppMainModel model)
+            : base(model)
+        {
+
+        }
+
+        /// <summary>
+        /// Triggerd when we try to relogin the user after connection failure.
+        /// on connection failure event.
+        /// </summary>
+        public event Action ConnectionReattempt;
+
+        public void ReattemptConnection()
+        {
+            if (mFailed)
+            {
+                mShowLogin = true;
+                mFailed = false;
+                if (ConnectionReattempt != null)
+                    ConnectionReattempt();
+
+                MainModel.Connection.Initialize();
+            }
+        }
+
+        /// <summary>
+        /// This metho is here becaus events occuring while the soft update dialog is shown are 'Lost', and we want to replace data after it has been overriden.
+        /// is Text loading from resources. replacing data must be done with the new data. same goes for banner loading etc..
+        /// </summary>
+        /// <returns></returns>
+        public bool CheckVersion()
+        {
+            string currentVersion = MainModel.App.Version;
+
+            if (currentVersion == null || string.Compare(currentVersion, MainModel.Config.MinVersion) < 0)
+            {
+                MainModel.App.View.UpdateDialog.OpenModal("Force");
+                return true;
+            }
+
+            if (string.Compare(currentVersion, MainModel.Config.DialogVersion) <= 0)
+            {
+                MainModel.App.View.UpdateDialog.OpenModal("Prompt");
+                return true;
+            }
+
+            return false;
+
+        }
+
+        public bool CheckVersionWithoutOpenUpdateDialog()
+        {
+            string currentVersion = MainModel.App.Version;
+
+            if (currentVersion == null || string.Compare(currentVersion, MainModel.Config.MinVersion) < 0)
+            {
+                return true;
+            }
+
+            if (string.Compare(currentVersion, MainModel.Config.DialogVersion) <= 0)
+            {
+                return true;
+            }
+
+            return false;
+
+        }
+
+        public override void InnerInitialize()
+        {
+            MainModel.App.Controller.Idle +=
+                () =>
+                {
+                    if (MainModel.Config.ForcedLoginScreen == true && MainModel.Connection.IsLoggedIn == false)
+                    {
+
+                        // go to login screen.
+                        MainModel.UserModel.StartLoginFlow();
+                    }
+                };
+
+            MainModel.Connection.OnLoggedOut +=
+                (sender, e) =>
+                {
+                    if (e is EventArg<string> && (((EventArg<string>)e).Data == "sessionLost"))
+                    {
+                        MainModel.ShowNotification("error", "SessionLostError");
+                    }
+                    else if (MainModel.Config.ForcedLoginScreen == true)
+                    {
+                        MainModel.UserModel.StartLoginFlow();
+                    }
+                };
+
+            MainModel.Connection.ConnectionFailed +=
+                (sender, e) =>
+                {
+                    mFailed = true;
+                    // show notifaction.
+                    MainModel.App.View.ConnectionRetryNotification.OpenModal(null);
+                };
+
+            MainModel.Connection.OnLanguageChanged +=
+                 (sender, e) =>
+                 {
+                     if (!mShowLogin)
+                         return;
+
+                     mShowLogin = false;
+
+                     if (!CheckVersion())
+                         MainModel.UserModel.StartLoginFlow();
+                 };
+        }
+
+    }
+}

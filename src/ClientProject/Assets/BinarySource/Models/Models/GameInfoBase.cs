@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+    public class GameInfoBase
+    {
+        private IGameMoneyChangePolicy mMoneyPolicy;
+
+        public GameInfoBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	[Serializable]
+	public class AppResourcesMonobehavior : ResourcesMonobehavior
+	{
+		public AppResources Resources;
+		
+		
+		
+		
+		public override GameResources mCopy
+		{
+			
+			get
+			{
+				return Resources;
+			}
+			
+			
+		}
+
+	}
+}

@@ -1,0 +1,14 @@
+using LitJson;
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	public class FirewallAuthorizer
+	{
+		
+		public FirewallAuthorizer ()
+		{
+
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IDataViewInput
+	{
+		event Action Approve;
+		event Action Cancel;
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IOptionInput : IDataViewInput {
+		event Action < AppPlatformOptionBase > OptionSelect;
+	}
+}

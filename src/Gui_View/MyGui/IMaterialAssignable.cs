@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	public interface IMaterialAssignable
+	{
+		IMaterial CreateMaterial( Material mat );
+	}
+}

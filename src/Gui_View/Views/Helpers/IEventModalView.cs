@@ -1,0 +1,8 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IEventModalView : IModalView {
+		event Action OnClose;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IGUIPopupList {
+		int Count { get; }
+		GUIPopupInfo Get(String name);
+	}
+}

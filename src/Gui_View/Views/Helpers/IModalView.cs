@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public interface IModalView : IMVCItem, IView {
+		void OpenModal( string param );
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface INotificationView : IMVCItem, IView {
+		event Action OnClose;
+		void Set( string type, string term );
+	}
+}

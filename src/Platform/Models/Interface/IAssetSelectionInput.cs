@@ -1,0 +1,9 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IAssetSelectionInput {
+		event Action< object > IndexSelected;
+		event Action< AssetSelectionModelItemData > AssetSelected;
+	}
+}

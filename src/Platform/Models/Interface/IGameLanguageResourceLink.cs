@@ -1,0 +1,10 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IGameLanguageResourceLink {
+		event Action Changed;
+		String Data{ get; }
+		void Update();
+	}
+}

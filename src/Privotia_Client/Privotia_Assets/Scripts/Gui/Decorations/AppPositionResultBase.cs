@@ -1,0 +1,8 @@
+using AssemblyCSharp;
+
+namespace AssemblyCSharp
+{
+	public interface AppPositionResultBase : IJsonParsable {
+		string GameId { set; get; }
+	}
+}

@@ -1,0 +1,13 @@
+using Game;
+using Game.Utils;
+
+namespace AssemblyCSharp
+{
+	public class GUIForexIndicatorLayout : GUILayoutPanel
+	{
+		public GUIForexIndicatorLayout(PrivotiaApplicationBase app ,string name) 
+			: base( app , name , AppLayoutNames.Unity_Forex_Status_Indicator)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace AssemblyCSharp
+{
+	public class AppPlatformApi
+	{
+		public bool? IsLoggedIn { get; private set; }
+
+		public AppPlatformApi()
+		{
+		}
+	}
+}

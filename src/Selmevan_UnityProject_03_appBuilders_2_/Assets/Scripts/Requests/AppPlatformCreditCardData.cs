@@ -1,0 +1,11 @@
+using LitJson;
+
+namespace AssemblyCSharp
+{
+	public class AppPlatformCreditCardData: IJsonParsable
+	{
+		public AppPlatformCreditCardData()
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using LitJson;
+
+namespace AssemblyCSharp
+{
+	public class AppPlatformCurrencySettings: IJsonParsable
+	{
+		public AppPlatformCurrencySettings()
+		{
+		}
+	}
+}

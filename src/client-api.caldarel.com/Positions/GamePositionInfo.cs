@@ -1,0 +1,11 @@
+namespace AssemblyCSharp
+{
+	public abstract class GamePositionInfo
+	{
+		public abstract string GameName { get; }
+		
+		protected GamePositionInfo ()
+		{
+		}
+	}
+}
