@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using GameResources;
+using static AssemblyCSharp.GameResources;
 
 namespace AssemblyCSharp
 {

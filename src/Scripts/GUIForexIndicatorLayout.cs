@@ -1,5 +1,3 @@
-using Game;
-using Game.Utils;
 
 namespace AssemblyCSharp
 {

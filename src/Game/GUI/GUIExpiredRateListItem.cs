@@ -3,8 +3,6 @@
 using System;
 
 using UnityEngine;
-using AssemblyCSharp.TradingPlatform.Entities;
-using AssemblyCSharp.TradingPlatform.Http;
 
 namespace AssemblyCSharp
 {

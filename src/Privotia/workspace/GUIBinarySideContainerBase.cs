@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using GameUtils;
 
 namespace AssemblyCSharp {
     public abstract class GUIBinarySideContainerBase : GUIBackgroundLayoutPanel {

@@ -1,6 +1,5 @@
 using System;
 using LitJson;
-using AssemblyCSharp.BDebug;
 
 namespace AssemblyCSharp
 {

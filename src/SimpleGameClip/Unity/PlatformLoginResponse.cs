@@ -1,5 +1,4 @@
 using System;
-using AssemblyCSharp.BDebug;
 
 namespace AssemblyCSharp
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using GameUtils;
 
 namespace AssemblyCSharp {
     public class GUIBankingHistoryScreen : GUICaptionPanel, IMVCItem, IPageTabItem {

@@ -1,5 +1,4 @@
 using System;
-using AppCommon;
 
 namespace AssemblyCSharp
 {

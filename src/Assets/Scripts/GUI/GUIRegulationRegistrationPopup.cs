@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using LitJson;
 using UnityEngine;
-using AppCommon;
 
 namespace AssemblyCSharp
 {

@@ -1,4 +1,3 @@
-using AppCommon;
 using UnityEngine;
 
 namespace AssemblyCSharp

@@ -1,5 +1,4 @@
 using System;
-using AppCommon;
 using UnityEngine;
 
 namespace AssemblyCSharp

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using SF;
+using AssemblyCSharp;
 
 /** @brief Panel for adding stop loss or take profit to a forex position. */
 public class GUIForexBalance : GUILayoutPanel

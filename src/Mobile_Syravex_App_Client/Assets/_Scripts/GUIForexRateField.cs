@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using SF;
+using AssemblyCSharp;
 
 /** @brief Contains some clear user input elements. */
 public class GUIForexRateField : GUILayoutPanel

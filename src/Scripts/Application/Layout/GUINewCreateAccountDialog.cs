@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Net;
-using Assets.Code.Application.Layout;
 using LitJson;
 using UnityEngine;
 using System.Collections.Generic;

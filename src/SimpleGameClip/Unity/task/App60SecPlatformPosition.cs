@@ -1,5 +1,4 @@
 using System;
-using AssemblyCSharp.BDebug;
 
 namespace AssemblyCSharp
 {
@@ -29,7 +28,7 @@ namespace AssemblyCSharp
 
 			if(!data.dateTimestamp.HasValue)
 			{
-				BDebug.GameLogger.ErrorLog("missing dateTimestamp from server please check the response");
+				GameLogger.ErrorLog("missing dateTimestamp from server please check the response");
 				startDateTimestamp = GameCommon.DateTimeToUnixTimeStamp(utcNow);
 			}
 			else

@@ -1,5 +1,4 @@
 using System;
-using AssemblyCSharp.BDebug;
 
 namespace AssemblyCSharp
 {
@@ -31,7 +30,7 @@ namespace AssemblyCSharp
 			if(!result.dateTimestamp.HasValue)
 			{
 				dateTimestamp = GameCommon.DateTimeToUnixTimeStamp(utcNow);
-				BDebug.GameLogger.ErrorLog("Please check response from the server. no dateTimestamp has been detected");
+				GameLogger.ErrorLog("Please check response from the server. no dateTimestamp has been detected");
 			}
 			else
 			{

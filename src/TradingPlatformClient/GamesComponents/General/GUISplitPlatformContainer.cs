@@ -1,5 +1,3 @@
-using TradingPlatformClient.TradingCommon;
-using TradingAPI.Common;
 using UnityEngine;
 
 namespace AssemblyCSharp

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AssemblyCSharp.Events;
-using AssemblyCSharp.Util.MVC;
-using TradingAPI.Server.Common;
-using TradingPlatformClient.TradingCommon;
-using TradingPlatformClient.TradingCommon.Model;
 
 namespace AssemblyCSharp
 {

@@ -21,9 +21,9 @@ namespace AssemblyCSharp
 
 		private LinkedList<GUIBarGraphDisplay.BarQuads> mBarQuads = new LinkedList<GUIBarGraphDisplay.BarQuads>();
 
-		private List<global::GraphPoint> mBarInfos = new List<global::GraphPoint>();
+		private List<GraphPoint> mBarInfos = new List<GraphPoint>();
 
-		private List<global::GraphPoint> mPoints = new List<global::GraphPoint>();
+		private List<GraphPoint> mPoints = new List<GraphPoint>();
 
 		private Rect mDestination;
 
@@ -61,7 +61,7 @@ namespace AssemblyCSharp
 
 		private DateTime currentStartTime;
 
-		private global::GraphPoint mCurrentBar;
+		private GraphPoint mCurrentBar;
 
 		private int mMinDisplayedIndex;
 
@@ -108,7 +108,7 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public global::GraphPoint GetBar(int index)
+		public GraphPoint GetBar(int index)
 		{
 			return this.mBarInfos[index];
 		}
@@ -121,14 +121,14 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public global::GraphPoint GetPoint(int index)
+		public GraphPoint GetPoint(int index)
 		{
 			return this.mPoints[index];
 		}
 
-		private global::GraphPoint CalcBarFromTime(DateTime time)
+		private GraphPoint CalcBarFromTime(DateTime time)
 		{
-			global::GraphPoint result = new global::GraphPoint(0m, time);
+			GraphPoint result = new GraphPoint(0m, time);
 			if (result.Time <= this.mPoints[0].Time)
 			{
 				result.Rate = this.mPoints[0].Rate;
@@ -189,7 +189,7 @@ namespace AssemblyCSharp
 			this.mGraphTimeLink = this.mApp.ResourceManager.GetStringResource("GraphTime");
 		}
 
-		public override void AssetUpdated(global::GraphPoint point)
+		public override void AssetUpdated(GraphPoint point)
 		{
 			base.AssetUpdated(point);
 			decimal minViewRate = this.Parent.MinViewRate;
@@ -199,7 +199,7 @@ namespace AssemblyCSharp
 				{
 					DateTime time = new DateTime(point.Time.Year, point.Time.Month, point.Time.Day, point.Time.Hour, point.Time.Minute, 0) + this.BarSize;
 					this.mBarInfos.Add(this.mCurrentBar);
-					this.mCurrentBar = new global::GraphPoint(point.Rate, time);
+					this.mCurrentBar = new GraphPoint(point.Rate, time);
 					this.AddBar(default(Vector2), default(Vector2), default(Vector2), default(Vector2), false);
 				}
 				if (!this.Parent.LiveGraph)
@@ -356,7 +356,7 @@ namespace AssemblyCSharp
 				this.mMinDisplayedIndex = -1;
 				for (int i = 0; i < this.mBarInfos.Count + 1; i++)
 				{
-					global::GraphPoint graphPoint = this.mCurrentBar;
+					GraphPoint graphPoint = this.mCurrentBar;
 					if (i < this.mBarInfos.Count)
 					{
 						graphPoint = this.mBarInfos[i];
@@ -421,7 +421,7 @@ namespace AssemblyCSharp
 			{
 				this.Parent.VerticalMark.DrawPosXNormalized = new float?((float)(((this.mBarInfos[num].Time - this.currentStartTime).TotalMilliseconds + this.BarSize.TotalMilliseconds * 0.5) / this.Parent.DisplayTime.TotalMilliseconds));
 			}
-			global::GraphPoint graphPoint = this.mBarInfos[num];
+			GraphPoint graphPoint = this.mBarInfos[num];
 			string text = this.mApp.Model.Connection.Time.FormatDateTime(graphPoint.Time, this.mApp.Model.Config.SimpleDateFormat);
 			this.Parent.VerticalMark.DrawPosXNormalized = new float?((float)((dateTime - this.currentStartTime).TotalMilliseconds / this.Parent.DisplayTime.TotalMilliseconds));
 			this.Parent.VerticalMark.StringValues = string.Concat(new object[]

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using SF;
+using AssemblyCSharp;
 
 /**
  * @brief Main screen, has tab selection with option games screens, and desk area.

@@ -1,12 +1,6 @@
 using UnityEngine;
 using AssemblyCSharp;
-using TradingAPI.Server.Model;
-using AssemblyCSharp.Events;
 using System.CodeDom;
-using TradingPlatformClient.TradingCommon;
-using TradingAPI.Common;
-using AssemblyCSharp.Util.MVC;
-using TradingPlatformClient.TradingCommon.Model;
 
 namespace AssemblyCSharp
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Linq;
-using AssemblyCSharp.Events;
 using UnityEngine;
-using TradingAPI.Server.Common;
-using TradingAPI.Server.Model;
-using TradingAPI.Server.OperationalResults;
-using PlayersOnlineCommunication;
 
 namespace AssemblyCSharp
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using TradingAPI.Common;
-using TradingAPI.Server.Model;
 
 namespace AssemblyCSharp
 {

@@ -1,4 +1,3 @@
-using Assets.Other.PopUp.UnityTiming;
 using System;
 using UnityEngine;
 

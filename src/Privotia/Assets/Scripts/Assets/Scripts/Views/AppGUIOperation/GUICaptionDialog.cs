@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zorro.Graphics;
 
 namespace AssemblyCSharp
 {

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Zorro.Graphics;
 
 namespace AssemblyCSharp
 {

@@ -1,0 +1,9 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IThreadExecuter
+	{
+		void EnqueueItem(Action<object> task, object state);
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IScrollListCollapseItem
+	{
+		int CollapseIndex { get; }
+	}
+}

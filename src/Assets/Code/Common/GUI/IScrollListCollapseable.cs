@@ -1,0 +1,9 @@
+namespace AssemblyCSharp
+{
+	public interface IScrollListCollapseable
+	{
+		float CollapseStart(bool open);
+		void CollapseEnd(bool open);
+		object CollapseData { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IScrollListHeight
+	{
+		float GetHeight(float width);
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IScrollListItem
+	{
+		int ListIndex { set; }
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IConfirmationViewInput
+	{
+		event Action Approve;
+		event Action Cancel;
+	}
+}

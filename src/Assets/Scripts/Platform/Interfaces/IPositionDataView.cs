@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IPositionDataView
+	{
+		void PositionDataRefresh();
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IReloadableDataView<T> : IDataView<T>
+	{
+		void EnterReloadMode(string term);
+	}
+}

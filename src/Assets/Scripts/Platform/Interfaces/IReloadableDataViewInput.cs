@@ -1,0 +1,9 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface IReloadableDataViewInput : IDataViewInput
+	{
+		event Action Reload;
+	}
+}

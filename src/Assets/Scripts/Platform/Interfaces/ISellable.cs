@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface ISellable
+	{
+		bool CanSell(AppPlatformPositionBase position, decimal currentRate);
+	}
+}

@@ -1,0 +1,8 @@
+namespace AssemblyCSharp
+{
+	public interface IViewBase
+	{
+		void Open();
+		void Close();
+	}
+}

@@ -1,0 +1,8 @@
+namespace AssemblyCSharp
+{
+	public interface IView
+	{
+		void Open();
+		void Close();
+	}
+}

@@ -1,0 +1,7 @@
+namespace AssemblyCSharp
+{
+	public interface IWidthMeasurable
+	{
+		float MeasureWidth(float height);
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public interface ISimplePosition
+	{
+		decimal GetRate();
+		DateTime GetTakenTime();
+		bool IsValid();
+	}
+}

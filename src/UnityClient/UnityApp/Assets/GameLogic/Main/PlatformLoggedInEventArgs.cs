@@ -1,0 +1,8 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	public class PlatformLoggedInEventArgs : EventArgs
+	{
+	}
+}
