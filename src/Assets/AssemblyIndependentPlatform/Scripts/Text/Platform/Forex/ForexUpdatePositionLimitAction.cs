@@ -21,6 +21,15 @@ namespace AssemblyCSharp
 			}
 		}
 
+		public override string ActionName { get { return ActionID; } }
+
+		public override bool ProccessResponse (object result, string errors)
+		{
+			mRequest.Errors = errors;
+			mCallback(mRequest);
+			return true;
+		}
+
 		public override string FormatUrl(string baseUrl, string toFormat, IPlatformConnection connection)
 		{
 			return string.Format(toFormat, baseUrl);

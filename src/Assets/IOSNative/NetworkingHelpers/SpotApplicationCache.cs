@@ -1,0 +1,7 @@
+namespace Spot
+{
+	// The maker's download cache: HttpEnabledConnection names it (a using alias) and nothing uses it.
+	public class ApplicationCache
+	{
+	}
+}
