@@ -4,6 +4,7 @@ using System.Globalization;
 
 namespace AssemblyCSharp {
 	public class GUIBirthdayInputValidator: IInputValidator {
+		public enum InputTypeId { Birthday = ClientInputValidator.InputType_Birthday }
 		private GUIComponent mHolder;
 		private GUICombobox mDay;
 		private GUICombobox mMonth;

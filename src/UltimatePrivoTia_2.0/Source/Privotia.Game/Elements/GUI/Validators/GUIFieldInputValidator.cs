@@ -8,6 +8,7 @@ namespace AssemblyCSharp
 {
 	public class GUIFieldInputValidator : IInputValidator
 	{
+		public enum InputTypeId { Email = AppPlatformFieldType.email, PersonalId = ClientInputValidator.InputType_PersonalId, Password = AppPlatformFieldType.password, PasswordRepeat = AppPlatformFieldType.change_password_repeat_new_password, Captcha = AppPlatformFieldType.captcha }
 		private GUIComponent mHolder;
 		protected PrivotiaApplicationBase mApp;
 		protected GUIField mCom;
