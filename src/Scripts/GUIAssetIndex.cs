@@ -89,7 +89,7 @@ namespace AssemblyCSharp
 				app.Resources.SpriteSheetCommon.Unity_Layout_Expendable_Line_closed.Name,
 				app.Resources.SpriteSheetCommon.Unity_Layout_Expendable_Line.Name)
 		{
-			AddChild(ik = new GUIButton(app,"Fill",null));
+			AddChild(mTap = new GUIButton(app,"Fill",null));
 			AddChild(mEnvelop = new GUIImage(app,AppLayoutNames.Unity_Image_Logo,null));
 			AddChild(mArrow = new GUIImage(app,AppLayoutNames.Unity_Image_Collapse_Arrow,
 				app.Resources.SpriteSheetCommon.Unity_Button_Arrow_down.Name));
@@ -97,7 +97,7 @@ namespace AssemblyCSharp
 			mArrow.Rotation = 180;
 			AddChild(mLabel = new GUILabel(app,AppLayoutNames.Unity_Label_Name,string.Empty,app.Resources.AssetIndexListItemFont));
 			mLabel.Alignment = TextAnchor.MiddleLeft;
-			ik.OnClick += selected;
+			mTap.OnClick += selected;
 		}
 		
 		#endregion

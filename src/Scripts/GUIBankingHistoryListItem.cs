@@ -24,8 +24,8 @@ namespace AssemblyCSharp
 			AddChild(mType = new GUILabel(app,AppLayoutNames.Unity_Label_Type,string.Empty,font));
 			AddChild(mStatus = new GUILabel(app,AppLayoutNames.Unity_Label_Status,string.Empty,font));
 			AddChild(mMethod = new GUILabel(app,AppLayoutNames.Unity_Label_Method,string.Empty,font));
-			AddChild(ik = new GUIButton(app,"Fill",null));
-			ik.OnClick += selected;
+			AddChild(mTap = new GUIButton(app,"Fill",null));
+			mTap.OnClick += selected;
 		}
 		
 		public BankingHistoryItem BankingHistoryItem {get;private set;}

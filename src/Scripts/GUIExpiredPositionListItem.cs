@@ -29,8 +29,8 @@ namespace AssemblyCSharp
 			DefaultMatcher = new GameProportionalStrechLayoutMatcher();
 			
 			GameFontInfo font = app.Resources.ExpiredPositionItemFont;
-			AddChild(ik = new GUIButton(app,AppLayoutNames.Unity_Layout_Binary_Positon_Chart,null));
-			ik.TapOnly = true;
+			AddChild(mTap = new GUIButton(app,AppLayoutNames.Unity_Layout_Binary_Positon_Chart,null));
+			mTap.TapOnly = true;
 			AddChild(mPositionId = new GUILabel(app,AppLayoutNames.Unity_Label_Position,string.Empty,font));
 			mPositionId.Alignment = TextAnchor.MiddleCenter;
 			
@@ -61,7 +61,7 @@ namespace AssemblyCSharp
 			AddChild(mChart = new GUIImage(app,AppLayoutNames.Unity_Layout_Binary_Positon_Chart,
 				app.Resources.SpriteSheetCommon.Unity_Layout_Binary_Positon_Detailed.Name));
 			
-			ik.OnClick += selected;
+			mTap.OnClick += selected;
 		}
 		
 		public GUIScrollList ParentList { get;set; }
@@ -152,12 +152,12 @@ namespace AssemblyCSharp
 			if( mExpiryChartAvailable)
 			{
 				mChart.Alpha = 1;
-				ik.Enabled = true;
+				mTap.Enabled = true;
 			}
 			else
 			{
 				mChart.Alpha = 0.3f;
-				ik.Enabled = false;
+				mTap.Enabled = false;
 			}
 			
 			if( ParentList != null )

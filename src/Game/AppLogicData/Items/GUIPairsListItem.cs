@@ -46,16 +46,16 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
 
         AddChild(mSell = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_Sell, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Sell.Name));
         AddChild(mRollover = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_RollOver, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_RollOver.Name));
-        AddChild(mDoubleUpButton = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_Double, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Double.Name));
+        AddChild(il = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_Double, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Double.Name));
         AddChild(mChart = new GUIImage(app, AppLayoutNames.Unity_Layout_Binary_Positon_Chart, app.Resources.SpriteSheetCommon.Unity_Layout_Binary_Positon_Detailed.Name));
 
-        AddChild(mItemButton = new GUIButton(app, AppLayoutNames.Unity_Layout_Binary_Positon_Chart)); // whole item
-        mItemButton.TapOnly = true; // Or drag will trigger tap (due to piss-poor HTML emulation)
+        AddChild(mTap = new GUIButton(app, AppLayoutNames.Unity_Layout_Binary_Positon_Chart)); // whole item
+        mTap.TapOnly = true; // Or drag will trigger tap (due to piss-poor HTML emulation)
 
-        mItemButton.OnClick += selected;  // selected in GUIListItemBase
+        mTap.OnClick += selected;  // selected in GUIListItemBase
         mSell.OnClick += SellClick;
         mRollover.OnClick += RolloverClick;
-        mDoubleUpButton.OnClick += DoubleUp;
+        il.OnClick += DoubleUp;
     }
     protected override bool IsOptionEndDate()
     {
@@ -72,7 +72,7 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
     {
         SetButtonAlpha(mSell, ((GUIPairsCollapseListItem)CollapseItem).Sell, .3f, false);
         SetButtonAlpha(mRollover, ((GUIPairsCollapseListItem)CollapseItem).RollOver, .3f, false);
-        SetButtonAlpha(mDoubleUpButton, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
+        SetButtonAlpha(il, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
     }
     public override void DoButtons()
     {
@@ -107,11 +107,11 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
         }
         if (ltg.CanDoubleUp(PlatformPosition, cp.Value))
         {
-            SetButtonAlpha(mDoubleUpButton, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, 1f, true);
+            SetButtonAlpha(il, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, 1f, true);
         }
         else
         {
-            SetButtonAlpha(mDoubleUpButton, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
+            SetButtonAlpha(il, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
         }
     }
 

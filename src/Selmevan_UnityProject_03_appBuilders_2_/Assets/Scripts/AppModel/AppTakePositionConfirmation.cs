@@ -48,7 +48,7 @@ namespace AssemblyCSharp
 
 			if (productName != null && productName.Length > 0 && MainModel.Config.AvoidPreClickPost == false)
 			{
-				MainModel.Connection.SendClick(productName, data.Direction == AppTakePositionData.TradeDirection.Call ? "call" : "put", data.Asset.id.Value, data.Option.GetId());
+				MainModel.Connection.SendClick(productName, data.Direction == GamePositionDirection.Call ? "call" : "put", data.Asset.id.Value, data.Option.GetId());
 			}
 		}
 

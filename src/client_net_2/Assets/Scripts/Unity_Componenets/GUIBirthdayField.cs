@@ -26,7 +26,7 @@ namespace AssemblyCSharp
       this.mYear = -1;
       this.mMonth = -1;
       this.mDay = -1;
-      this.DefaultMatcher = (GameMatcherBase) new GameStretchMatcher();
+      this.DefaultMatcher = (IGameLayoutScreenMatcher) new GameStretchMatcher();
       this.AddChild((GUIComponent) (this.Day = GUICombobox.CreateOpenAccount(app, AppLayoutNames.Unity_Input_Day)));
       this.Day.InnerItem.Selected.ToogleLabel(false);
       this.Month = GUICombobox.CreateOpenAccount(app, AppLayoutNames.Unity_Input_Month);

@@ -11,7 +11,7 @@ namespace AssemblyCSharp
       this.AddChild((GUIComponent) (this.mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Caption, string.Empty, app.Resources.FormCaptionFont)));
       this.mCaption.Alignment = TextAnchor.MiddleLeft;
       this.mCaption.SetResourceText(captionTerm);
-      this.mCaption.OverrideMatcher = (GameMatcherBase) new GameCustomAnchorMatcher(new Vector2(0.0f, -1f));
+      this.mCaption.OverrideMatcher = (IGameLayoutScreenMatcher) new GameCustomAnchorMatcher(new Vector2(0.0f, -1f));
     }
   }
 }

@@ -16,7 +16,7 @@ namespace AssemblyCSharp
     public GUIExpiredPositionSelection(PrivotiaApplicationBase app, string name)
       : base(app, name, AppLayoutNames.Unity_Combo_Container_expired)
     {
-      this.DefaultMatcher = (GameMatcherBase) new GameCustomAnchorMatcher(new Vector2(1f, 0.0f), true);
+      this.DefaultMatcher = (IGameLayoutScreenMatcher) new GameCustomAnchorMatcher(new Vector2(1f, 0.0f), true);
       this.AddChild((GUIComponent) (this.From = GUICalendarDropDown.CreateDefaultWhite(app, AppLayoutNames.Unity_Calendar_Dropdown)));
       this.From.InnerItem.Caption.SetResourceText("expiredPositionDate");
       this.From.ItemSelected += new Action<DateTime?>(this.FromItemSelect);
