@@ -41,7 +41,7 @@ namespace AssemblyCSharp {
 					long lastTimeTaken = mStreamingTimingDictionary[id];
 					mStreamingTimingDictionary.Remove(id);
 					if(CheckResponseTimeInvalid(lastTimeTaken,TimeToLogIfNoResponseFromServer)){
-						GameLogger.ReportToServer("streamer delayed","error waiting for "+GetTimeInMs(lastTimeTaken) + " for streamer response");
+						GameLogger.ReportToServer("streamer delayed","error waiting for "+GetTimeInMs(lastTimeTaken) + " for streamer response", GameLogger.LogLevel_LongStreamerRespond, false);
 					}
 				}
 			});
@@ -53,7 +53,7 @@ namespace AssemblyCSharp {
 					long lastTimeTaken = mServerTimingDictionary[id];
 					mServerTimingDictionary.Remove(id);
 					if(CheckResponseTimeInvalid(lastTimeTaken,TimeToLogIfNoResponseFromServer)){
-						GameLogger.ReportToServer("server delayed","error waiting for "+GetTimeInMs(lastTimeTaken) + " seconds for server response");
+						GameLogger.ReportToServer("server delayed","error waiting for "+GetTimeInMs(lastTimeTaken) + " seconds for server response", GameLogger.LogLevel_LongServerRespond, false);
 					}
 				}
 			});
@@ -62,7 +62,7 @@ namespace AssemblyCSharp {
 		private static void CheckServerTime(){
 			foreach (KeyValuePair<long, long> dicItem in mServerTimingDictionary) {
 				if (Time.time - dicItem.Value > TimeToLogIfNoResponseFromServer) {
-					GameLogger.ReportToServer("server delayed","error waiting more than "+ TimeToLogIfNoResponseFromServer +" seconds for server response");
+					GameLogger.ReportToServer("server delayed","error waiting more than "+ TimeToLogIfNoResponseFromServer +" seconds for server response", GameLogger.LogLevel_LongServerRespond, false);
 					mServerTimingDictionary.Remove(dicItem.Key);
 				}
 			}

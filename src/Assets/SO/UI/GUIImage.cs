@@ -28,6 +28,9 @@ namespace AssemblyCSharp
 		
 		private bool mIsLive;
 		
+		public GUIImage (PrivotiaApplicationBase game, string name) : this(game,name,null,false)
+		{
+		}
 		public GUIImage (PrivotiaApplicationBase game, string name, string drawableName) : this(game,name,drawableName,false)
 		{
 		}

@@ -50,7 +50,7 @@ namespace AssemblyCSharp
             return this.mDefaultLanguage;
         }
 
-        public IGameDrawable GetDrawable(string Name, Rect dest)
+        public IGameDrawable GetDrawable(string Name, Rect dest = default(Rect))
         {
             IGameDrawable drawableByName = this.mResources.GetDrawableByName(Name, dest);
             if (drawableByName != null) {

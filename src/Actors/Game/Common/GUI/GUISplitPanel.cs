@@ -61,7 +61,7 @@ namespace AssemblyCSharp
 		
 		protected Rect GetComponentPosition(GameLayoutConfiguration conf, GUIComponent comp)
 		{
-			return conf.GetComponentPosition(comp.UniqueName, Position,comp.OverrideMatcher);
+			return conf.GetComponentPosition(comp.UniqueName, Position,comp.OverrideMatcher, null);
 		}
 		
 		public void SetModifiedRect(int index, Rect rect)

@@ -760,7 +760,7 @@ namespace AssemblyCSharp
 			mScrollBar.Collapse (mScrollBar.Position.x + dx, mScrollBar.Position.y + dy);			
 		}
 
-		public void AddItem (GUIComponent comp, bool layout)
+		public void AddItem (GUIComponent comp, bool layout = false)
 		{
 			int lastIndex = Items.Count;
 			Items.Add (comp);			
@@ -781,7 +781,7 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public void RemoveAt (int index, bool layout)
+		public void RemoveAt (int index, bool layout = false)
 		{
 			Items.RemoveAt (index);
 			mComponentInfos.RemoveAt (index);
@@ -798,7 +798,7 @@ namespace AssemblyCSharp
 			};
 		}
 
-		public void Clear (bool layout)
+		public void Clear (bool layout = false)
 		{
 			Items.Clear ();
 			mComponentInfos.Clear ();
@@ -808,7 +808,7 @@ namespace AssemblyCSharp
 			}
 		}
 		
-		public void AddItems (IEnumerable<GUIComponent> components, bool layout)
+		public void AddItems (IEnumerable<GUIComponent> components, bool layout = false)
 		{
 			Items.AddRange (components);
 			mComponentInfos.Clear ();

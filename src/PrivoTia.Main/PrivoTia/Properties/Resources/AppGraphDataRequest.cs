@@ -76,7 +76,7 @@ namespace AssemblyCSharp
             RequestTime = requestTime;
         }
 
-        public AppGraphDataRequest(string gameId, AppPlatformAssetData data, AppPlatformOptionBase option, string requestType, string requestParam)
+        public AppGraphDataRequest(string gameId, AppPlatformAssetData data, AppPlatformOptionBase option, string requestType = null, string requestParam = null)
         {
             RequestType = requestType;
             RequestParams = requestParam;

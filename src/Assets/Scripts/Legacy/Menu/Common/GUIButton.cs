@@ -48,6 +48,9 @@ namespace AssemblyCSharp
 		public GUIButton (PrivotiaApplicationBase game, string name, string drawableName) : this(game, name, drawableName, null, null)
 		{
 		}
+		public GUIButton (PrivotiaApplicationBase game, string name) : this(game, name, null, null, null)
+		{
+		}
         public bool Truncate { get; set; }
 
 		private IGameLanguageResourceLink mLink
