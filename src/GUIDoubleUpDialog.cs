@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace AssemblyCSharp
 {
-    public class GUIDoubleUpDialog : GUICaptionDialog, IDataView<DoubleUpDialogData>
+    public class GUIDoubleUpDialog : GUICaptionDialog, IDataView<DoubleUpDialogData>, IDataViewInput
     {
         public GUIDoubleUpDialog (PrivotiaApplicationBase app) : base (app, AppLayoutNames.Unity_Popup_Confirmation, "doubleup")
         {

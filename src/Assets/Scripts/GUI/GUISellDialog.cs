@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace AssemblyCSharp
 {
-	public class GUISellDialog:GUICaptionDialog, IDataView<SellDialogModelData>, IReloadableDataView<SellDialogModelData>
+	public class GUISellDialog:GUICaptionDialog, IDataView<SellDialogModelData>, IReloadableDataView<SellDialogModelData>, IReloadableDataViewInput
 	{
 		public event Action Approve;
 		public event Action Cancel;

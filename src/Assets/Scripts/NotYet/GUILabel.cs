@@ -235,6 +235,11 @@ namespace AssemblyCSharp
 			    return mStyle.CalcSize(new GUIContent(text));
 		    }
 
+		    public float MeasureWidth(float height)
+		    {
+			    return Text == null ? 20 : GameCommon.GetWidthProportionalStrech(height, new Rect(0, 0, MessureText(Text).x, Position.height));
+		    }
+
             private int charToNumberIndex(char c)
             {
                   int num = c - '0';

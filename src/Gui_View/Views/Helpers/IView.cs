@@ -1,8 +1,7 @@
 namespace AssemblyCSharp
 {
-	public interface IView
+	// A view that opens and closes (GUIUserPopup implements Open/Close as IViewBase members of its ILoginView).
+	public interface IView : IViewBase
 	{
-		void Open();
-		void Close();
 	}
 }

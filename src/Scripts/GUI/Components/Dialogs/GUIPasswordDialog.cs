@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace AssemblyCSharp
 {
-	public class GUIPasswordDialog : GUICaptionDialog, IMVCItem
+	public class GUIPasswordDialog : GUICaptionDialog, IMVCItem, IView
 	{
 		private GUIChangePasswordLayout mLayout;
 		private GUIDialogButtonLayout mButtons;
