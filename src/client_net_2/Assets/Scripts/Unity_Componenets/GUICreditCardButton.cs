@@ -18,9 +18,9 @@ namespace AssemblyCSharp
     public void Toogle(bool open)
     {
       if (open)
-        this.Button.StartAnimation((GUIComponentAnimation) new GUIRotateAnimation(0.0f, 45f, (GUIInterpolator) new GUILinearInterpolator(0.5f)));
+        this.Button.StartAnimation((GUIComponentAnimation) new GUIRotateAnimation(0.0f, 45f, (IGameInterpolator) new GUILinearInterpolator(0.5f)));
       else
-        this.Button.StartAnimation((GUIComponentAnimation) new GUIRotateAnimation(45f, 0.0f, (GUIInterpolator) new GUILinearInterpolator(0.5f)));
+        this.Button.StartAnimation((GUIComponentAnimation) new GUIRotateAnimation(45f, 0.0f, (IGameInterpolator) new GUILinearInterpolator(0.5f)));
     }
   }
 }
