@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using LitJson;
 
 namespace AssemblyCSharp
 {
@@ -265,7 +267,24 @@ namespace AssemblyCSharp
 
 		public virtual string FormatGraphRequest(string toForamt, string baseUrl, AppGraphDataRequest request)
 		{
+			if (request.RequestType == "Candle")
+			{
+				return FormatCandleRequest(baseUrl, request, request.RequestParams);
+			}
+
 			return string.Format(toForamt, baseUrl, GameName, request.RequestTime, request.Option.GetId());
+		}
+
+		// candles of the asset: {0} base url, {1} minutes, {2} candle size (m, h, d), {3} asset id
+		protected string FormatCandleRequest(string baseUrl, AppGraphDataRequest request, string candleSize)
+		{
+			string toFormat = Connection.GetBaseUrl("CandleDataURL");
+			if (toFormat == null)
+			{
+				return string.Empty;
+			}
+
+			return string.Format(toFormat, baseUrl, request.RequestTime, candleSize, request.Data.id.Value.ToString());
 		}
 
 		public virtual string FormatExpiryGraphRequest(string toForamt, string baseUrl, AppGraphDataRequest request)
@@ -274,6 +293,26 @@ namespace AssemblyCSharp
 		}
 
 		#endregion
+
+		/// <summary>
+		/// A number the platform's settings give per key (per currency, per expiry), or the default.
+		/// </summary>
+		protected static decimal SettingsDecimal(JsonData values, string key, decimal defaultValue)
+		{
+			if (values == null || !values.IsObject || key == null || !values.Keys.Contains(key))
+			{
+				return defaultValue;
+			}
+
+			JsonData item = values[key];
+			decimal value;
+			if (item == null || !item.IsString || !decimal.TryParse((string)item, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
+			{
+				return defaultValue;
+			}
+
+			return value;
+		}
 
 		#region expired positions
 
