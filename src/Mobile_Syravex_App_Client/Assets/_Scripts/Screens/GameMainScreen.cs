@@ -140,6 +140,7 @@ public class GameMainScreen : GameScreenBase, IGameSelectionInput, IMVCItem, IGa
         items.Add(new ButtonMultiSelectItem("longTerm", Game.Resources.SpriteSheetCommon.Unity_Button_LongT.Name, Game.Resources.SpriteSheetCommon.Unity_Button_LongT_Active.Name, "longTerm", false)); 
         items.Add(new ButtonMultiSelectItem("pairs", Game.Resources.SpriteSheetCommon.Unity_Button_Pairs.Name, Game.Resources.SpriteSheetCommon.Unity_Button_Pairs_Active.Name, "pairs", false));
         items.Add(new ButtonMultiSelectItem("sixtySeconds", Game.Resources.SpriteSheetCommon.Unity_Button_60sec.Name, Game.Resources.SpriteSheetCommon.Unity_Button_60sec_Active.Name, "sixtySec", false));
+        items.Add(new ButtonMultiSelectItem("forex", Game.Resources.SpriteSheetCommon.Unity_Button_Forex.Name, Game.Resources.SpriteSheetCommon.Unity_Button_Forex_Active.Name, "forex", false));
 
         mTopMenuItems = items.Where(x => !Game.Model.Config.IsDisabled(x.Id)).ToArray();
     }

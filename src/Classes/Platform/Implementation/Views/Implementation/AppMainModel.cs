@@ -306,6 +306,8 @@ namespace AssemblyCSharp
             AddGameLogic(pairs);
 
             AddGameLogic(SixtySecondGameModel = new App60SecondGame(this));
+
+            AddGameLogic(ForexGameModel = new AppForexGame(this));
         }
 
         protected virtual AppScreenPermissionModel CreateScreenPermmisionModel()
