@@ -80,6 +80,15 @@ namespace AssemblyCSharp
 			}
 		}
 
+		public override bool IsTradable()
+		{
+			if (Connection != null && Connection.Settings != null && Connection.Settings.sixtyDisabled == true)
+			{
+				return false;
+			}
+			return base.IsTradable();
+		}
+
 		/// <summary>
 		/// The amounts of the rules are in dollars; this converts them to the customer's currency.
 		/// </summary>

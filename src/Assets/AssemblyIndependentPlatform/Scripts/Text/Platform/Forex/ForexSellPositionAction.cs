@@ -75,7 +75,7 @@ namespace AssemblyCSharp
 		{
 			PlatformForexBmoResult r = result as PlatformForexBmoResult;
 			string tmpError = null;
-			if (r.errors != null)
+			if (r != null && r.errors != null)
 			{
 				if (r.errors.IsString)
 				{
