@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace AssemblyCSharp
 {
-	public class GUIButton : GUIButtonBase, IGUIDisable, IWidthMeasurable
+	public class GUIButton : GUIButtonBase, IGUIDisable, IWidthMeasurable, IGUIClickable, IGUITextEnabled
 	{
 
 		private bool mIsMouseHover;
