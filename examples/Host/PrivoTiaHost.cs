@@ -1,0 +1,76 @@
+// Does Unity's part for PrivoTia and no more: points the Unity stand-in at the data folder, builds the scene,
+// runs frames. Unity's log goes to the console (the stand-in prints each line as it is logged).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using AssemblyCSharp;
+using UnityEngine;
+
+namespace PrivoTia.Host
+{
+	public static class PrivoTiaHost
+	{
+		// The scene: one object with the resources (added first, as FindObjectOfType must find them at Start)
+		// and the application, pointed at its server. The first frame starts it.
+		public static PrivotiaApplication Start(string baseUrl, string dataPath = null)
+		{
+			StandIn.Reset();
+			StandIn.DataPath = dataPath ?? Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+			GameObject scene = new GameObject("PrivoTia");
+			scene.AddComponent<AppResourcesMonobehavior>();
+			PrivotiaApplication app = scene.AddComponent<PrivotiaApplication>();
+			app.BaseUrl = baseUrl;
+			return app;
+		}
+
+		// Runs frames (about 60 a second) until the program quits (Escape, or the quit command), carrying out the
+		// commands that nextCommand gives between frames (null: none now); then Unity's quit messages.
+		public static void Run(Func<string> nextCommand)
+		{
+			while (!StandIn.QuitRequested)
+			{
+				string line;
+				while (nextCommand != null && (line = nextCommand()) != null)
+				{
+					Console.WriteLine(Command(line));
+				}
+				StandIn.RunFrame();
+				Thread.Sleep(16);
+			}
+			StandIn.Quit();
+		}
+
+		// What a person does through the console, since the stand-in draws nothing:
+		// screen | click <text> | clickat <x> <y> | type <text> | key <KeyCode> | quit. Returns the answer.
+		public static string Command(string line)
+		{
+			string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+			string arg = parts.Length > 1 ? parts[1] : string.Empty;
+			switch (parts[0])
+			{
+				case "screen":
+					return string.Join(Environment.NewLine, StandIn.ScreenText);
+				case "click":
+					ScreenText text = StandIn.Find(arg);
+					if (text == null) return "not on screen: " + arg;
+					StandIn.Click(text.Rect.center);
+					return "clicked " + text;
+				case "clickat":
+					string[] xy = arg.Split(' ');
+					StandIn.Click(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+					return "clicked " + arg;
+				case "type":
+					StandIn.Type(arg);
+					return "typed " + arg;
+				case "key":
+					StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+					return "key " + arg;
+				case "quit":
+					Application.Quit();
+					return "quit";
+			}
+			return "commands: screen | click <text> | clickat <x> <y> | type <text> | key <KeyCode> | quit";
+		}
+	}
+}

@@ -1,0 +1,58 @@
+// The host example: Host [--start-server] [--data <folder>] [<baseUrl>]
+// Starts PrivoTia on the Unity stand-in against the server at baseUrl (or, with --start-server, against the
+// server stand-in it starts itself on free ports), and lets a person use it from the console (PrivoTiaHost.Command).
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+
+namespace PrivoTia.Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string baseUrl = null, dataPath = null;
+			bool startServer = false;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--start-server") startServer = true;
+				else if (args[i] == "--data" && i + 1 < args.Length) dataPath = args[++i];
+				else baseUrl = args[i];
+			}
+			if (baseUrl == null && !startServer)
+			{
+				Console.Error.WriteLine("usage: Host [--start-server] [--data <folder>] [<baseUrl>]");
+				return 2;
+			}
+
+			PlatformServerProcess server = null;
+			if (startServer)
+			{
+				server = PlatformServerProcess.Start();
+				server.Echo = true;
+				baseUrl = server.BaseUrl;
+			}
+			try
+			{
+				ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
+				Thread reader = new Thread(() =>
+				{
+					string line;
+					while ((line = Console.ReadLine()) != null) commands.Enqueue(line);
+				});
+				reader.IsBackground = true;
+				reader.Start();
+				Console.CancelKeyPress += (sender, e) => { e.Cancel = true; Application.Quit(); };
+
+				PrivoTiaHost.Start(baseUrl, dataPath);
+				PrivoTiaHost.Run(() => { string line; return commands.TryDequeue(out line) ? line : null; });
+			}
+			finally
+			{
+				if (server != null) server.Dispose();
+			}
+			return 0;
+		}
+	}
+}
