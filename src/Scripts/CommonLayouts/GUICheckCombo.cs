@@ -4,7 +4,7 @@ namespace AssemblyCSharp
     public class GUICheckCombo : GUICheckWidget<GUICombobox>
     {
         public GUICheckCombo(PrivotiaApplicationBase app, string name)
-            : base(app, name, AppLayoutNames.Unity_Field_Regular)
+            : base(app, name, AppLayoutNames.Unity_Container_Input_Row)
         {
         }
 

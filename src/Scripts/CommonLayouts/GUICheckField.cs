@@ -6,7 +6,7 @@ namespace AssemblyCSharp
     public class GUICheckField : GUICheckWidget<GUIField>
     {
         public GUICheckField(PrivotiaApplicationBase app, string name)
-            : this(app, name, AppLayoutNames.Unity_Field_Regular)
+            : this(app, name, AppLayoutNames.Unity_Container_Input_Row)
         {
         }
 

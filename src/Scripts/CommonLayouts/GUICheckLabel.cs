@@ -6,7 +6,7 @@ namespace AssemblyCSharp
     public class GUICheckLabel : GUICheckWidget<GUILabel>
     {
         public GUICheckLabel(PrivotiaApplicationBase app, string name)
-            : base(app, name, AppLayoutNames.Unity_Field_Regular)
+            : base(app, name, AppLayoutNames.Unity_Container_Input_Row)
         {
         }
 

@@ -19,7 +19,7 @@ namespace AssemblyCSharp
             Field.TabIndex = 0;
             AddChild(mMark = new GUIImage(app, AppLayoutNames.Unity_Label_Checkbox, app.Resources.SpriteSheetCommon.Unity_Image_V.Name));
             mMark.Visible = false;
-            AddChild(Error = new GUILabel(app, AppLayoutNames.Unity_Label_Error, string.Empty, app.Resources.CheckWidgetErrorFont));
+            AddChild(Error = new GUILabel(app, AppLayoutNames.Unity_Field_Input_Row_Error, string.Empty, app.Resources.CheckWidgetErrorFont));
             Error.Alignment = TextAnchor.MiddleLeft;
             Error.Text = string.Empty;
         }
