@@ -116,10 +116,10 @@ namespace SocketIOClient
 
 		void RaiseMessage(string name, string text)
 		{
-			JsonData args;
+			JsonData packet;
 			try
 			{
-				args = JsonMapper.ToObject(text);
+				packet = JsonMapper.ToObject(text);
 			}
 			catch (Exception e)
 			{
@@ -127,7 +127,7 @@ namespace SocketIOClient
 				return;
 			}
 			if (Message != null)
-				Message(this, new MessageEventArgs(new EventMessage(name, text, args)));
+				Message(this, new MessageEventArgs(new EventMessage(name, text, packet)));
 		}
 	}
 }

@@ -18,16 +18,16 @@ namespace SocketIOClient
 
 	public class EventMessage
 	{
-		public EventMessage(string name, string text, JsonData args)
+		public EventMessage(string name, string text, JsonData packet)
 		{
 			Event = name;
 			MessageText = text;
-			Json = new EventJson(name, args);
+			Json = new EventJson(name, packet);
 		}
 
 		public string Event { get; private set; }
 
-		// the event's arguments as they came on the wire (a JSON array)
+		// the event as it came on the wire: a JSON array of its name and arguments
 		public string MessageText { get; private set; }
 
 		public EventJson Json { get; private set; }
@@ -35,16 +35,14 @@ namespace SocketIOClient
 
 	public class EventJson
 	{
-		public EventJson(string name, JsonData args)
+		// packet: the event as it came on the wire, [name, arg, ...]
+		public EventJson(string name, JsonData packet)
 		{
 			this.name = name;
 			List<JsonData> list = new List<JsonData>();
-			if (args != null && args.IsArray)
-			{
-				foreach (JsonData arg in args)
-					list.Add(arg);
-			}
-			this.args = list.ToArray();
+			for (int i = 1; packet != null && packet.IsArray && i < packet.Count; i++)
+				list.Add(packet[i]);
+			args = list.ToArray();
 		}
 
 		public string name { get; private set; }

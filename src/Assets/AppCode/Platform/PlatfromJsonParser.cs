@@ -224,6 +224,7 @@ namespace AssemblyCSharp
 
         private void SetValueOfObject(PropertyInfo inf, object instance, object value)
         {
+            inf = inf.DeclaringType.GetProperty(inf.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly) ?? inf; // .NET hides a base class's private setter from the derived class's PropertyInfo
             Type propType = inf.PropertyType;
 
             if (value is string && ((string)value).ToLower() == "null")

@@ -76,22 +76,21 @@ namespace AssemblyCSharp
 		public override event EventHandler OnRegulationStatusChanged;
 
 		// the session of the logged in customer
-		public string SpotSession
-		{
-			get
-			{
-				return mSpotSession;
-			}
-		}
+		public string SpotSession { get { return mSpotSession; } }
 
 		public override IThreadExecuter GetThreadExecuter()
 		{
 			return new ThreadPoolExecuter();
 		}
 
+		// a streamed asset learns what the platform knows of it
 		public void StreamingAssetCreated(GameStreamingAsset asset)
 		{
-			GameLogger.DebugLog("streaming asset", asset.AssetId);
+			AppPlatformAssetEntry entry = GetAssetDataById(asset.AssetIntId);
+			if (entry != null && entry.AssetData.minSixtySecondsExpiry.HasValue)
+			{
+				asset.MinExpiryTime = entry.AssetData.minSixtySecondsExpiry.Value;
+			}
 		}
 
 		#region life
@@ -136,6 +135,7 @@ namespace AssemblyCSharp
 			{
 				mLanguage = settings.languages.Current;
 			}
+			mLastCurrency = CurrencyType;
 			StartStreamer(settings);
 			RequestItem<AppPlatformTimeData>(() => { mTimeRequested = DateTime.UtcNow; return FormatPlatformUrl("Time"); }, true);
 			RequestItem<AppPlatformData>(() => FormatPlatformUrl("PlatformData"), true);
@@ -362,18 +362,18 @@ namespace AssemblyCSharp
 			string u = url();
 			if (u == null)
 			{
-				Post(s => ItemFailed<T>(url, required, token, "errorOperationFailed"), null);
+				Post(s => ItemFailed<T>(required, token, "errorOperationFailed"), null);
 				return;
 			}
-			HttpRequest(new PlatformRequest(u, false), null, s => ItemLoaded<T>(url, required, token, (ParseJsonTaskState)s), null);
+			HttpRequest(new PlatformRequest(u, false), null, s => ItemLoaded<T>(required, token, (ParseJsonTaskState)s), null);
 		}
 
-		void ItemLoaded<T>(Func<string> url, bool required, object token, ParseJsonTaskState state) where T : class, ICacheItem, IJsonParsable, new()
+		void ItemLoaded<T>(bool required, object token, ParseJsonTaskState state) where T : class, ICacheItem, IJsonParsable, new()
 		{
 			string errors = state.errors ?? DocumentError(state.data);
 			if (errors != null)
 			{
-				ItemFailed<T>(url, required, token, errors);
+				ItemFailed<T>(required, token, errors);
 				return;
 			}
 			if (typeof(T) == typeof(AppPlatformTerms))
@@ -386,7 +386,7 @@ namespace AssemblyCSharp
 				JsonToObjectTaskState parsed = (JsonToObjectTaskState)s;
 				if (parsed.errors != null)
 				{
-					ItemFailed<T>(url, required, token, parsed.errors);
+					ItemFailed<T>(required, token, parsed.errors);
 				}
 				else
 				{
@@ -402,7 +402,7 @@ namespace AssemblyCSharp
 		}
 
 		// tries again after Config.AssetRetryTime; a required document that keeps failing fails the connection
-		void ItemFailed<T>(Func<string> url, bool required, object token, string errors) where T : class, ICacheItem, IJsonParsable, new()
+		void ItemFailed<T>(bool required, object token, string errors) where T : class, ICacheItem, IJsonParsable, new()
 		{
 			GameLogger.DebugLog("request failed " + Key<T>(), errors);
 			if (errors == SessionLostError)
@@ -615,37 +615,13 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public override string ApiBaseUrl
-		{
-			get
-			{
-				return mBaseUrl;
-			}
-		}
+		public override string ApiBaseUrl { get { return mBaseUrl; } }
 
-		public override bool IsInitilzied
-		{
-			get
-			{
-				return mInitialized;
-			}
-		}
+		public override bool IsInitilzied { get { return mInitialized; } }
 
-		public override bool IsLoggedIn
-		{
-			get
-			{
-				return mLoggedIn;
-			}
-		}
+		public override bool IsLoggedIn { get { return mLoggedIn; } }
 
-		public override bool IsPlatformReady
-		{
-			get
-			{
-				return mPlatformReady;
-			}
-		}
+		public override bool IsPlatformReady { get { return mPlatformReady; } }
 
 		public override void RefreshCustomerData()
 		{
@@ -994,69 +970,21 @@ namespace AssemblyCSharp
 
 		#region data
 
-		public override AppPlatformSettings Settings
-		{
-			get
-			{
-				return mCache.GetCacheItem<AppPlatformSettings>();
-			}
-		}
+		public override AppPlatformSettings Settings { get { return mCache.GetCacheItem<AppPlatformSettings>(); } }
 
-		public override IAppConfig Config
-		{
-			get
-			{
-				return mConfig;
-			}
-		}
+		public override IAppConfig Config { get { return mConfig; } }
 
-		public override IPlatformTime Time
-		{
-			get
-			{
-				return mTime;
-			}
-		}
+		public override IPlatformTime Time { get { return mTime; } }
 
-		public override IPlatformStreamingAssetManager StreamingAssets
-		{
-			get
-			{
-				return mStreaming;
-			}
-		}
+		public override IPlatformStreamingAssetManager StreamingAssets { get { return mStreaming; } }
 
-		public override AppPlatformCustomerData CustomerData
-		{
-			get
-			{
-				return mLoggedIn ? mCache.GetCacheItem<AppPlatformCustomerData>() : null;
-			}
-		}
+		public override AppPlatformCustomerData CustomerData { get { return mLoggedIn ? mCache.GetCacheItem<AppPlatformCustomerData>() : null; } }
 
-		public override AppPlatformTerms PlatformLanguage
-		{
-			get
-			{
-				return mCache.GetCacheItem<AppPlatformTerms>();
-			}
-		}
+		public override AppPlatformTerms PlatformLanguage { get { return mCache.GetCacheItem<AppPlatformTerms>(); } }
 
-		public override AssetIndexData AssetIndex
-		{
-			get
-			{
-				return mCache.GetCacheItem<AssetIndexData>();
-			}
-		}
+		public override AssetIndexData AssetIndex { get { return mCache.GetCacheItem<AssetIndexData>(); } }
 
-		public override FaqData Faq
-		{
-			get
-			{
-				return mCache.GetCacheItem<FaqData>();
-			}
-		}
+		public override FaqData Faq { get { return mCache.GetCacheItem<FaqData>(); } }
 
 		public override AppMyAccountDataObject MyAccountData
 		{
@@ -1070,21 +998,9 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public override string RegulationStatus
-		{
-			get
-			{
-				return mRegulationStatus;
-			}
-		}
+		public override string RegulationStatus { get { return mRegulationStatus; } }
 
-		public override string LabelName
-		{
-			get
-			{
-				return "privotia";
-			}
-		}
+		public override string LabelName { get { return "privotia"; } }
 
 		public override string GetBaseUrl(string id)
 		{
@@ -1149,13 +1065,7 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public override IEnumerable<string> AssetTypes
-		{
-			get
-			{
-				return Assets.Select(a => a.type).Where(t => t != null).Distinct().ToList();
-			}
-		}
+		public override IEnumerable<string> AssetTypes { get { return Assets.Select(a => a.type).Where(t => t != null).Distinct().ToList(); } }
 
 		public override IEnumerable<AppPlatformAssetData> GetAssetsOfType(string assetType)
 		{
@@ -1258,13 +1168,7 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public override string CurrencySign
-		{
-			get
-			{
-				return SignOf(CurrencyType);
-			}
-		}
+		public override string CurrencySign { get { return SignOf(CurrencyType); } }
 
 		string SignOf(string currency)
 		{
