@@ -3,6 +3,7 @@
 // server stand-in it starts itself on free ports), and lets a person use it from the console (PrivoTiaHost.Command).
 using System;
 using System.Collections.Concurrent;
+using System.Runtime.InteropServices;
 using System.Threading;
 using UnityEngine;
 
@@ -43,7 +44,10 @@ namespace PrivoTia.Host
 				});
 				reader.IsBackground = true;
 				reader.Start();
-				Console.CancelKeyPress += (sender, e) => { e.Cancel = true; Application.Quit(); };
+				// Ctrl+C or a kill ends the program as Escape does (and so stops the server)
+				Action<PosixSignalContext> quit = e => { e.Cancel = true; Application.Quit(); };
+				using PosixSignalRegistration onInt = PosixSignalRegistration.Create(PosixSignal.SIGINT, quit);
+				using PosixSignalRegistration onTerm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, quit);
 
 				PrivoTiaHost.Start(baseUrl, dataPath);
 				PrivoTiaHost.Run(() => { string line; return commands.TryDequeue(out line) ? line : null; });
