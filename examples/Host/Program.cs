@@ -1,8 +1,9 @@
-// The host example: Host [--start-server] [--data <folder>] [<baseUrl>]
+// The host example: Host [--start-server] [--data <folder>] [<baseUrl>] [-- <server options>]
 // Starts PrivoTia on the Unity stand-in against the server at baseUrl (or, with --start-server, against the
 // server stand-in it starts itself on free ports), and lets a person use it from the console (PrivoTiaHost.Command).
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using UnityEngine;
@@ -15,7 +16,9 @@ namespace PrivoTia.Host
 		{
 			string baseUrl = null, dataPath = null;
 			bool startServer = false;
-			for (int i = 0; i < args.Length; i++)
+			int end = Array.IndexOf(args, "--");
+			if (end < 0) end = args.Length;
+			for (int i = 0; i < end; i++)
 			{
 				if (args[i] == "--start-server") startServer = true;
 				else if (args[i] == "--data" && i + 1 < args.Length) dataPath = args[++i];
@@ -23,14 +26,14 @@ namespace PrivoTia.Host
 			}
 			if (baseUrl == null && !startServer)
 			{
-				Console.Error.WriteLine("usage: Host [--start-server] [--data <folder>] [<baseUrl>]");
+				Console.Error.WriteLine("usage: Host [--start-server] [--data <folder>] [<baseUrl>] [-- <server options>]");
 				return 2;
 			}
 
 			PlatformServerProcess server = null;
 			if (startServer)
 			{
-				server = PlatformServerProcess.Start();
+				server = PlatformServerProcess.Start(args.Skip(Math.Min(end + 1, args.Length)).ToArray());
 				server.Echo = true;
 				baseUrl = server.BaseUrl;
 			}
