@@ -34,6 +34,7 @@ namespace PrivoTia.Host
 			if (startServer)
 			{
 				server = PlatformServerProcess.Start(args.Skip(Math.Min(end + 1, args.Length)).ToArray());
+				foreach (string line in server.Output) Console.WriteLine("server: " + line);
 				server.Echo = true;
 				baseUrl = server.BaseUrl;
 			}
