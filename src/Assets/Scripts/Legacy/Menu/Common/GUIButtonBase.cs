@@ -7,7 +7,7 @@ namespace AssemblyCSharp
 	// with TapOnly the pointer must also have stayed where it went down (so that dragging a list is no click). The press
 	// takes the mouse-down event, so what lies under the button (or under a popup) does not get it. Toogle makes it a
 	// toggle button, which each click turns over. Subclasses draw it (Draw) as State and the toggle say.
-	public abstract class GUIButtonBase : GUIComponent
+	public abstract class GUIButtonBase : GUIComponent, IGUIToogleClickable
 	{
 		// Buttons under the mouse in this frame's update (the screen shows the hand cursor while there are any).
 		public static int MouseInCounter;
