@@ -50,7 +50,7 @@ namespace AssemblyCSharp
                         string name = "Unity_Caption_" + (currentLabelIndex + 1);
                         GameFontInfo info = new GameFontInfo(mFontInfo);
 
-                        if (Game.Model.LangaugeModel.CurrentLanguage == "cn" || Game.Model.LangaugeModel.CurrentLanguage == "zh")
+                        if (Game.Model.LangaugeModel != null && (Game.Model.LangaugeModel.CurrentLanguage == "cn" || Game.Model.LangaugeModel.CurrentLanguage == "zh"))
                         {
                             info.Size += 4;
                         }

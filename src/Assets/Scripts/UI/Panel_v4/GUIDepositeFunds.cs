@@ -55,7 +55,7 @@ namespace AssemblyCSharp
 				if (Game.Config.HasDepositType("creditCard")){
 					mList.AddItem(mCredit, false);
 					mList.AddItem(mFindCard, false);
-					mList.AddItem(mAddCard, false);
+					mList.AddItem(mAddCard, true);
 				}
 			};
 		}
