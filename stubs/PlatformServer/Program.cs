@@ -14,6 +14,8 @@ public class Options
 	public int SessionTimeout = 1800;      // seconds a session may stay idle
 	public int RegulationPhase = 4;        // phase new accounts start in (4 = no regulation)
 	public int BinaryLength = 900;         // seconds between binary expiries
+	public int? NoPosition;                // minutes before an expiry (binary, long term, pairs) in which no position is taken
+	public decimal Balance = 10000.00m;    // the demo customer's balance at start
 	public int PairsLength = 3600;         // seconds between pairs expiries
 	public int LongTermLength = 86400;     // seconds between long-term expiries
 	public int[] SixtyExpiries = { 60, 120, 300 };
@@ -36,6 +38,8 @@ public class Options
 				case "--session-timeout": o.SessionTimeout = int.Parse(v); break;
 				case "--regulation-phase": o.RegulationPhase = int.Parse(v); break;
 				case "--binary-length": o.BinaryLength = Math.Max(10, int.Parse(v)); break;
+				case "--no-position": o.NoPosition = int.Parse(v); break;
+				case "--balance": o.Balance = decimal.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
 				case "--pairs-length": o.PairsLength = Math.Max(10, int.Parse(v)); break;
 				case "--longterm-length": o.LongTermLength = Math.Max(10, int.Parse(v)); break;
 				case "--sixty-expiries": o.SixtyExpiries = v.Split(',').Select(int.Parse).ToArray(); break;

@@ -84,7 +84,7 @@ public class World
 		var demo = new Customer
 		{
 			Id = 100, Email = "demo@privotia.local", Password = "demo1234", First = "Demo", Last = "Trader", Phone = "5550100",
-			Country = "1", City = "Springfield", Address = "1 Main Street", PostCode = "12345", Balance = 10000.00m,
+			Country = "1", City = "Springfield", Address = "1 Main Street", PostCode = "12345", Balance = opt.Balance,
 			Birthday = new DateTime(1980, 1, 1)
 		};
 		demo.Cards.Add(new Card { FundId = 12, Name = "xxxx-xxxx-1111", Number = "4111111111111111", Type = "1", ExpMonth = "12", ExpYear = "2030", Holder = "Demo Trader" });
@@ -225,7 +225,7 @@ public class World
 			Options.Add(new Option
 			{
 				Id = mNextOption++, AssetId = a.Id, Type = type, Start = end - count * (long)length, End = end, Profit = profit, Loss = loss,
-				NoPos = longOnes ? (type == 2 ? 60 : 2) : 0, NoRoll = longOnes ? (type == 2 ? 120 : 5) : 0,
+				NoPos = Opt.NoPosition is int m ? m : longOnes ? (type == 2 ? 60 : 2) : 0, NoRoll = longOnes ? (type == 2 ? 120 : 5) : 0,
 				MaxBuyOut = longOnes ? (type == 2 ? 60 : 3) : 0, LastPos = longOnes ? (type == 2 ? 60 : 2) : 0
 			});
 		}
