@@ -145,14 +145,24 @@ namespace PrivoTia.Tests
 			Assert.Equal("$5.00", Balance(p));
 		}, Open("--balance", "30"));
 
-		// T6: where the configuration skips the confirmation, Put takes the position at once.
+		// T6: where the configuration skips the confirmation, Put takes the position at once; the amount chosen stays
+		// chosen when the data refresh after it rebuilds the money policy.
 		[Fact]
-		public void TakesABinaryPutStraightThroughWhereTheConfirmationIsOff() => TestProgram.Run(p =>
+		public void TakesBinaryPutsStraightThroughWhereTheConfirmationIsOff() => TestProgram.Run(p =>
 		{
 			LogIn(p, "$10,000.00");
+			p.Fill(Steady(p, () => TopRow(p, "Investment"), "the amount"), "100");
+			p.Key(KeyCode.Return);
+			p.WaitUntil(() => Amount(p) == "$100", "$100 chosen");
 			Press(p, "Put");
-			p.WaitUntil(() => Row(p, "5001").Contains("EUR/USD"), "the position among the open ones");
-			p.WaitUntil(() => Balance(p) == "$9,975.00", "the balance to drop");
+			p.WaitUntil(() => Row(p, "5001").Contains("$100.00"), "the position among the open ones");
+			p.WaitUntil(() => Balance(p) == "$9,900.00", "the balance to drop by $100");
+
+			p.WaitUntil(() => !p.Shows("Confirmation"), "the dialog to close");
+			Assert.Equal("$100", Amount(p));
+			Press(p, "Put");
+			p.WaitUntil(() => Row(p, "5002").Contains("$100.00"), "the second position among the open ones");
+			p.WaitUntil(() => Balance(p) == "$9,800.00", "the balance to drop by $100 again");
 		}, Open("--mobile-setting", "tradeSettings.preconfirmationPopUp=0"));
 
 		// T7: Cancel during the countdown gives the position back; once the server's cancel window has passed the

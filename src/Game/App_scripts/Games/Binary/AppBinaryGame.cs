@@ -123,6 +123,13 @@ namespace AssemblyCSharp
 			return MainModel.Config.DefaultMoneyPolicyConfig;
 		}
 		
+		// A policy rebuilt on a data refresh keeps the amount chosen (within its limits), as the 60-second policy does.
+		private void LinkPolicy(BinaryMoneyPolicy policy)
+		{
+			policy.Input(mPolicy.LinkedObject.GetValue());
+			mPolicy.LinkedObject = policy;
+		}
+
 		private void UpdateMoneyPolicy()
 		{
 			mUpdateNextMoneyPolicy = true;
@@ -167,7 +174,7 @@ namespace AssemblyCSharp
 
 				mMaxPrice = regularMax;
 
-				mPolicy.LinkedObject = new BinaryMoneyPolicy(MainModel , regularMin , regularMax , moneyPolicyConfig.PolicyStep , moneyPolicyConfig.DecimalPoints);
+				LinkPolicy(new BinaryMoneyPolicy(MainModel , regularMin , regularMax , moneyPolicyConfig.PolicyStep , moneyPolicyConfig.DecimalPoints));
 			}
 
 			catch(Exception e)
@@ -209,7 +216,7 @@ namespace AssemblyCSharp
 
 				mMaxPrice = customerDataSpecific.settings.maxPositionAmount.Value;
 
-				mPolicy.LinkedObject = new BinaryMoneyPolicy(MainModel , mMinPrice , mMaxPrice , moneyPolicyConfig.PolicyStep , moneyPolicyConfig.DecimalPoints);
+				LinkPolicy(new BinaryMoneyPolicy(MainModel , mMinPrice , mMaxPrice , moneyPolicyConfig.PolicyStep , moneyPolicyConfig.DecimalPoints));
 			}
 			else if(customerDataSpecific.VIPGroup == "VIP")
 			{
@@ -224,7 +231,7 @@ namespace AssemblyCSharp
 				
 					mMaxPrice = vipMax;
 				
-					mPolicy.LinkedObject = new BinaryMoneyPolicy(MainModel , vipMin , vipMax , moneyPolicyConfig.PolicyStep , moneyPolicyConfig.DecimalPoints);
+					LinkPolicy(new BinaryMoneyPolicy(MainModel , vipMin , vipMax , moneyPolicyConfig.PolicyStep , moneyPolicyConfig.DecimalPoints));
 
 				}
 
