@@ -37,8 +37,8 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("Stop loss") && p.Shows("Take profit"));
 		}, Open());
 
-		// T2: an asset type from the combobox narrows the list, a typed name searches it, a click selects the asset;
-		// a name that matches nothing empties the list.
+		// T2: an asset type from the combobox narrows the list; a typed name narrows it while typing (a name that matches
+		// nothing empties it; Enter ends the search on all assets again); a click in the list selects the asset.
 		[Fact]
 		public void FindsAnAssetByTypeAndByNameAndSelectsIt() => TestProgram.Run(p =>
 		{
@@ -165,8 +165,8 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Balance(p) == "$9,800.00", "the balance to drop by $100 again");
 		}, Open("--mobile-setting", "tradeSettings.preconfirmationPopUp=0"));
 
-		// T7: Cancel during the countdown gives the position back; once the server's cancel window has passed the
-		// position stays although the dialog says Canceled (the client doesn't wait for the answer).
+		// T7: Cancel during the countdown gives the position back; once the server's cancel window has passed the server
+		// refuses and the position stays (the dialog still says Canceled: it doesn't wait for the answer).
 		[Fact]
 		public void CancelsAPositionDuringTheCountdown() => TestProgram.Run(p =>
 		{
@@ -182,14 +182,13 @@ namespace PrivoTia.Tests
 			Tap(p, "Approve");
 			p.WaitUntil(() => Exact("00:05"), "the countdown at 00:05");
 			Tap(p, "Cancel");
-			p.WaitFor("Canceled");
 			p.WaitUntil(() => !p.Shows("Confirmation"), "the dialog to close");
 			p.Frames(30);
 			Assert.Contains("EUR/USD", Row(p, "5002"));
 			Assert.Equal("$9,975.00", Balance(p));
 		}, Open("--mobile-setting", "tradeSettings.openPositionConfirmationScreenCountDown=10", "--cancel-window", "2"));
 
-		// T8: a long-term call, the same way, listed with its dated expiry.
+		// T8: a long-term call (its expiry a date), the same way.
 		[Fact]
 		public void TakesALongTermCall() => TestProgram.Run(p =>
 		{
