@@ -300,6 +300,7 @@ public class Api
 		}
 		if (f.S("acceptTerms") == "0") errs["acceptTerms"] = "AcceptTermsError";
 		if (!CaptchaOk(s, f.S("captcha"))) errs["captcha"] = "errorCaptcha";
+		foreach (var k in errs.Select(p => p.Key).ToList()) errs[k] = J.A(new[] { (string)errs[k] }); // a field's terms come as a list, as the client reads them
 		if (errs.Count > 0) return FormErrors(errs);
 		var c = new Customer
 		{
@@ -343,7 +344,7 @@ public class Api
 		else if (w.Customers.Values.Any(x => x != c && x.Email.Equals(f.S("email"), StringComparison.OrdinalIgnoreCase))) errs["email"] = "errorEmailExists";
 		var ctry = errs.ContainsKey("Country") ? null : Content.Country(w, f.S("Country"));
 		if (ctry == null && !errs.ContainsKey("Country")) errs["Country"] = "errorInvalid";
-		if (errs.Count > 0) return FormErrors(errs);
+		if (errs.Count > 0) return FormErrors(errs, (string)errs.First().Value); // the form shows the result as its message
 		c.Email = f.S("email"); c.First = f.S("FirstName"); c.Last = f.S("LastName"); c.Phone = f.S("Phone"); c.Country = ctry["id"].ToString();
 		return J.Ok("result", "successfulOperation");
 	}

@@ -9,7 +9,7 @@ namespace PlatformServer;
 public static class Settings
 {
 	public const decimal RolloverPercentage = 20, MinDeposit = 50, MaxDeposit = 10000, MinWithdrawal = 10;
-	public static readonly Dictionary<string, string> Currencies = new() { ["USD"] = "US Dollar", ["EUR"] = "Euro" };
+	public static readonly Dictionary<string, string> Currencies = new() { ["USD"] = "USD", ["EUR"] = "EUR" }; // named by their codes: the client shows a customer's currency by its name
 	public static readonly Dictionary<string, string> Signs = new() { ["USD"] = "$", ["EUR"] = "€" };
 	public static readonly Dictionary<string, string> CreditCards = new() { ["1"] = "Visa", ["2"] = "MasterCard", ["3"] = "American Express" };
 	public static readonly string[] Languages = { "en", "es" };
@@ -176,7 +176,7 @@ public class Content
 			"Syndications", J.O("def", J.A(new[] { J.O("caption", Term("en", "rssTitle"), "url", http + "/rss.xml?lang=en") }),
 				"es", J.A(new[] { J.O("caption", Term("es", "rssTitle"), "url", http + "/rss.xml?lang=es") })),
 			"AssetIndexUrl", PerLang(http + "/content/asset-index.json"), "FaqUrl", PerLang(http + "/content/faq.json"),
-			"TermsUrl", PerLang(http + "/content/terms.html"), "PasswordAuthUrl", J.O("def", http + "/reset"),
+			"TermsUrl", PerLang(http + "/content/terms.html"), "PasswordAuthUrl", PerLang(http + "/reset"),
 			"HasAssetIndex", true, "HasFaq", true, "MinVersion", "0.0.0", "DialogVersion", "0.0.0", "DefaultLanguage", "en",
 			"OverrideSupportedLanguages", string.Join(",", Settings.Languages), "StreamerUrl", http, "SkipSSLCheck", true,
 			"SellReloadtime", 3000, "PositionCancelTime", w.Opt.CancelWindow * 1000, "DefaultCurrencyTailDigits", 2, "WithdrawlPaymentMethod", "creditCard",

@@ -85,7 +85,7 @@ public class World
 		{
 			Id = 100, Email = "demo@privotia.local", Password = "demo1234", First = "Demo", Last = "Trader", Phone = "5550100",
 			Country = "1", City = "Springfield", Address = "1 Main Street", PostCode = "12345", Balance = 10000.00m,
-			Birthday = new DateTime(1980, 1, 1)
+			Birthday = new DateTime(1980, 1, 1), Phase = Opt.RegulationPhase
 		};
 		demo.Cards.Add(new Card { FundId = 12, Name = "xxxx-xxxx-1111", Number = "4111111111111111", Type = "1", ExpMonth = "12", ExpYear = "2030", Holder = "Demo Trader" });
 		demo.Txns.Add(new Txn { Id = "T" + mNextTxn++, Type = "deposit", Status = "approved", Method = "creditCard", Card = "xxxx-xxxx-1111", Currency = "USD", Amount = 10000.00m, Time = DateTime.UtcNow.AddDays(-1) });

@@ -38,6 +38,7 @@ namespace AssemblyCSharp
 			Resources.GridLineColor = new Color(1f, 1f, 1f, 0.2f);
 			Resources.GridDivisionColor = new Color(1f, 1f, 1f, 0.4f);
 			Resources.MouseWheelMultiplier = 30;
+			Resources.DefultComoboPopup.Group = 1;
 		}
 
 		private static void Fill(object obj, Texture blank)

@@ -276,6 +276,7 @@ namespace AssemblyCSharp
             request.KeepAlive = true;
             request.Credentials = CredentialCache.DefaultCredentials;
             request.UserAgent = "docs_download_app";
+            request.ServerCertificateValidationCallback = delegate { return true; }; // not checked, as for the platform's other requests
             
             request.Headers["Content-Disposition"] = "form-data; name=\"files[]\"; filename=\"" + fileName + "\"";
 

@@ -229,6 +229,7 @@ namespace AssemblyCSharp
         public void Initialize()
         {
             Game.Model.LangaugeModel.LanguageSelected += obj => { RefreshData(); };
+            Game.Model.UserModel.OnLoggedIn += (sender, e) => { RefreshData(); };
         }
     }
 }

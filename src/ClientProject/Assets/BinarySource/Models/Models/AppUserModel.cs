@@ -61,6 +61,12 @@ namespace AssemblyCSharp
 
             if (OnLoggedIn != null)
                 OnLoggedIn(this, e);
+
+            // a customer whose regulation is still active is reminded to finish it
+            AppPlatfromCustomerSpecificData customer = MainModel.CustomerSpecificData;
+            if (customer != null && customer.regulation != null && customer.regulation.IsObject
+                && customer.regulation.AsDictionary().ContainsKey("isActive") && customer.regulation["isActive"].ToString() == "true")
+                MainModel.App.View.RegulationNotification.Open();
         }
 
         private void LoggedOut(object sender, EventArgs e)
