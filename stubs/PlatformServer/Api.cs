@@ -373,6 +373,8 @@ public class Api
 		if (Content.Country(w, f.S("Country")) == null) errs["Country"] = "errorInvalid";
 		decimal? amount = f.Dec("amount");
 		if (amount != null && (amount < Settings.MinDeposit || amount > Settings.MaxDeposit)) errs["amount"] = amount < Settings.MinDeposit ? "errorMin" : "errorMax";
+		// a field's terms come as a list, as the client reads them, but for the expiry, which it reads as one term
+		foreach (var k in errs.Select(p => p.Key).Where(k => !k.StartsWith("Exp")).ToList()) errs[k] = J.A(new[] { (string)errs[k] });
 		if (errs.Count > 0) return FormErrors(errs, "errorCard");
 		var card = new Card { FundId = w.NewFundId(), Name = "xxxx-xxxx-" + num[^4..], Number = num, Type = f.S("cardType"), ExpMonth = m.ToString(), ExpYear = y.ToString(), Holder = f.S("FirstName") + " " + f.S("LastName") };
 		c.Cards.Add(card);
@@ -391,9 +393,9 @@ public class Api
 		var card = c.Cards.FirstOrDefault(x => x.FundId == f.Long("fundId"));
 		decimal? amount = f.Dec("amount");
 		if (card == null) return J.Fail("errorOperationFailed");
-		if (!Cvv(f.S("CVV2/PIN"))) return FormErrors(J.O("CVV2/PIN", "missingCVV"), "errorDeclined");
-		if (amount == null || amount < Settings.MinDeposit) return FormErrors(J.O("amount", "errorMin"), "errorDeclined");
-		if (amount > Settings.MaxDeposit) return FormErrors(J.O("amount", "errorMax"), "errorDeclined");
+		if (!Cvv(f.S("CVV2/PIN"))) return FormErrors(J.O("CVV2/PIN", J.A(new[] { "missingCVV" })), "errorDeclined");
+		if (amount == null || amount < Settings.MinDeposit) return FormErrors(J.O("amount", J.A(new[] { "errorMin" })), "errorDeclined");
+		if (amount > Settings.MaxDeposit) return FormErrors(J.O("amount", J.A(new[] { "errorMax" })), "errorDeclined");
 		Credit(c, card, amount.Value);
 		return J.Ok("result", "depositApproved");
 	}
@@ -401,8 +403,8 @@ public class Api
 	IResult Withdraw(Customer c, Form f)
 	{
 		decimal? amount = f.Dec("amount");
-		if (amount == null || amount < Settings.MinWithdrawal) return FormErrors(J.O("amount", "errorMin"), "errorAmount");
-		if (amount > c.Balance) return FormErrors(J.O("amount", "errorMax"), "errorNotEnoughFunds");
+		if (amount == null || amount < Settings.MinWithdrawal) return FormErrors(J.O("amount", J.A(new[] { "errorMin" })), "errorAmount");
+		if (amount > c.Balance) return FormErrors(J.O("amount", J.A(new[] { "errorMax" })), "errorNotEnoughFunds");
 		c.Balance -= amount.Value;
 		c.Txns.Add(new Txn { Id = w.NewTxnId(), Type = "withdrawal", Status = "pending", Method = f.S("paymentMethod") == "" ? "creditCard" : f.S("paymentMethod"), Card = c.Cards.FirstOrDefault()?.Name ?? "", Currency = c.Currency, Amount = amount.Value, Time = DateTime.UtcNow });
 		return J.Ok("result", "withdrawalRequested");

@@ -19,6 +19,7 @@ public class Options
 	public int[] SixtyExpiries = { 60, 120, 300 };
 	public int CancelWindow = 10;          // seconds after taking a position in which it may be cancelled
 	public int? Seed;
+	public int History;                    // older transactions the demo customer starts with
 
 	public static Options Parse(string[] args)
 	{
@@ -41,6 +42,7 @@ public class Options
 				case "--sixty-expiries": o.SixtyExpiries = v.Split(',').Select(int.Parse).ToArray(); break;
 				case "--cancel-window": o.CancelWindow = int.Parse(v); break;
 				case "--seed": o.Seed = int.Parse(v); break;
+				case "--history": o.History = int.Parse(v); break;
 				default: used = false; Console.Error.WriteLine("unknown option " + a); break;
 			}
 			if (used) i++;

@@ -89,6 +89,8 @@ public class World
 		};
 		demo.Cards.Add(new Card { FundId = 12, Name = "xxxx-xxxx-1111", Number = "4111111111111111", Type = "1", ExpMonth = "12", ExpYear = "2030", Holder = "Demo Trader" });
 		demo.Txns.Add(new Txn { Id = "T" + mNextTxn++, Type = "deposit", Status = "approved", Method = "creditCard", Card = "xxxx-xxxx-1111", Currency = "USD", Amount = 10000.00m, Time = DateTime.UtcNow.AddDays(-1) });
+		for (int i = 0; i < opt.History; i++)
+			demo.Txns.Add(new Txn { Id = "T" + mNextTxn++, Type = i % 2 == 0 ? "withdrawal" : "deposit", Status = "approved", Method = "creditCard", Card = "xxxx-xxxx-1111", Currency = "USD", Amount = 100 + i, Time = DateTime.UtcNow.AddDays(-i).AddSeconds(-1) });
 		Customers[demo.Id] = demo;
 	}
 

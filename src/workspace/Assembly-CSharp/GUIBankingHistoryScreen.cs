@@ -133,7 +133,7 @@ namespace AssemblyCSharp {
                 List<GUIComponent> items = ListItemCreator.FromBankingHistory(this.Game, data.Result.result);
                 this.mItems.AddItems(items, false);
 
-                int add = this.mItems.Count - before;
+                int add = data.Result.result.Length; // rows the server sent: each makes a row and its receipt in the list
                 this.mCount += add;
 
                 if (add >= mTakeCount) {
