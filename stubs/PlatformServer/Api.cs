@@ -235,7 +235,9 @@ public class Api
 		if (rule == null || (f.Long("assetId") ?? rule.AssetId) != rule.AssetId) return J.Fail("errorOptionNotAvailable");
 		string dir = f.S("direction").ToLowerInvariant();
 		int contract = (int)(f.Long("contract") ?? 0);
-		decimal? inv = f.Dec("investment"), tp = f.Dec("takeProfit"), clientRate = f.Dec("rate");
+		// the client's form names "rate" twice and joins a repeated field's values with a comma ("r,r"): one of them counts
+		string r = f.S("rate"), half = r.Length % 2 == 1 ? r[..(r.Length / 2)] : null;
+		decimal? inv = f.Dec("investment"), tp = f.Dec("takeProfit"), clientRate = J.Dec(half != null && r == half + "," + half ? half : r);
 		var a = w.Asset(rule.AssetId);
 		if ((dir != "call" && dir != "put") || contract < 1 || tp == null || tp < 10 || tp > 5000) return J.Fail("errorOperationFailed");
 		var bad = CheckAmount(c, inv, 10, 1000); if (bad != null) return bad;
