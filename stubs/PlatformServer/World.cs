@@ -178,7 +178,11 @@ public class World
 		Settle60(now);
 		SettleForex(now);
 		foreach (var q in Quotes.Values.Where(q => q.Expires < DateTime.UtcNow).ToList()) Quotes.Remove(q.Id);
-		foreach (var s in Sessions.Values.Where(s => (DateTime.UtcNow - s.Active).TotalSeconds > Opt.SessionTimeout).ToList()) Sessions.Remove(s.Id);
+		foreach (var s in Sessions.Values.Where(s => (DateTime.UtcNow - s.Active).TotalSeconds > Opt.SessionTimeout).ToList())
+		{
+			Sessions.Remove(s.Id);
+			if (s.CustomerId != null) Console.WriteLine($"session of customer {s.CustomerId} dropped after {Opt.SessionTimeout} s idle");
+		}
 	}
 
 	void Move(Asset a, decimal rate, long now)

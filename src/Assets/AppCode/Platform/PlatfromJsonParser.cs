@@ -28,6 +28,7 @@ namespace AssemblyCSharp
             mParsers.Add(typeof(int?), IntParser);
             mParsers.Add(typeof(long?), LongParser);
             mParsers.Add(typeof(decimal?), DecimalParser);
+            mParsers.Add(typeof(float?), FloatParser);
             mParsers.Add(typeof(DateTime?), DateTimeParser);
             mParsers.Add(typeof(bool?), BooleanParser);
 
@@ -197,6 +198,13 @@ namespace AssemblyCSharp
             if (data == null)
                 return null;
             return decimal.Parse((string)data);
+        }
+
+        private object FloatParser(string name, Type t, JsonData data)
+        {
+            if (data == null)
+                return null;
+            return float.Parse((string)data, CultureInfo.InvariantCulture);
         }
 
         private object DateTimeParser(string name, Type t, JsonData data)

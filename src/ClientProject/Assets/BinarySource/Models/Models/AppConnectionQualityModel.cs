@@ -122,6 +122,9 @@ namespace AssemblyCSharp
                      if (!CheckVersion())
                          MainModel.UserModel.StartLoginFlow();
                  };
+
+            // after the soft update prompt the program goes on to the login, as without it
+            MainModel.App.View.UpdateDialog.OnClose += () => MainModel.UserModel.StartLoginFlow();
         }
 
     }
