@@ -73,7 +73,7 @@ public class Api
 	IResult Login(Session s, Form f)
 	{
 		string email = f.S("email"), pw = f["password"] ?? "";
-		long? id = f.Long("customerId") ?? f.Long("accountNumber");
+		long? id = f.Long("customerId") ?? f.Long("accountNumber") ?? f.Long("email"); // the login dialog posts an account number as its email
 		var c = w.Customers.Values.FirstOrDefault(x => (x.Email.Equals(email, StringComparison.OrdinalIgnoreCase) || x.Id == id) && x.Password == pw);
 		if (c == null) return J.Fail("errorLoginFailed");
 		s.CustomerId = c.Id;

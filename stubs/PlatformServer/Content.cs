@@ -97,6 +97,7 @@ public class Content
 			for (int i = 0; i < 12; i++) png.Fill(w.Rnd.Next(150), w.Rnd.Next(50), w.Rnd.Next(20, 60), 1, (150, 150, 170));
 			png.Text(s.Captcha, 12, 12, 4, (30, 40, 90), w.Rnd);
 			ctx.Response.Headers["X-Captcha-Code"] = s.Captcha;
+			Console.WriteLine($"captcha {s.Captcha} for session {s.Id}"); // a person trying the host can't see the picture
 			ctx.Response.Headers.CacheControl = "no-store";
 			return Results.Bytes(png.Encode(), "image/png");
 		}));

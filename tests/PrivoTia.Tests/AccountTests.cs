@@ -31,6 +31,19 @@ namespace PrivoTia.Tests
 			p.WaitFor("Save password");
 		});
 
+		// A1 with the account number as the login (a setting): the field takes only a number, and the number logs in.
+		[Fact]
+		public void LogsInByAccountNumberWhenTheSettingAsks() => TestProgram.Run(p =>
+		{
+			p.Fill("Account number", "demo@privotia.local");
+			p.Key(KeyCode.Return);
+			p.WaitFor("Invalid account number");
+			p.Fill("demo@privotia.local", "100");
+			p.Fill("Password", "demo1234");
+			p.Key(KeyCode.Return);
+			p.WaitFor("Demo Trader");
+		}, "--download-setting", "loginByCustomerId=true");
+
 		// A2: Exit in the side menu logs out, on the server too: the guest's bottom bar, the desk again, and My account
 		// no longer opens.
 		[Fact]
@@ -53,8 +66,8 @@ namespace PrivoTia.Tests
 			}
 		});
 
-		// A3: a new account from the login's link, with the accepted terms and the captcha (a wrong code is reported);
-		// the new account is logged in at once and can log in again.
+		// A3: a new account from the login's link, with the terms (their text opens them in the browser, the box accepts
+		// them) and the captcha (a wrong code is reported); the new account is logged in at once and can log in again.
 		[Fact]
 		public void OpensAnAccountWithTheCaptchaAndLogsInWithIt() => TestProgram.Run(p =>
 		{
@@ -72,6 +85,8 @@ namespace PrivoTia.Tests
 			Pick(p, "Currency", "EUR");
 			p.Fill("Area", "20");
 			p.Fill("Number", "5550123");
+			p.Click("I accept the terms and conditions");
+			Assert.Contains(StandIn.OpenedUrls, u => u.Contains("/content/terms.html"));
 			Tick(p, "I accept the terms and conditions");
 			p.Fill("Code from the picture", "12345");
 			p.Click("Approve");
