@@ -215,18 +215,19 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("Save password"), "the login dialog to close");
 		}
 
-		// The text (as Nth, of those that match where) once it has stopped moving (lists pop up and open animated).
+		// The text (as Nth, of those that match where) once it has stayed in place for half a second: lists open
+		// animated and pop up fading in (0.3 s), taking no clicks until then.
 		private static Rect Settled(TestProgram p, string text, Func<ScreenText, bool> where = null, int n = 0)
 		{
 			Rect last = default(Rect);
-			int still = 0;
+			System.Diagnostics.Stopwatch still = new System.Diagnostics.Stopwatch();
 			p.WaitUntil(() =>
 			{
 				List<ScreenText> all = StandIn.ScreenText.Where(t => t.Text == text && (where == null || where(t))).OrderBy(t => t.Rect.y).ThenBy(t => t.Rect.x).ToList();
 				Rect now = all.Count == 0 ? default(Rect) : all[n < 0 ? all.Count + n : n].Rect;
-				still = all.Count > 0 && now.Equals(last) ? still + 1 : 0;
+				if (all.Count == 0 || !now.Equals(last)) still.Restart();
 				last = now;
-				return still >= 10;
+				return all.Count > 0 && still.Elapsed.TotalSeconds >= 0.5;
 			}, "\"" + text + "\" to settle");
 			return last;
 		}
@@ -246,8 +247,7 @@ namespace PrivoTia.Tests
 		// Closes the notification (it takes the clicks until it has gone).
 		private static void Dismiss(TestProgram p)
 		{
-			p.Click("OK");
-			p.WaitUntil(() => !StandIn.ScreenText.Any(t => t.Text == "OK"), "the notification to close");
+			Choose(p, "OK");
 		}
 
 		private static void Post(HttpClient web, string url, params string[] form)
