@@ -121,7 +121,7 @@ public class Content
 		app.MapGet("/content/asset-index.json", (string lang) => Locked(() => AssetIndex(Lang(lang))));
 		app.MapGet("/content/faq.json", (string lang) => J.Json(sFaq[Lang(lang)]));
 		app.MapGet("/content/terms.html", (string lang) => Html(Term(lang, "termsOfUse"), $"<p>{WebUtility.HtmlEncode(Term(lang, "termsOfUseText"))}</p>"));
-		app.MapGet("/rss.xml", (string lang) => Locked(() => Rss(Lang(lang))));
+		app.MapGet("/rss.xml", (string lang, string feed) => Locked(() => Rss(Lang(lang), feed == "expiries")));
 		app.MapGet("/reset", (string token) => Html("Reset password", $"<form method=\"post\" action=\"/reset\"><input type=\"hidden\" name=\"token\" value=\"{WebUtility.HtmlEncode(token)}\"><input type=\"password\" name=\"password\"><button>OK</button></form>"));
 		app.MapPost("/reset", Api.H(async ctx =>
 		{
@@ -173,8 +173,10 @@ public class Content
 		JsonObject PerLang(string url) => J.O("def", url, "en", url + "?lang=en", "es", url + "?lang=es");
 		var download = J.O(
 			"ActionUrls", actions, "PlatformUrls", platform,
-			"Syndications", J.O("def", J.A(new[] { J.O("caption", Term("en", "rssTitle"), "url", http + "/rss.xml?lang=en") }),
-				"es", J.A(new[] { J.O("caption", Term("es", "rssTitle"), "url", http + "/rss.xml?lang=es") })),
+			"Syndications", J.O("def", J.A(new[] { J.O("caption", Term("en", "rssTitle"), "url", http + "/rss.xml?lang=en"),
+					J.O("caption", Term("en", "rssExpiriesTitle"), "url", http + "/rss.xml?lang=en&feed=expiries") }),
+				"es", J.A(new[] { J.O("caption", Term("es", "rssTitle"), "url", http + "/rss.xml?lang=es"),
+					J.O("caption", Term("es", "rssExpiriesTitle"), "url", http + "/rss.xml?lang=es&feed=expiries") })),
 			"AssetIndexUrl", PerLang(http + "/content/asset-index.json"), "FaqUrl", PerLang(http + "/content/faq.json"),
 			"TermsUrl", PerLang(http + "/content/terms.html"), "PasswordAuthUrl", J.O("def", http + "/reset"),
 			"HasAssetIndex", true, "HasFaq", true, "MinVersion", "0.0.0", "DialogVersion", "0.0.0", "DefaultLanguage", "en",
@@ -401,14 +403,15 @@ public class Content
 		return J.Json(res);
 	}
 
-	IResult Rss(string lang)
+	// The market news feed (each asset's last hour, then the last expiries), or only the expiries.
+	IResult Rss(string lang, bool expiriesOnly)
 	{
 		string Esc(string x) => System.Security.SecurityElement.Escape(x);
 		var sb = new StringBuilder();
-		sb.Append($"<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<rss version=\"2.0\"><channel><title>{Esc(Term(lang, "rssTitle"))}</title>");
+		sb.Append($"<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<rss version=\"2.0\"><channel><title>{Esc(Term(lang, expiriesOnly ? "rssExpiriesTitle" : "rssTitle"))}</title>");
 		sb.Append($"<link>http://127.0.0.1:{w.HttpPort}/rss.xml</link><description>{Esc(Term(lang, "rssDescription"))}</description><language>{lang}</language>");
 		string pub = DateTime.UtcNow.ToString("r");
-		foreach (var a in w.Assets)
+		foreach (var a in expiriesOnly ? Enumerable.Empty<Asset>() : w.Assets)
 		{
 			decimal before = w.RateAt(a, World.Now - 3600), change = before == 0 ? 0 : (a.Rate - before) / before * 100;
 			string title = string.Format(Term(lang, change >= 0 ? "rssAssetUp" : "rssAssetDown"), a.Name, Math.Abs(change).ToString("0.00"), J.Rate(a.Rate, a.Tail));

@@ -182,7 +182,7 @@ namespace AssemblyCSharp
                     }
                     this.mScrollListItems.AddItems(list, false);
                 }
-                prevSize = this.mScrollListItems.Count - prevSize;
+                prevSize = args.Data.Count();
                 this.mCount += prevSize;
                 if (prevSize >= this.mTakeCount)
                 {

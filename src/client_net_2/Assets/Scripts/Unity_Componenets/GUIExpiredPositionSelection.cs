@@ -27,6 +27,7 @@ namespace AssemblyCSharp
       this.Asset.ItemSelected += new EventHandler<GameItemSelectedEventArgs>(this.itemSelected);
       this.Asset.AutoList = true;
       app.Model.Connection.OnInitialized += new EventHandler(this.initialized);
+      app.Model.Connection.OnPlatformReady += new EventHandler(this.initialized);
       this.From.InnerItem.Caption.Alignment = TextAnchor.MiddleLeft;
       this.Asset.InnerItem.Caption.SetFontInfo(app.Resources.ExpiredPositionComboCaptionFont);
       this.Asset.InnerItem.Selected.SetFontInfo(app.Resources.ExpiredPositionComboSelectedFont);
@@ -69,6 +70,7 @@ namespace AssemblyCSharp
 
     private void refreshAssets()
     {
+      this.Asset.Items.Clear(false);
       GUIButton guiButton = new GUIButton(this.Game, string.Empty, (string) null);
       guiButton.Tag = (object) null;
       guiButton.TapOnly = true;

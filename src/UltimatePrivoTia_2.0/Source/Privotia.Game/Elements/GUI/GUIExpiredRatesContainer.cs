@@ -194,7 +194,7 @@ namespace AssemblyCSharp
 			}
           }
 				mScrollListItems.AddItems(list);
-				oldCount = mScrollListItems.Count - oldCount;
+				oldCount = new List<AppExpiredRatesInnerObject>(args.Data).Count;
 				mCount += oldCount;
 				
 				if(oldCount >= mTakeCount)
