@@ -73,7 +73,7 @@ public class Api
 	IResult Login(Session s, Form f)
 	{
 		string email = f.S("email"), pw = f["password"] ?? "";
-		long? id = f.Long("customerId") ?? f.Long("accountNumber");
+		long? id = f.Long("customerId") ?? f.Long("accountNumber") ?? f.Long("email"); // the login dialog posts an account number as its email
 		var c = w.Customers.Values.FirstOrDefault(x => (x.Email.Equals(email, StringComparison.OrdinalIgnoreCase) || x.Id == id) && x.Password == pw);
 		if (c == null) return J.Fail("errorLoginFailed");
 		s.CustomerId = c.Id;
@@ -235,7 +235,9 @@ public class Api
 		if (rule == null || (f.Long("assetId") ?? rule.AssetId) != rule.AssetId) return J.Fail("errorOptionNotAvailable");
 		string dir = f.S("direction").ToLowerInvariant();
 		int contract = (int)(f.Long("contract") ?? 0);
-		decimal? inv = f.Dec("investment"), tp = f.Dec("takeProfit"), clientRate = f.Dec("rate");
+		// the client's form names "rate" twice and joins a repeated field's values with a comma ("r,r"): one of them counts
+		string r = f.S("rate"), half = r.Length % 2 == 1 ? r[..(r.Length / 2)] : null;
+		decimal? inv = f.Dec("investment"), tp = f.Dec("takeProfit"), clientRate = J.Dec(half != null && r == half + "," + half ? half : r);
 		var a = w.Asset(rule.AssetId);
 		if ((dir != "call" && dir != "put") || contract < 1 || tp == null || tp < 10 || tp > 5000) return J.Fail("errorOperationFailed");
 		var bad = CheckAmount(c, inv, 10, 1000); if (bad != null) return bad;
@@ -300,6 +302,7 @@ public class Api
 		}
 		if (f.S("acceptTerms") == "0") errs["acceptTerms"] = "AcceptTermsError";
 		if (!CaptchaOk(s, f.S("captcha"))) errs["captcha"] = "errorCaptcha";
+		foreach (var k in errs.Select(p => p.Key).ToList()) errs[k] = J.A(new[] { (string)errs[k] }); // a field's terms come as a list, as the client reads them
 		if (errs.Count > 0) return FormErrors(errs);
 		var c = new Customer
 		{
@@ -343,7 +346,7 @@ public class Api
 		else if (w.Customers.Values.Any(x => x != c && x.Email.Equals(f.S("email"), StringComparison.OrdinalIgnoreCase))) errs["email"] = "errorEmailExists";
 		var ctry = errs.ContainsKey("Country") ? null : Content.Country(w, f.S("Country"));
 		if (ctry == null && !errs.ContainsKey("Country")) errs["Country"] = "errorInvalid";
-		if (errs.Count > 0) return FormErrors(errs);
+		if (errs.Count > 0) return FormErrors(errs, (string)errs.First().Value); // the form shows the result as its message
 		c.Email = f.S("email"); c.First = f.S("FirstName"); c.Last = f.S("LastName"); c.Phone = f.S("Phone"); c.Country = ctry["id"].ToString();
 		return J.Ok("result", "successfulOperation");
 	}
@@ -373,6 +376,8 @@ public class Api
 		if (Content.Country(w, f.S("Country")) == null) errs["Country"] = "errorInvalid";
 		decimal? amount = f.Dec("amount");
 		if (amount != null && (amount < Settings.MinDeposit || amount > Settings.MaxDeposit)) errs["amount"] = amount < Settings.MinDeposit ? "errorMin" : "errorMax";
+		// a field's terms come as a list, as the client reads them, but for the expiry, which it reads as one term
+		foreach (var k in errs.Select(p => p.Key).Where(k => !k.StartsWith("Exp")).ToList()) errs[k] = J.A(new[] { (string)errs[k] });
 		if (errs.Count > 0) return FormErrors(errs, "errorCard");
 		var card = new Card { FundId = w.NewFundId(), Name = "xxxx-xxxx-" + num[^4..], Number = num, Type = f.S("cardType"), ExpMonth = m.ToString(), ExpYear = y.ToString(), Holder = f.S("FirstName") + " " + f.S("LastName") };
 		c.Cards.Add(card);
@@ -391,9 +396,9 @@ public class Api
 		var card = c.Cards.FirstOrDefault(x => x.FundId == f.Long("fundId"));
 		decimal? amount = f.Dec("amount");
 		if (card == null) return J.Fail("errorOperationFailed");
-		if (!Cvv(f.S("CVV2/PIN"))) return FormErrors(J.O("CVV2/PIN", "missingCVV"), "errorDeclined");
-		if (amount == null || amount < Settings.MinDeposit) return FormErrors(J.O("amount", "errorMin"), "errorDeclined");
-		if (amount > Settings.MaxDeposit) return FormErrors(J.O("amount", "errorMax"), "errorDeclined");
+		if (!Cvv(f.S("CVV2/PIN"))) return FormErrors(J.O("CVV2/PIN", J.A(new[] { "missingCVV" })), "errorDeclined");
+		if (amount == null || amount < Settings.MinDeposit) return FormErrors(J.O("amount", J.A(new[] { "errorMin" })), "errorDeclined");
+		if (amount > Settings.MaxDeposit) return FormErrors(J.O("amount", J.A(new[] { "errorMax" })), "errorDeclined");
 		Credit(c, card, amount.Value);
 		return J.Ok("result", "depositApproved");
 	}
@@ -401,8 +406,8 @@ public class Api
 	IResult Withdraw(Customer c, Form f)
 	{
 		decimal? amount = f.Dec("amount");
-		if (amount == null || amount < Settings.MinWithdrawal) return FormErrors(J.O("amount", "errorMin"), "errorAmount");
-		if (amount > c.Balance) return FormErrors(J.O("amount", "errorMax"), "errorNotEnoughFunds");
+		if (amount == null || amount < Settings.MinWithdrawal) return FormErrors(J.O("amount", J.A(new[] { "errorMin" })), "errorAmount");
+		if (amount > c.Balance) return FormErrors(J.O("amount", J.A(new[] { "errorMax" })), "errorNotEnoughFunds");
 		c.Balance -= amount.Value;
 		c.Txns.Add(new Txn { Id = w.NewTxnId(), Type = "withdrawal", Status = "pending", Method = f.S("paymentMethod") == "" ? "creditCard" : f.S("paymentMethod"), Card = c.Cards.FirstOrDefault()?.Name ?? "", Currency = c.Currency, Amount = amount.Value, Time = DateTime.UtcNow });
 		return J.Ok("result", "withdrawalRequested");

@@ -85,10 +85,12 @@ public class World
 		{
 			Id = 100, Email = "demo@privotia.local", Password = "demo1234", First = "Demo", Last = "Trader", Phone = "5550100",
 			Country = "1", City = "Springfield", Address = "1 Main Street", PostCode = "12345", Balance = opt.Balance,
-			Birthday = new DateTime(1980, 1, 1)
+			Birthday = new DateTime(1980, 1, 1), Phase = Opt.RegulationPhase
 		};
 		demo.Cards.Add(new Card { FundId = 12, Name = "xxxx-xxxx-1111", Number = "4111111111111111", Type = "1", ExpMonth = "12", ExpYear = "2030", Holder = "Demo Trader" });
 		demo.Txns.Add(new Txn { Id = "T" + mNextTxn++, Type = "deposit", Status = "approved", Method = "creditCard", Card = "xxxx-xxxx-1111", Currency = "USD", Amount = 10000.00m, Time = DateTime.UtcNow.AddDays(-1) });
+		for (int i = 0; i < opt.History; i++)
+			demo.Txns.Add(new Txn { Id = "T" + mNextTxn++, Type = i % 2 == 0 ? "withdrawal" : "deposit", Status = "approved", Method = "creditCard", Card = "xxxx-xxxx-1111", Currency = "USD", Amount = 100 + i, Time = DateTime.UtcNow.AddDays(-i).AddSeconds(-1) });
 		Customers[demo.Id] = demo;
 	}
 
@@ -178,7 +180,11 @@ public class World
 		Settle60(now);
 		SettleForex(now);
 		foreach (var q in Quotes.Values.Where(q => q.Expires < DateTime.UtcNow).ToList()) Quotes.Remove(q.Id);
-		foreach (var s in Sessions.Values.Where(s => (DateTime.UtcNow - s.Active).TotalSeconds > Opt.SessionTimeout).ToList()) Sessions.Remove(s.Id);
+		foreach (var s in Sessions.Values.Where(s => (DateTime.UtcNow - s.Active).TotalSeconds > Opt.SessionTimeout).ToList())
+		{
+			Sessions.Remove(s.Id);
+			if (s.CustomerId != null) Console.WriteLine($"session of customer {s.CustomerId} dropped after {Opt.SessionTimeout} s idle");
+		}
 	}
 
 	void Move(Asset a, decimal rate, long now)
