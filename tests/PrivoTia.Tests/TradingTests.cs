@@ -224,12 +224,14 @@ namespace PrivoTia.Tests
 		}
 
 		// Logs in and waits for the balance (the desk reselects its asset on login), for the login dialog to fade out
-		// (while it fades it still takes the clicks over its area) and for the nearest option.
+		// (while it fades it still takes the clicks over its area) and for the nearest option; options end on the hour,
+		// so a test doesn't go on in the last 20 s of one.
 		private static void LogIn(TestProgram p, string balance, string option = "75%")
 		{
 			p.LogIn("demo@privotia.local", "demo1234");
 			p.WaitUntil(() => Balance(p) == balance && !p.Shows("Save password"), "the balance " + balance);
 			p.WaitFor(option);
+			p.WaitUntil(() => StandIn.ScreenText.Any(t => Regex.IsMatch(t.Text, @"^\d\d:(([0-4]\d|5[0-8]):\d\d|59:[0-3]\d)$")), "a clock not in the last 20 s of an hour");
 		}
 
 		// Waits until the text is drawn at the same place three frames running (a popping dialog scales it), then
