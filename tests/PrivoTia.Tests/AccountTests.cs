@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -17,14 +16,14 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void CallAndTheExpiredTabAskAGuestToLogIn() => TestProgram.Run(p =>
 		{
-			LogInAs(p, "demo@privotia.local", "demo1234", "Demo Trader");
+			p.LogInAsDemo();
 			LogOut(p);
 
 			p.Click("Call");
 			p.WaitFor("Save password");
 			p.Key(KeyCode.Return);
 			p.WaitFor("Some fields are missing");
-			LogInAs(p, "demo@privotia.local", "demo1234", "Demo Trader");
+			p.LogInAsDemo();
 			LogOut(p);
 
 			p.Click("Expired positions");
@@ -49,7 +48,7 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void ExitLogsOutToTheGuestDesk() => TestProgram.Run(p =>
 		{
-			LogInAs(p, "demo@privotia.local", "demo1234", "Demo Trader");
+			p.LogInAsDemo();
 			string session = p.App.Model.Connection.SessionID;
 			p.Click("My account");
 			p.WaitFor("Personal details");
@@ -59,7 +58,7 @@ namespace PrivoTia.Tests
 			p.Click("My account");
 			p.Frames(10);
 			Assert.False(p.Shows("Personal details"));
-			using (HttpClient client = Client())
+			using (HttpClient client = TestProgram.Client())
 			{
 				string data = client.GetStringAsync(p.Server.BaseUrl + "/PlatformAjax/getJsonFile/CustomerData/" + session + "/CustomerData.json").Result;
 				Assert.Contains("sessionLost", data);
@@ -97,7 +96,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("Ana Lopez");
 			Settle(p);
 			LogOut(p);
-			LogInAs(p, "ana@example.com", "secret12", "Ana Lopez");
+			p.LogInAs("ana@example.com", "secret12", "Ana Lopez");
 		});
 
 		// A4: the forgotten password: email and captcha (a wrong code is reported, the picture is renewed); the server
@@ -120,11 +119,9 @@ namespace PrivoTia.Tests
 			string token = Regex.Match(link, "token=([0-9a-f]+)").Groups[1].Value;
 			using (HttpClient browser = new HttpClient())
 			{
-				string page = browser.PostAsync(new Uri(link).GetLeftPart(UriPartial.Path),
-					new FormUrlEncodedContent(new Dictionary<string, string> { { "token", token }, { "password", "fresh123" } })).Result.Content.ReadAsStringAsync().Result;
-				Assert.Contains("successfulOperation", page);
+				Assert.Contains("successfulOperation", TestProgram.Post(browser, new Uri(link).GetLeftPart(UriPartial.Path), "token", token, "password", "fresh123"));
 			}
-			LogInAs(p, "demo@privotia.local", "fresh123", "Demo Trader");
+			p.LogInAs("demo@privotia.local", "fresh123", "Demo Trader");
 		});
 
 		// A5: My account, Change password: a wrong current password is reported; after the change the old password
@@ -132,7 +129,7 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void ChangesThePasswordAndTheOldOneStopsWorking() => TestProgram.Run(p =>
 		{
-			LogInAs(p, "demo@privotia.local", "demo1234", "Demo Trader");
+			p.LogInAsDemo();
 			p.Click("My account");
 			p.Click("Change password");
 			p.WaitFor("New password");
@@ -148,7 +145,7 @@ namespace PrivoTia.Tests
 			LogOut(p);
 			p.LogIn("demo@privotia.local", "demo1234");
 			p.WaitFor("Wrong email or password");
-			LogInAs(p, "demo@privotia.local", "newpass1", "Demo Trader");
+			p.LogInAs("demo@privotia.local", "newpass1", "Demo Trader");
 		});
 
 		// A6: My account shows the personal details; Edit, a wrong email is refused by the server, a good one is kept
@@ -156,7 +153,7 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void ShowsAndEditsThePersonalDetails() => TestProgram.Run(p =>
 		{
-			LogInAs(p, "demo@privotia.local", "demo1234", "Demo Trader");
+			p.LogInAsDemo();
 			p.Click("My account");
 			p.WaitFor("demo@privotia.local");
 			Assert.True(new[] { "Demo", "Trader", "USD", "United States", "5550100" }.All(p.Shows));
@@ -173,7 +170,7 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("trader@privotia.local"));
 
 			LogOut(p);
-			LogInAs(p, "trader@privotia.local", "demo1234", "Demo Trader");
+			p.LogInAs("trader@privotia.local", "demo1234", "Demo Trader");
 		});
 
 		// A7: a customer whose registration is unfinished is reminded at each login; Not now closes the reminder,
@@ -256,14 +253,6 @@ namespace PrivoTia.Tests
 			}
 		}, "--regulation-phase", "1");
 
-		// Through the login dialog, until the customer's name shows and the dialog has gone.
-		private static void LogInAs(TestProgram p, string email, string password, string name)
-		{
-			p.LogIn(email, password);
-			p.WaitFor(name);
-			Settle(p);
-		}
-
 		// Exit in the side menu, until the guest's bottom bar shows and no popup is left.
 		private static void LogOut(TestProgram p)
 		{
@@ -300,8 +289,7 @@ namespace PrivoTia.Tests
 		private static void Tick(TestProgram p, string label)
 		{
 			Rect r = p.WaitFor(label).Rect;
-			StandIn.Click(new Vector2(r.x - 27, r.y + 20));
-			p.Frames(3);
+			p.ClickAt(new Vector2(r.x - 27, r.y + 20));
 		}
 
 		// The code of the captcha for the program's session, from the X-Captcha-Code header of the server's picture:
@@ -310,17 +298,11 @@ namespace PrivoTia.Tests
 		{
 			Stopwatch shown = Stopwatch.StartNew();
 			p.WaitUntil(() => shown.ElapsedMilliseconds > 1000, "the program's picture");
-			using (HttpClient client = Client())
+			using (HttpClient client = TestProgram.Client())
 			{
 				string url = p.Server.BaseUrl + "/PlatformAjax/captcha/" + p.App.Model.Connection.SessionID + "/" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ".png";
 				return client.GetAsync(url).Result.Headers.GetValues("X-Captcha-Code").Single();
 			}
-		}
-
-		// A client of the server stand-in (its certificate is made at its start).
-		private static HttpClient Client()
-		{
-			return new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = (m, c, ch, e) => true });
 		}
 	}
 }

@@ -26,11 +26,11 @@ namespace PrivoTia.Tests
 			ChooseCard(p, "xxxx-xxxx-1111");
 			FillRightOf(p, p.WaitFor("CVV"), 1.37f, "123");
 			FillRightOf(p, p.WaitFor("Deposit amount"), 1.37f, "20");
-			ClickAt(p, Nth(p, "Deposit", 0).Rect.center);
+			p.ClickAt(Nth(p, "Deposit", 0).Rect.center);
 			p.WaitFor("The amount is below the minimum");
 
 			FillRightOf(p, p.WaitFor("Deposit amount"), 1.37f, "100");
-			ClickAt(p, Nth(p, "Deposit", 0).Rect.center);
+			p.ClickAt(Nth(p, "Deposit", 0).Rect.center);
 			p.WaitFor("Your deposit was approved");
 			p.WaitFor("$10,100.00");
 		});
@@ -43,24 +43,24 @@ namespace PrivoTia.Tests
 			LogIn(p);
 			p.Click("Deposit");
 			OpenCardForm(p);
-			ClickAt(p, IconLeftOf(p.WaitFor("Add a new credit card")));
+			p.ClickAt(IconLeftOf(p.WaitFor("Add a new credit card")));
 			Settled(p, "Card type");
 			ScrollTo(p, "Approve", -5f);
 			Settled(p, "Approve");
 
-			ClickAt(p, RightOf(p.WaitFor("Card type"), 1.83f));
+			p.ClickAt(RightOf(p.WaitFor("Card type"), 1.83f));
 			Choose(p, "Visa");
 			ScreenText number = p.WaitFor("Credit card number");
 			FillRightOf(p, number, 1.7f, "4111111111111112");
 			FillRightOf(p, Nth(p, "CVV", -1), 1.9f, "123");
 			ScreenText expiry = p.WaitFor("Expiration");
-			ClickAt(p, RightOf(expiry, 1.5f));
+			p.ClickAt(RightOf(expiry, 1.5f));
 			Choose(p, "February");
-			ClickAt(p, RightOf(expiry, 2.45f));
+			p.ClickAt(RightOf(expiry, 2.45f));
 			Choose(p, (DateTime.Now.Year + 3).ToString());
 			FillRightOf(p, p.WaitFor("First name"), 1.83f, "Ann");
 			FillRightOf(p, p.WaitFor("Last name"), 1.83f, "Lee");
-			ClickAt(p, RightOf(p.WaitFor("Country"), 1.83f));
+			p.ClickAt(RightOf(p.WaitFor("Country"), 1.83f));
 			Choose(p, "United Kingdom");
 			FillRightOf(p, p.WaitFor("City"), 1.83f, "London");
 			FillRightOf(p, p.WaitFor("Address"), 1.83f, "1 High Street");
@@ -90,13 +90,13 @@ namespace PrivoTia.Tests
 			p.Click("Deposit");
 			OpenCardForm(p);
 			ChooseCard(p, "xxxx-xxxx-1111");
-			ClickAt(p, IconLeftOf(p.WaitFor("Delete")));
+			p.ClickAt(IconLeftOf(p.WaitFor("Delete")));
 			p.WaitFor("The card was deleted");
 			Dismiss(p);
 
 			// the combo still reads the deleted card and lists only what matches its text: cleared, it lists all
 			ScreenText chosen = p.WaitFor("xxxx-xxxx-1111");
-			ClickAt(p, chosen.Rect.center);
+			p.ClickAt(chosen.Rect.center);
 			p.Type(new string('\b', chosen.Text.Length));
 			Assert.False(StandIn.RunUntil(() => p.Shows("xxxx-xxxx-1111"), 2f), "the deleted card is still listed");
 		});
@@ -164,7 +164,7 @@ namespace PrivoTia.Tests
 			Assert.True(Row("T26"));
 
 			ScreenText type = Nth(p, "Type", 0);
-			ClickAt(p, type.Rect.center);
+			p.ClickAt(type.Rect.center);
 			Choose(p, "Withdrawal", t => t.Rect.x > type.Rect.x);
 			p.WaitUntil(() => Row("T4") && !Row("T3") && !Row("T1"), "only withdrawals");
 
@@ -196,40 +196,29 @@ namespace PrivoTia.Tests
 			using (HttpClient web = new HttpClient())
 			{
 				string api = "http://127.0.0.1:" + p.Server.HttpPort + "/PlatformAjax/";
-				Post(web, api + "login", "email", "demo@privotia.local", "password", "demo1234");
-				Post(web, api + "action/DepositeCreditCard", "fundId", "12", "CVV2/PIN", "123", "amount", "500");
+				Assert.Contains("\"status\":\"true\"", TestProgram.Post(web, api + "login", "email", "demo@privotia.local", "password", "demo1234"));
+				Assert.Contains("\"status\":\"true\"", TestProgram.Post(web, api + "action/DepositeCreditCard", "fundId", "12", "CVV2/PIN", "123", "amount", "500"));
 			}
 			p.WaitFor("$10,500.00");
 
 			Vector2 onOff = RightOf(p.WaitFor("Balance"), 3f);
-			ClickAt(p, onOff);
+			p.ClickAt(onOff);
 			p.WaitUntil(() => !p.Shows("$10,500.00"), "the balance to hide");
-			ClickAt(p, onOff);
+			p.ClickAt(onOff);
 			p.WaitFor("$10,500.00");
 		});
 
 		private static void LogIn(TestProgram p)
 		{
-			p.LogIn("demo@privotia.local", "demo1234");
+			p.LogInAsDemo();
 			p.WaitFor("$10,000.00");
-			p.WaitUntil(() => !p.Shows("Save password"), "the login dialog to close");
 		}
 
 		// The text (as Nth, of those that match where) once it has stayed in place for half a second: lists open
 		// animated and pop up fading in (0.3 s), taking no clicks until then.
 		private static Rect Settled(TestProgram p, string text, Func<ScreenText, bool> where = null, int n = 0)
 		{
-			Rect last = default(Rect);
-			System.Diagnostics.Stopwatch still = new System.Diagnostics.Stopwatch();
-			p.WaitUntil(() =>
-			{
-				List<ScreenText> all = StandIn.ScreenText.Where(t => t.Text == text && (where == null || where(t))).OrderBy(t => t.Rect.y).ThenBy(t => t.Rect.x).ToList();
-				Rect now = all.Count == 0 ? default(Rect) : all[n < 0 ? all.Count + n : n].Rect;
-				if (all.Count == 0 || !now.Equals(last)) still.Restart();
-				last = now;
-				return all.Count > 0 && still.Elapsed.TotalSeconds >= 0.5;
-			}, "\"" + text + "\" to settle");
-			return last;
+			return p.Steady(() => NthOrNull(text, n, where), "\"" + text + "\"", 0.5f).Rect;
 		}
 
 		// Clicks an item of a list that pops up, then waits for the list to close (a calendar stays open). In a
@@ -237,7 +226,7 @@ namespace PrivoTia.Tests
 		private static void Choose(TestProgram p, string text, Func<ScreenText, bool> where = null, int n = 0, bool closes = true)
 		{
 			Rect item = Settled(p, text, where, n);
-			ClickAt(p, item.center);
+			p.ClickAt(item.center);
 			if (closes)
 			{
 				p.WaitUntil(() => !StandIn.ScreenText.Any(t => t.Text == text && t.Rect.Equals(item)), "\"" + text + "\" to close");
@@ -248,14 +237,6 @@ namespace PrivoTia.Tests
 		private static void Dismiss(TestProgram p)
 		{
 			Choose(p, "OK");
-		}
-
-		private static void Post(HttpClient web, string url, params string[] form)
-		{
-			Dictionary<string, string> fields = new Dictionary<string, string>();
-			for (int i = 0; i + 1 < form.Length; i += 2) fields[form[i]] = form[i + 1];
-			string answer = web.PostAsync(url, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
-			Assert.Contains("\"status\":\"true\"", answer);
 		}
 
 		private static List<string> OpenedUrls()
@@ -273,7 +254,7 @@ namespace PrivoTia.Tests
 		// Opens the card combo: right of the (first) CVV caption, one row up.
 		private static void OpenCardList(TestProgram p)
 		{
-			ClickAt(p, RightOf(Nth(p, "CVV", 0), 1.87f, -70f));
+			p.ClickAt(RightOf(Nth(p, "CVV", 0), 1.87f, -70f));
 		}
 
 		private static void ChooseCard(TestProgram p, string card)
@@ -292,8 +273,14 @@ namespace PrivoTia.Tests
 		private static ScreenText Nth(TestProgram p, string text, int n)
 		{
 			p.WaitFor(text);
-			List<ScreenText> all = StandIn.ScreenText.Where(t => t.Text == text).OrderBy(t => t.Rect.y).ThenBy(t => t.Rect.x).ToList();
-			return all[n < 0 ? all.Count + n : n];
+			return NthOrNull(text, n);
+		}
+
+		// The same of the texts that are also where; null while none shows.
+		private static ScreenText NthOrNull(string text, int n, Func<ScreenText, bool> where = null)
+		{
+			List<ScreenText> all = StandIn.ScreenText.Where(t => t.Text == text && (where == null || where(t))).OrderBy(t => t.Rect.y).ThenBy(t => t.Rect.x).ToList();
+			return all.Count == 0 ? null : all[n < 0 ? all.Count + n : n];
 		}
 
 		// The forms' fields show nothing until typed into: they are found from their captions, `widths` caption widths
@@ -311,14 +298,8 @@ namespace PrivoTia.Tests
 
 		private static void FillRightOf(TestProgram p, ScreenText caption, float widths, string value)
 		{
-			ClickAt(p, RightOf(caption, widths));
+			p.ClickAt(RightOf(caption, widths));
 			p.Type(new string('\b', 20) + value);
-		}
-
-		private static void ClickAt(TestProgram p, Vector2 at)
-		{
-			StandIn.Click(at);
-			p.Frames(3);
 		}
 
 		// Scrolls the list under the mouse (delta < 0: down) until text shows.

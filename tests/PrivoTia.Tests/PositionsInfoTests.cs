@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net.Http;
-using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -18,7 +17,7 @@ namespace PrivoTia.Tests
 		public void OpenPositionShowsByGameWithEstimatedProfitAndOpensItsChart() => TestProgram.Run(p =>
 		{
 			p.WaitFor("Today's traders' choice");
-			LogIn(p);
+			p.LogInAsDemo();
 			Click(p, "Call", r => r.x < 1500);
 			Approve(p);
 			ScreenText id = p.WaitFor("5001");
@@ -56,7 +55,7 @@ namespace PrivoTia.Tests
 		public void ExpiredPositionsFilterByDateAndAssetAndPageOnScrolling() => TestProgram.Run(p =>
 		{
 			p.WaitFor("Today's traders' choice");
-			LogIn(p);
+			p.LogInAsDemo();
 			long end = Math.Max(TakeCalls(p, 2, 1), TakeCalls(p, 1, 20));
 			p.WaitUntil(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() > end + 1, "the positions to expire");
 
@@ -87,7 +86,7 @@ namespace PrivoTia.Tests
 		public void ExpiryRatesFilterByAssetAndDate() => TestProgram.Run(p =>
 		{
 			p.WaitFor("Today's traders' choice");
-			LogIn(p);
+			p.LogInAsDemo();
 			p.WaitUntil(() =>
 			{
 				Click(p, "Expiry rates", r => r.y > 600);
@@ -108,7 +107,7 @@ namespace PrivoTia.Tests
 		public void AssetIndexListsCategoriesAndDescribesAnAsset() => TestProgram.Run(p =>
 		{
 			p.WaitFor("Today's traders' choice");
-			LogIn(p);
+			p.LogInAsDemo();
 			Click(p, "Asset index", r => r.x < 170);
 			p.WaitUntil(() => Find(p, "EUR/USD", r => r.x > 400) != null, "the currencies");
 			Click(p, "Commodities", r => r.x < 400);
@@ -123,20 +122,18 @@ namespace PrivoTia.Tests
 		public void FaqSearchKeepsMatchingQuestions() => TestProgram.Run(p =>
 		{
 			p.WaitFor("Today's traders' choice");
-			LogIn(p);
+			p.LogInAsDemo();
 			Click(p, "Asset index", r => r.x < 170);
 			ScreenText caption = p.WaitFor("Frequently asked questions");
 			Vector2 search = new Vector2(caption.Rect.center.x, caption.Rect.yMax + 25);
-			StandIn.Click(search);
-			p.Frames(3);
+			p.ClickAt(search);
 			p.Type("rollover");
 			p.Click("Frequently asked questions");
 			p.WaitUntil(() => p.Shows("What is a rollover?") && !p.Shows("What is a binary option?") && Find(p, "Trading", r => true) == null, "only the rollover question");
 			p.Click("What is a rollover?");
 			p.WaitFor("Moving a losing position to a later expiry");
 
-			StandIn.Click(search);
-			p.Frames(3);
+			p.ClickAt(search);
 			p.Type(new string('\b', "rollover".Length) + "zzz");
 			p.WaitFor("zzz");
 			p.WaitUntil(() => !p.Shows("What is a rollover?") && !p.Shows("Moving a losing position"), "no question for zzz");
@@ -160,7 +157,7 @@ namespace PrivoTia.Tests
 		public void TradersChoiceAndMarketDirectionsFollowTheChosenAsset() => TestProgram.Run(p =>
 		{
 			p.WaitFor("Today's traders' choice");
-			LogIn(p);
+			p.LogInAsDemo();
 			p.WaitFor(DateTime.UtcNow.ToString("MMM yyyy", System.Globalization.CultureInfo.InvariantCulture));
 			Assert.True(p.Shows("Market directions"));
 			Click(p, "Long term", r => r.y < 100);
@@ -186,17 +183,9 @@ namespace PrivoTia.Tests
 			Assert.InRange(late - Math.Round(late / 86400) * 86400, -3, 3);
 			p.WaitUntil(() => Clock(p) != time, "the clock to move from " + time);
 
-			LogIn(p);
+			p.LogInAsDemo();
 			Assert.False(p.Shows("Guest"));
 		});
-
-		// Logs in as the demo user and waits for the login dialog to have gone (it takes the clicks where it is until then).
-		private static void LogIn(TestProgram p)
-		{
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
-			p.WaitUntil(() => !p.Shows("Save password"), "the login dialog to close");
-		}
 
 		// Approves the confirmation, then keeps the position (Approve again while it could still be canceled), clicking
 		// until the dialog has gone (it takes no clicks while it pops up).
@@ -242,8 +231,7 @@ namespace PrivoTia.Tests
 		{
 			p.WaitUntil(() => Find(p, text, where) != null, "\"" + text + "\"");
 			Rect rect = Find(p, text, where).Rect;
-			StandIn.Click(new Vector2(rect.center.x, y ?? rect.center.y));
-			p.Frames(3);
+			p.ClickAt(new Vector2(rect.center.x, y ?? rect.center.y));
 		}
 
 		// What a row (the line of rowText) shows under the column caption.
@@ -277,9 +265,9 @@ namespace PrivoTia.Tests
 		// (through the server's API); returns when they expire (unix seconds).
 		private static long TakeCalls(TestProgram p, int assetId, int count)
 		{
-			using HttpClient http = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = (m, c, ch, e) => true });
+			using HttpClient http = TestProgram.Client();
 			http.BaseAddress = new Uri(p.Server.BaseUrl);
-			Post(http, "/PlatformAjax/login", "email=demo%40privotia.local&password=demo1234");
+			TestProgram.Post(http, "/PlatformAjax/login", "email", "demo@privotia.local", "password", "demo1234");
 			using JsonDocument data = JsonDocument.Parse(http.GetStringAsync("/PlatformAjax/getJsonFile/PlatformData.json").Result);
 			JsonElement option = data.RootElement.GetProperty("data").GetProperty("binaryOptions").EnumerateArray()
 				.Where(o => o.GetProperty("optionType").GetString() == "1" && o.GetProperty("assetId").GetString() == assetId.ToString()
@@ -287,16 +275,10 @@ namespace PrivoTia.Tests
 				.OrderBy(o => long.Parse(o.GetProperty("endDateTimestamp").GetString())).First();
 			for (int i = 0; i < count; i++)
 			{
-				string answer = Post(http, "/PlatformAjax/action/BinaryTakePosition", "optionId=" + option.GetProperty("id").GetString() + "&position=call&amount=25");
+				string answer = TestProgram.Post(http, "/PlatformAjax/action/BinaryTakePosition", "optionId", option.GetProperty("id").GetString(), "position", "call", "amount", "25");
 				Assert.Contains("positionId", answer);
 			}
 			return long.Parse(option.GetProperty("endDateTimestamp").GetString());
-		}
-
-		private static string Post(HttpClient http, string path, string form)
-		{
-			using StringContent content = new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded");
-			return http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
 		}
 	}
 }

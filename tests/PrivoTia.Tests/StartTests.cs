@@ -17,8 +17,7 @@ namespace PrivoTia.Tests
 			p.LogIn("demo@privotia.local", "wrong1234");
 			p.WaitFor("Wrong email or password");
 
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
+			p.LogInAsDemo();
 			p.Click("EUR/USD");
 			Assert.True(p.Shows("GBP/USD"));
 			p.WaitUntil(() => Regex.IsMatch(Rate(p), @"^\d+\.\d+$"), "a rate under Call");

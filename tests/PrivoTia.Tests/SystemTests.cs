@@ -24,8 +24,7 @@ namespace PrivoTia.Tests
 
 			p.Server.Restart();
 			p.Click("Reload");
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
+			p.LogInAsDemo();
 			Assert.False(p.Shows("Network error"));
 		}, "--download-setting", "AssetRetryTime=1", "--binary-length", "10");
 
@@ -52,8 +51,7 @@ namespace PrivoTia.Tests
 				p.Click("Close");
 				p.WaitUntil(() => !p.Shows("A new version"), "the prompt to close");
 				p.WaitFor("Save password");
-				p.LogIn("demo@privotia.local", "demo1234");
-				p.WaitFor("Demo Trader");
+				p.LogInAsDemo();
 			}, "--download-setting", "DialogVersion=1.0.0");
 		}
 
@@ -86,14 +84,12 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void ADroppedSessionIsReportedAndTheUserLogsInAgain() => TestProgram.Run(p =>
 		{
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
+			p.LogInAsDemo();
 			p.WaitFor("Your session has ended. Please log in again.", 20);
 			Assert.True(p.Shows("Guest"));
 			p.Click("OK");
 			p.WaitUntil(() => !p.Shows("Your session has ended"), "the notice to close");
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
+			p.LogInAsDemo();
 		}, "--session-timeout", "3");
 
 		// S7: the general notice opens where the code opens one (here: staying online after the server dropped the session)
@@ -101,8 +97,7 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void ANoticeOpensWithItsCaptionAndClosesWithItsX() => TestProgram.Run(p =>
 		{
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
+			p.LogInAsDemo();
 			p.WaitUntil(() => p.Server.Output.Any(l => l.StartsWith("session of customer 100 dropped")), "the server to drop the session");
 			StandIn.TimeOffset += 601;
 			p.Click("OK");
@@ -118,8 +113,7 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void ChoosingSpanishFromTheFlagsChangesTheScreensText() => TestProgram.Run(p =>
 		{
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
+			p.LogInAsDemo();
 			ChooseLanguage(p, 0);
 			p.Frames(10);
 			Assert.True(p.Shows("Binary option"));
@@ -160,8 +154,7 @@ namespace PrivoTia.Tests
 		private static void ClickLast(TestProgram p, string text)
 		{
 			p.WaitFor(text);
-			StandIn.Click(StandIn.ScreenText.Last(t => t.Text == text).Rect.center);
-			p.Frames(3);
+			p.ClickAt(StandIn.ScreenText.Last(t => t.Text == text).Rect.center);
 		}
 
 		// Clicks the flag, then the index-th flag of the list it drops down (the flags show no text: their places are read

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
@@ -116,7 +118,12 @@ namespace PrivoTia.Tests
 		// Clicks the middle of the text (waiting for it to show), then lets the click take effect.
 		public void Click(string text)
 		{
-			StandIn.Click(WaitFor(text).Rect.center);
+			ClickAt(WaitFor(text).Rect.center);
+		}
+
+		public void ClickAt(Vector2 at)
+		{
+			StandIn.Click(at);
 			Frames(3);
 		}
 
@@ -143,8 +150,7 @@ namespace PrivoTia.Tests
 		// Clicks into the field that shows shown (its content or its placeholder), deletes what it shows, types value.
 		public void Fill(ScreenText shown, string value)
 		{
-			StandIn.Click(shown.Rect.center);
-			Frames(3);
+			ClickAt(shown.Rect.center);
 			Type(new string('\b', shown.Text.Length) + value);
 		}
 
@@ -164,6 +170,67 @@ namespace PrivoTia.Tests
 			Fill(Shows("Email") ? "Email" : email, email);
 			Fill(StandIn.ScreenText.FirstOrDefault(t => t.Text.Length > 0 && t.Text.All(c => c == '*')) ?? WaitFor("Password"), password);
 			Key(KeyCode.Return);
+		}
+
+		// Logs in, then waits for the customer's name and for the login dialog to have gone (while it fades out it still
+		// takes the clicks over its area).
+		public void LogInAs(string email, string password, string name)
+		{
+			LogIn(email, password);
+			WaitFor(name);
+			WaitUntil(() => !Shows("Save password"), "the login dialog to close");
+		}
+
+		public void LogInAsDemo()
+		{
+			LogInAs("demo@privotia.local", "demo1234", "Demo Trader");
+		}
+
+		// The text find gives once it has been drawn at the same place three frames running and for seconds (a popping
+		// dialog scales it, a list opens animated or fades in, taking no clicks until then).
+		public ScreenText Steady(Func<ScreenText> find, string what, float seconds = 0f)
+		{
+			ScreenText found = null;
+			int same = 0;
+			Stopwatch still = new Stopwatch();
+			WaitUntil(() =>
+			{
+				ScreenText t = find();
+				bool moved = t == null || found == null || !t.Rect.Equals(found.Rect);
+				same = moved ? 0 : same + 1;
+				if (moved) still.Restart();
+				found = t;
+				return t != null && same >= 3 && still.Elapsed.TotalSeconds >= seconds;
+			}, what + " to stay in place");
+			return found;
+		}
+
+		public ScreenText Steady(string text)
+		{
+			return Steady(() => StandIn.ScreenText.FirstOrDefault(t => t.Text == text), "\"" + text + "\"");
+		}
+
+		// The money shown right of "Balance" in the bottom bar, or null.
+		public string Balance()
+		{
+			ScreenText label = Find("Balance");
+			ScreenText value = label == null ? null : StandIn.ScreenText.Where(t => t.Rect.y == label.Rect.y && t.Rect.x > label.Rect.x && t.Text.StartsWith("$"))
+				.OrderBy(t => t.Rect.x).FirstOrDefault();
+			return value == null ? null : value.Text;
+		}
+
+		// A client of the server stand-in, as another device or a browser (it takes the certificate the server made at its start).
+		public static HttpClient Client()
+		{
+			return new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = (m, c, ch, e) => true });
+		}
+
+		// Posts a form (name, value, name, value, …) and returns the answer.
+		public static string Post(HttpClient http, string url, params string[] form)
+		{
+			Dictionary<string, string> fields = new Dictionary<string, string>();
+			for (int i = 0; i + 1 < form.Length; i += 2) fields[form[i]] = form[i + 1];
+			return http.PostAsync(url, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
 		}
 
 		public void Dispose()

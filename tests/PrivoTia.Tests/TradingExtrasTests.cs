@@ -24,12 +24,11 @@ namespace PrivoTia.Tests
 			for (int i = 0; i < 5; i++)
 			{
 				// the "+" icon right of the amount; the amounts offered are 25, 50, 100, 250
-				StandIn.Click(new Vector2(amount.Rect.xMax + 26, amount.Rect.center.y));
-				p.Frames(3);
+				p.ClickAt(new Vector2(amount.Rect.xMax + 26, amount.Rect.center.y));
 			}
 			p.WaitFor("$250");
 			ScreenText sixty = p.WaitFor("60");
-			ClickAt(p, StandIn.ScreenText.First(t => t.Text == "5" && t.Rect.y == sixty.Rect.y));
+			p.ClickAt(StandIn.ScreenText.First(t => t.Text == "5" && t.Rect.y == sixty.Rect.y).Rect.center);
 
 			p.Click("Call");
 			p.Click("Approve");
@@ -97,12 +96,11 @@ namespace PrivoTia.Tests
 			ChooseExpiry(p, 0);
 			// the advisor's icon (no text) lies under the payout box, at its left
 			ScreenText payout = p.WaitFor("Potential payout / Protected amount");
-			StandIn.Click(new Vector2(payout.Rect.x + 27, payout.Rect.y + 92));
-			p.Frames(3);
+			p.ClickAt(new Vector2(payout.Rect.x + 27, payout.Rect.y + 92));
 			p.Click("Moving average");
 			ScreenText advice = Await(p, () => StandIn.ScreenText.FirstOrDefault(t => (t.Text == "Call" || t.Text == "Put")
 				&& p.Find("Moving average") != null && t.Rect.y == p.Find("Moving average").Rect.y), "the advice");
-			ClickAt(p, advice);
+			p.ClickAt(advice.Rect.center);
 			ScreenText title = p.WaitFor("Confirmation");
 			Assert.Contains(StandIn.ScreenText, t => t.Text == advice.Text && t.Rect.y > title.Rect.y && t.Rect.y < p.Find("Approve").Rect.y);
 			p.Click("Approve");
@@ -122,7 +120,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("Reload price", 10f);
 			p.Click("Reload price");
 			string quote = p.WaitFor("Sell now for").Text;
-			ClickAt(p, StandIn.ScreenText.Last(t => t.Text == "Sell"));
+			p.ClickAt(StandIn.ScreenText.Last(t => t.Text == "Sell").Rect.center);
 			decimal price = decimal.Parse(quote.Substring("Sell now for ".Length), CultureInfo.InvariantCulture);
 			p.WaitUntil(() => Balance(p) == 9975m + price, "the balance to get " + price);
 			p.WaitUntil(() => !Rows(p).Any(), "the sold position to leave");
@@ -185,13 +183,11 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => GraphRate(p) != null && GraphRate(p) != label, "the graph's rate to move from " + label);
 
 			// the view icons (no text) follow the time frames: line, candles
-			StandIn.Click(new Vector2(thirty.Rect.x + 562, thirty.Rect.center.y));
-			p.Frames(3);
+			p.ClickAt(new Vector2(thirty.Rect.x + 562, thirty.Rect.center.y));
 			p.WaitUntil(() => StandIn.ScreenText.Any(t => t.Text == "D") && !StandIn.ScreenText.Any(t => t.Text == "30m"), "the candles' time frames");
 			p.Click("H");
 			p.WaitUntil(() => StandIn.ScreenText.Any(t => Regex.IsMatch(t.Text, @"^\d\d:\d\d\s+\d\d/\d\d$")), "a time axis by hours and days");
-			StandIn.Click(new Vector2(thirty.Rect.x + 514, thirty.Rect.center.y));
-			p.Frames(3);
+			p.ClickAt(new Vector2(thirty.Rect.x + 514, thirty.Rect.center.y));
 			p.WaitUntil(() => StandIn.ScreenText.Any(t => t.Text == "30m") && !StandIn.ScreenText.Any(t => t.Text == "D"), "the line's time frames");
 		});
 
@@ -202,18 +198,11 @@ namespace PrivoTia.Tests
 			return value;
 		}
 
-		private static void ClickAt(TestProgram p, ScreenText text)
-		{
-			StandIn.Click(text.Rect.center);
-			p.Frames(3);
-		}
-
 		private static void LogIn(TestProgram p)
 		{
 			p.WaitFor("Save password");
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitFor("Demo Trader");
-			p.WaitUntil(() => Balance(p) == 10000m && !p.Shows("Save password"), "the balance, the login closed");
+			p.LogInAsDemo();
+			p.WaitUntil(() => Balance(p) == 10000m, "the balance");
 		}
 
 		// The top menu's products, left to right: binary, long term, pairs, 60 seconds, forex.
@@ -221,8 +210,7 @@ namespace PrivoTia.Tests
 		{
 			p.WaitFor("Binary option");
 			float y = StandIn.ScreenText.Where(t => t.Text == "Binary option").Min(t => t.Rect.y);
-			StandIn.Click(StandIn.ScreenText.Where(t => t.Rect.y == y).OrderBy(t => t.Rect.x).ElementAt(index).Rect.center);
-			p.Frames(3);
+			p.ClickAt(StandIn.ScreenText.Where(t => t.Rect.y == y).OrderBy(t => t.Rect.x).ElementAt(index).Rect.center);
 		}
 
 		// Opens the expiry combo under "Expiry" and picks an expiry, counted from the latest.
@@ -231,11 +219,11 @@ namespace PrivoTia.Tests
 			ScreenText caption = p.WaitFor("Expiry");
 			ScreenText combo = Await(p, () => StandIn.ScreenText.FirstOrDefault(t => Regex.IsMatch(t.Text, @"^\d\d:\d\d$")
 				&& t.Rect.y >= caption.Rect.yMax - 1 && t.Rect.y < caption.Rect.yMax + 10), "the expiry");
-			ClickAt(p, combo);
+			p.ClickAt(combo.Rect.center);
 			ScreenText[] items = null;
 			p.WaitUntil(() => (items = StandIn.ScreenText.Where(t => Regex.IsMatch(t.Text, @"^\d\d:\d\d$") && t.Rect.x == caption.Rect.x && t.Rect.y > combo.Rect.y)
 				.OrderBy(t => t.Rect.y).ToArray()).Length > 1, "the expiries");
-			ClickAt(p, items[items.Length - 1 - fromLast]);
+			p.ClickAt(items[items.Length - 1 - fromLast].Rect.center);
 		}
 
 		private static void TakeBinary(TestProgram p, string direction)
@@ -247,13 +235,12 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("Approve"), "the confirmation to close");
 		}
 
-		// The money shown right of "Balance" in the bottom bar.
+		// The balance in the bottom bar, as a number (-1 while none shows).
 		private static decimal Balance(TestProgram p)
 		{
-			ScreenText label = p.Find("Balance");
-			ScreenText value = label == null ? null : StandIn.ScreenText.FirstOrDefault(t => t.Rect.y == label.Rect.y && t.Rect.x > label.Rect.x && t.Text.StartsWith("$"));
+			string shown = p.Balance();
 			decimal money;
-			return value != null && decimal.TryParse(value.Text.Substring(1), NumberStyles.Number, CultureInfo.InvariantCulture, out money) ? money : -1;
+			return shown != null && decimal.TryParse(shown.Substring(1), NumberStyles.Number, CultureInfo.InvariantCulture, out money) ? money : -1;
 		}
 
 		// The open positions: their ids, under the "positionId" caption.
@@ -284,8 +271,7 @@ namespace PrivoTia.Tests
 		// Clicks the row's button (an icon) in the column of the caption.
 		private static void ClickInRow(TestProgram p, ScreenText id, string caption)
 		{
-			StandIn.Click(new Vector2(Caption(p, caption).Rect.center.x, id.Rect.center.y));
-			p.Frames(3);
+			p.ClickAt(new Vector2(Caption(p, caption).Rect.center.x, id.Rect.center.y));
 		}
 
 		// The text right below a caption (a value in a grid).

@@ -70,8 +70,8 @@ namespace PrivoTia.Tests
 
 			Types(p, "All assets");
 			p.WaitUntil(() => Assets(p).Contains("GBP/USD"), "all assets listed");
-			Rect gbp = Steady(p, "GBP/USD").Rect;
-			ClickAt(p, gbp.x - 63, gbp.center.y);
+			Rect gbp = p.Steady("GBP/USD").Rect;
+			p.ClickAt(new Vector2(gbp.x - 63, gbp.center.y));
 			Types(p, "My assets");
 			p.WaitUntil(() => Assets(p) == "GBP/USD", "only the favourite listed");
 			p.WaitUntil(() => Shown(p) == "GBP/USD", "GBP/USD selected");
@@ -107,20 +107,20 @@ namespace PrivoTia.Tests
 		{
 			LogIn(p, "$10,000.00");
 			p.WaitUntil(() => Amount(p) == "$25", "the smallest amount");
-			p.Fill(Steady(p, () => TopRow(p, "Investment"), "the amount"), "5000");
+			p.Fill(p.Steady(() => TopRow(p, "Investment"), "the amount"), "5000");
 			p.Key(KeyCode.Return);
 			p.WaitUntil(() => Amount(p) == "$1000", "the largest amount");
 			p.WaitFor("$1,750.00 / $0.00");
 
-			p.Fill(Steady(p, () => TopRow(p, "Investment"), "the amount"), "10");
+			p.Fill(p.Steady(() => TopRow(p, "Investment"), "the amount"), "10");
 			p.Key(KeyCode.Return);
 			p.WaitUntil(() => Amount(p) == "$25", "the smallest amount");
 
 			Rect amount = TopRow(p, "Investment").Rect;
-			ClickAt(p, amount.xMax + 26, amount.center.y);
+			p.ClickAt(new Vector2(amount.xMax + 26, amount.center.y));
 			p.WaitUntil(() => Amount(p) == "$30", "$30 after +");
 			p.WaitFor("$52.50 / $0.00");
-			ClickAt(p, amount.x - 26, amount.center.y);
+			p.ClickAt(new Vector2(amount.x - 26, amount.center.y));
 			p.WaitUntil(() => Amount(p) == "$25", "$25 after -");
 		}, Open());
 
@@ -135,14 +135,14 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("Confirmation") && p.Shows("$43.75"));
 			Tap(p, "Approve");
 			p.WaitUntil(() => Row(p, "5001").Contains("EUR/USD") && Row(p, "5001").Contains("$25.00"), "the position among the open ones");
-			p.WaitUntil(() => Balance(p) == "$5.00", "the balance to drop to $5.00");
+			p.WaitUntil(() => p.Balance() == "$5.00", "the balance to drop to $5.00");
 
 			Press(p, "Put");
 			Tap(p, "Approve");
 			p.WaitFor("Not enough funds");
 			p.Frames(30);
 			Assert.Equal(string.Empty, Row(p, "5002"));
-			Assert.Equal("$5.00", Balance(p));
+			Assert.Equal("$5.00", p.Balance());
 		}, Open("--balance", "30"));
 
 		// T6: where the configuration skips the confirmation, Put takes the position at once; the amount chosen stays
@@ -151,18 +151,18 @@ namespace PrivoTia.Tests
 		public void TakesBinaryPutsStraightThroughWhereTheConfirmationIsOff() => TestProgram.Run(p =>
 		{
 			LogIn(p, "$10,000.00");
-			p.Fill(Steady(p, () => TopRow(p, "Investment"), "the amount"), "100");
+			p.Fill(p.Steady(() => TopRow(p, "Investment"), "the amount"), "100");
 			p.Key(KeyCode.Return);
 			p.WaitUntil(() => Amount(p) == "$100", "$100 chosen");
 			Press(p, "Put");
 			p.WaitUntil(() => Row(p, "5001").Contains("$100.00"), "the position among the open ones");
-			p.WaitUntil(() => Balance(p) == "$9,900.00", "the balance to drop by $100");
+			p.WaitUntil(() => p.Balance() == "$9,900.00", "the balance to drop by $100");
 
 			p.WaitUntil(() => !p.Shows("Confirmation"), "the dialog to close");
 			Assert.Equal("$100", Amount(p));
 			Press(p, "Put");
 			p.WaitUntil(() => Row(p, "5002").Contains("$100.00"), "the second position among the open ones");
-			p.WaitUntil(() => Balance(p) == "$9,800.00", "the balance to drop by $100 again");
+			p.WaitUntil(() => p.Balance() == "$9,800.00", "the balance to drop by $100 again");
 		}, Open("--mobile-setting", "tradeSettings.preconfirmationPopUp=0"));
 
 		// T7: Cancel during the countdown gives the position back; once the server's cancel window has passed the server
@@ -176,7 +176,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Row(p, "5001") != string.Empty, "the position among the open ones");
 			Tap(p, "Cancel");
 			p.WaitFor("Canceled");
-			p.WaitUntil(() => Row(p, "5001") == string.Empty && Balance(p) == "$10,000.00", "the position gone and the money back");
+			p.WaitUntil(() => Row(p, "5001") == string.Empty && p.Balance() == "$10,000.00", "the position gone and the money back");
 
 			Press(p, "Call");
 			Tap(p, "Approve");
@@ -185,7 +185,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("Confirmation"), "the dialog to close");
 			p.Frames(30);
 			Assert.Contains("EUR/USD", Row(p, "5002"));
-			Assert.Equal("$9,975.00", Balance(p));
+			Assert.Equal("$9,975.00", p.Balance());
 		}, Open("--mobile-setting", "tradeSettings.openPositionConfirmationScreenCountDown=10", "--cancel-window", "2"));
 
 		// T8: a long-term call (its expiry a date), the same way.
@@ -199,7 +199,7 @@ namespace PrivoTia.Tests
 			Press(p, "Call");
 			Tap(p, "Approve");
 			p.WaitUntil(() => Row(p, "5001").Contains("EUR/USD") && Row(p, "5001").Contains("$25.00"), "the position among the open ones");
-			p.WaitUntil(() => Balance(p) == "$9,975.00", "the balance to drop");
+			p.WaitUntil(() => p.Balance() == "$9,975.00", "the balance to drop");
 		}, Open());
 
 		// T9: a pairs put (on the second asset of the pair), the same way.
@@ -214,7 +214,7 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("$42.50"));
 			Tap(p, "Approve");
 			p.WaitUntil(() => Row(p, "5001").Contains("Gold / Oil") && Row(p, "5001").Contains("$25.00"), "the position among the open ones");
-			p.WaitUntil(() => Balance(p) == "$9,975.00", "the balance to drop");
+			p.WaitUntil(() => p.Balance() == "$9,975.00", "the balance to drop");
 		}, Open());
 
 		// Server options under which the nearest expiry of binary, long term and pairs stays open during a test.
@@ -223,58 +223,30 @@ namespace PrivoTia.Tests
 			return new[] { "--binary-length", "3600", "--no-position", "0" }.Concat(more).ToArray();
 		}
 
-		// Logs in and waits for the balance (the desk reselects its asset on login), for the login dialog to fade out
-		// (while it fades it still takes the clicks over its area) and for the nearest option; options end on the hour,
-		// so a test doesn't go on in the last 20 s of one.
+		// Logs in as the demo user and waits for the balance (the desk reselects its asset on login) and for the nearest
+		// option; options end on the hour, so a test doesn't go on in the last 20 s of one.
 		private static void LogIn(TestProgram p, string balance, string option = "75%")
 		{
-			p.LogIn("demo@privotia.local", "demo1234");
-			p.WaitUntil(() => Balance(p) == balance && !p.Shows("Save password"), "the balance " + balance);
+			p.LogInAsDemo();
+			p.WaitUntil(() => p.Balance() == balance, "the balance " + balance);
 			p.WaitFor(option);
 			p.WaitUntil(() => StandIn.ScreenText.Any(t => Regex.IsMatch(t.Text, @"^\d\d:(([0-4]\d|5[0-8]):\d\d|59:[0-3]\d)$")), "a clock not in the last 20 s of an hour");
 		}
 
-		// Waits until the text is drawn at the same place three frames running (a popping dialog scales it), then
-		// clicks its middle.
+		// Clicks the middle of the text once it stays in place (a popping dialog scales it).
 		private static void Tap(TestProgram p, string text)
 		{
-			Tap(p, () => StandIn.ScreenText.FirstOrDefault(t => t.Text == text), text);
+			p.ClickAt(p.Steady(text).Rect.center);
 		}
 
 		private static void Tap(TestProgram p, Func<ScreenText> find, string what)
 		{
-			StandIn.Click(Steady(p, find, what).Rect.center);
-			p.Frames(3);
-		}
-
-		private static ScreenText Steady(TestProgram p, string text)
-		{
-			return Steady(p, () => StandIn.ScreenText.FirstOrDefault(t => t.Text == text), text);
-		}
-
-		private static ScreenText Steady(TestProgram p, Func<ScreenText> find, string what)
-		{
-			Rect last = new Rect();
-			int same = 0;
-			p.WaitUntil(() =>
-			{
-				ScreenText t = find();
-				same = t != null && t.Rect.x == last.x && t.Rect.y == last.y && t.Rect.width == last.width && t.Rect.height == last.height ? same + 1 : 0;
-				last = t == null ? new Rect() : t.Rect;
-				return same >= 3;
-			}, what + " steady");
-			return find();
+			p.ClickAt(p.Steady(find, what).Rect.center);
 		}
 
 		private static bool Exact(string text)
 		{
 			return StandIn.ScreenText.Any(t => t.Text == text);
-		}
-
-		private static void ClickAt(TestProgram p, float x, float y)
-		{
-			StandIn.Click(new Vector2(x, y));
-			p.Frames(3);
 		}
 
 		// The top-menu item (the highest of the texts that read so).
@@ -322,7 +294,7 @@ namespace PrivoTia.Tests
 		private static void Types(TestProgram p, string type)
 		{
 			ScreenText shown = TypeField(p);
-			ClickAt(p, shown.Rect.xMax + 37, shown.Rect.center.y);
+			p.ClickAt(new Vector2(shown.Rect.xMax + 37, shown.Rect.center.y));
 			Tap(p, () => StandIn.ScreenText.LastOrDefault(t => t.Text == type && t.Rect.y > shown.Rect.yMax), type);
 			TypesClosed(p);
 		}
@@ -331,8 +303,8 @@ namespace PrivoTia.Tests
 		private static void Search(TestProgram p, string text)
 		{
 			ScreenText shown = TypeField(p);
-			ClickAt(p, shown.Rect.center.x, shown.Rect.center.y);
-			Steady(p, () => StandIn.ScreenText.LastOrDefault(t => t.Text == "My assets" && t.Rect.y > shown.Rect.yMax), "the types listed");
+			p.ClickAt(shown.Rect.center);
+			p.Steady(() => StandIn.ScreenText.LastOrDefault(t => t.Text == "My assets" && t.Rect.y > shown.Rect.yMax), "the types listed");
 			p.Type(new string('\b', shown.Text.Length) + text);
 			TypesClosed(p);
 		}
@@ -345,7 +317,7 @@ namespace PrivoTia.Tests
 		// The asset type combobox's text (or search), once steady.
 		private static ScreenText TypeField(TestProgram p)
 		{
-			return Steady(p, () => StandIn.ScreenText.FirstOrDefault(t => t.Rect.y > 100 && t.Rect.yMax < 190 && t.Rect.x > 180 && t.Rect.xMax < 480), "the asset type");
+			return p.Steady(() => StandIn.ScreenText.FirstOrDefault(t => t.Rect.y > 100 && t.Rect.yMax < 190 && t.Rect.x > 180 && t.Rect.xMax < 480), "the asset type");
 		}
 
 		// The expiries listed under the open expiry combobox, top to bottom.
@@ -368,13 +340,6 @@ namespace PrivoTia.Tests
 		{
 			ScreenText cell = StandIn.ScreenText.FirstOrDefault(t => t.Text == id);
 			return cell == null ? string.Empty : string.Join(" ", StandIn.ScreenText.Where(t => Math.Abs(t.Rect.y - cell.Rect.y) < 1).Select(t => t.Text));
-		}
-
-		private static string Balance(TestProgram p)
-		{
-			ScreenText label = p.Find("Balance");
-			ScreenText value = label == null ? null : StandIn.ScreenText.Where(t => t.Rect.y == label.Rect.y && t.Rect.x > label.Rect.x).OrderBy(t => t.Rect.x).FirstOrDefault();
-			return value == null ? null : value.Text;
 		}
 	}
 }
