@@ -243,10 +243,10 @@ namespace PrivoTia.Tests
 			return shown != null && decimal.TryParse(shown.Substring(1), NumberStyles.Number, CultureInfo.InvariantCulture, out money) ? money : -1;
 		}
 
-		// The open positions: their ids, under the "positionId" caption.
+		// The open positions: their ids, under the "Position ID" caption.
 		private static IEnumerable<ScreenText> Rows(TestProgram p)
 		{
-			ScreenText caption = p.Find("positionId");
+			ScreenText caption = p.Find("Position ID");
 			return caption == null ? Enumerable.Empty<ScreenText>()
 				: StandIn.ScreenText.Where(t => t.Rect.x == caption.Rect.x && t.Rect.y > caption.Rect.y && Regex.IsMatch(t.Text, @"^\d{4,}$")).ToList();
 		}
@@ -259,7 +259,7 @@ namespace PrivoTia.Tests
 		// A caption of the open positions' columns.
 		private static ScreenText Caption(TestProgram p, string name)
 		{
-			ScreenText ids = p.Find("positionId");
+			ScreenText ids = p.Find("Position ID");
 			return StandIn.ScreenText.First(t => t.Text == name && t.Rect.y == ids.Rect.y);
 		}
 
