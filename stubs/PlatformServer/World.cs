@@ -95,7 +95,6 @@ public class World
 	}
 
 	public Asset Asset(int id) => Assets.FirstOrDefault(a => a.Id == id);
-	public Asset RealAsset(int id) => Assets.FirstOrDefault(a => a.Id == id && a.PairCall == null);
 	public Option Option(long id) => Options.FirstOrDefault(o => o.Id == id) ?? Expired.LastOrDefault(o => o.Id == id);
 
 	public void Start()
@@ -310,7 +309,6 @@ public class World
 		return x >= 0 ? y : -y;
 	}
 
-	public long NewOptionlessId() => mNextOption++;
 	public long NewPositionId() => mNextPosition++;
 	public long NewCustomerId() => mNextCustomer++;
 	public long NewQuoteId() => mNextQuote++;

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static Event current { get { return sCurrent; } internal set { sCurrent = value; } }
 
 		public EventType type { get; set; }
-		public Vector2 mousePosition { get { return GUIUtility.ScreenToGUIPoint(mScreen); } }
+		public Vector2 mousePosition { get { return GUI.matrix.inverse.MultiplyPoint(mScreen) - GUI.Offset; } }
 		public int clickCount { get; internal set; }
 		public bool isKey { get { return type == EventType.KeyDown; } }
 		public KeyCode keyCode { get; internal set; }
@@ -135,12 +135,6 @@ namespace UnityEngine
 		public static Vector2 GUIToScreenPoint(Vector2 guiPoint)
 		{
 			return GUI.matrix.MultiplyPoint(guiPoint + GUI.Offset);
-		}
-
-		public static Vector2 ScreenToGUIPoint(Vector2 screenPoint)
-		{
-			Vector2 p = GUI.matrix.inverse.MultiplyPoint(screenPoint);
-			return p - GUI.Offset;
 		}
 
 		public static int GetControlID(FocusType focus, Rect position)

@@ -54,7 +54,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> mComponents = new List<Component>();
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) { this.name = name; }
 
 		public T AddComponent<T>() where T : Component

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine (Unity's engine is not available here): the player loop that sends Unity's messages
-// (Awake, Start, Update, OnGUI, OnApplicationQuit, OnApplicationPause) to components and steps coroutines.
+// (Awake, Start, Update, OnGUI, OnApplicationQuit) to components and steps coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -190,11 +190,6 @@ namespace UnityEngine
 			if (Ended) return;
 			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationQuit");
 			Ended = true;
-		}
-
-		internal static void Pause(bool paused)
-		{
-			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationPause", paused);
 		}
 	}
 }

@@ -51,8 +51,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static bool Shows(string text) { return Find(text) != null; }
-
 		// One frame: Start for new components, Update, coroutines, then OnGUI for the queued input, Layout and Repaint.
 		public static void RunFrame()
 		{
@@ -80,9 +78,6 @@ namespace UnityEngine
 
 		// OnApplicationQuit on all components; then the loop ends (RunFrame does nothing until Reset).
 		public static void Quit() { PlayerLoop.Quit(); }
-
-		// OnApplicationPause(paused) on all components, as when the player loses or regains focus.
-		public static void Pause(bool paused) { PlayerLoop.Pause(paused); }
 
 		// Mouse input, in screen pixels with the origin at the top left (as ScreenText rects).
 		// Each call takes the frame(s) after the input already queued.

@@ -28,7 +28,7 @@ namespace PrivoTia.Tests
 
 			p.Click("Expired positions");
 			p.WaitFor("Save password");
-		});
+		}, "--no-position", "0");
 
 		// A1 with the account number as the login (a setting): the field takes only a number, and the number logs in.
 		[Fact]

@@ -18,6 +18,8 @@ namespace PrivoTia.Tests
 		{
 			p.WaitFor("Today's traders' choice");
 			p.LogInAsDemo();
+			// the option ends on the hour: not in its last minute
+			p.WaitUntil(() => Regex.IsMatch(Clock(p) ?? "", @":([0-4]\d|5[0-8]):\d\d$"), "a clock not in the last minute of an hour", 70f);
 			Click(p, "Call", r => r.x < 1500);
 			Approve(p);
 			ScreenText id = p.WaitFor("5001");
@@ -47,7 +49,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Find(p, "5001", r => r.y < 600) != null, "the position on the positions screen");
 			Click(p, "Pairs", r => r.y > 150 && r.y < 600);
 			p.WaitUntil(() => !p.Shows("5001"), "the binary position to leave the pairs list");
-		});
+		}, "--binary-length", "3600", "--no-position", "0");
 
 		// P3: 21 expired positions (one on GBP/USD, then 20 on EUR/USD) on the positions screen: a date with none shows
 		// none, the asset filter keeps GBP/USD's only, and scrolling to the end of the 20 newest brings the 21st.
@@ -170,7 +172,7 @@ namespace PrivoTia.Tests
 
 			Click(p, "Asset index", r => r.x < 170);
 			p.WaitUntil(() => !p.Shows("Market directions") && !p.Shows("Today's traders' choice"), "no asset, no trends");
-		}, "--binary-length", "10");
+		}, "--binary-length", "10", "--no-position", "0");
 
 		// P10: the bottom bar's clock runs on the platform's time (UTC here) and shows the user's name once logged in.
 		[Fact]

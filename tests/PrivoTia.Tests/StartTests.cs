@@ -26,7 +26,7 @@ namespace PrivoTia.Tests
 
 			p.Key(KeyCode.Escape);
 			Assert.True(StandIn.QuitRequested);
-		});
+		}, "--no-position", "0");
 
 		// The rate shown under the Call button (drawn in parts: big and small digits).
 		private static string Rate(TestProgram p)

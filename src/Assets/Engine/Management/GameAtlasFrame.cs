@@ -10,10 +10,6 @@ namespace AssemblyCSharp
 		public string Name;
 		public Rect Subset;
 
-		public GameAtlasFrame()
-		{
-		}
-
 		public GameAtlasFrame(string name, Rect subset)
 		{
 			Name = name;

@@ -209,14 +209,6 @@ namespace AssemblyCSharp
 			}
 		}
 
-		/// <summary>
-		/// Raises the take profit of an open position, or adds to its investment.
-		/// </summary>
-		public void UpdatePositionLimit(AppForexUpdatePositionLimitRequestData request, Action<AppForexUpdatePositionLimitRequestData> callback)
-		{
-			Connection.TakeAction(new ForexUpdatePositionLimitAction(request, callback, Connection));
-		}
-
 		public override string GetStreamerRequestString(AppGraphDataRequest request)
 		{
 			if (request.Data == null)

@@ -96,11 +96,5 @@ namespace AssemblyCSharp
             ForgotPasswordAction action = new ForgotPasswordAction(request, callback, MainModel.Connection);
             MainModel.Connection.TakeAction(action);
         }
-
-        public void ValidateCaptcha(ICaptchaValidateEnabled request, Action<ICaptchaValidateEnabled> callback)
-        {
-            ValidateCaptchaAction action = new ValidateCaptchaAction(request, callback, MainModel.Connection);
-            MainModel.Connection.TakeAction(action);
-        }
     }
 }

@@ -59,17 +59,6 @@ namespace AssemblyCSharp
 			mShown = true;
 		}
 
-		// shows the term in place of the notice and closes after the delay
-		public void MessageAndClose(string term, float delay)
-		{
-			HasFill = false;
-			mLayout.FillNotification(TypeIcon(), term);
-			mButtons.Visible = false;
-			Caption.CloseButton.Visible = false;
-			RequestLayout();
-			PopBack(delay);
-		}
-
 		// every way of closing (button, X, outside click, another notice taking its place) ends here
 		public override void AnimatePopBack(GUIComponentAnimation animation)
 		{
