@@ -48,6 +48,9 @@ namespace PrivoTia.Tests
 
 			p.WaitUntil(() => !Rows(p).Any(t => t.Text == id.Text), "the position to leave the open positions", 20f);
 			Assert.Contains(Balance(p), new[] { 9750m, 10000m, 10187.50m });
+			// the row leaves at its expiry; the server settles it within a second, and only then does the expired list have it
+			long settled = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 2;
+			p.WaitUntil(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() >= settled, "the server's next second");
 			p.Click("Expired positions");
 			p.WaitFor(id.Text);
 			p.WaitUntil(() => new[] { "Won", "Lost", "Tie" }.Any(r => StandIn.ScreenText.Any(t => t.Text == r)), "its result");

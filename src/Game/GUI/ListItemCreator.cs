@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LitJson;
 using UnityEngine;
 
@@ -151,82 +152,52 @@ namespace AssemblyCSharp
 
         public static List<GUIComponent> FromBinaryPosition(PrivotiaApplicationBase app, IEnumerable<AppPlatformPositionBase> positions, GUIScrollList parentList, Dictionary<string, float> positionTimeDic)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (AppPlatformPositionBase platformPosition in positions)
+            return Rows(positions.OfType<AppBinaryPlatformPosition>(), position =>
             {
-                AppBinaryPlatformPosition position = platformPosition as AppBinaryPlatformPosition;
-                if (position == null)
-                {
-                    continue;
-                }
                 GUIBinaryListItem item = new GUIBinaryListItem(app);
                 GUIBinaryCollapseListItem collapse = new GUIBinaryCollapseListItem(app);
                 item.ParentList = parentList;
                 item.CollapseItem = collapse;
                 item.FillFromPosition(position);
                 collapse.FillFromPosition(position);
-                items.Add(item);
-                items.Add(collapse);
-            }
-            return items;
+                return new GUIComponent[] { item, collapse };
+            });
         }
 
         public static List<GUIComponent> FromLongTermPosition(PrivotiaApplicationBase app, IEnumerable<AppPlatformPositionBase> positions, GUIScrollList parentList, Dictionary<string, float> positionTimeDic)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (AppPlatformPositionBase platformPosition in positions)
+            return Rows(positions.OfType<AppBinaryPlatformPosition>(), position =>
             {
-                AppBinaryPlatformPosition position = platformPosition as AppBinaryPlatformPosition;
-                if (position == null)
-                {
-                    continue;
-                }
                 GUILongTermListItem item = new GUILongTermListItem(app);
                 item.ParentList = parentList;
                 item.FillFromPosition(position);
-                items.Add(item);
-            }
-            return items;
+                return new GUIComponent[] { item };
+            });
         }
 
         public static List<GUIComponent> FromPairsPosition(PrivotiaApplicationBase app, IEnumerable<AppPlatformPositionBase> positions, GUIScrollList parentList, Dictionary<string, float> positionTimeDic)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (AppPlatformPositionBase platformPosition in positions)
+            return Rows(positions.OfType<AppBinaryPlatformPosition>(), position =>
             {
-                AppBinaryPlatformPosition position = platformPosition as AppBinaryPlatformPosition;
-                if (position == null)
-                {
-                    continue;
-                }
                 GUIPairsListItem item = new GUIPairsListItem(app);
                 GUIPairsCollapseListItem collapse = new GUIPairsCollapseListItem(app);
                 item.ParentList = parentList;
                 item.CollapseItem = collapse;
                 item.FillFromPosition(position);
                 collapse.FillFromPosition(position);
-                items.Add(item);
-                items.Add(collapse);
-            }
-            return items;
+                return new GUIComponent[] { item, collapse };
+            });
         }
 
         public static List<GUIComponent> From60SecPosition(PrivotiaApplicationBase app, IEnumerable<AppPlatformPositionBase> positions, GUIScrollList parentList, Dictionary<string, float> positionTimeDic)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (AppPlatformPositionBase platformPosition in positions)
+            return Rows(positions.OfType<App60SecPlatformPosition>(), position =>
             {
-                App60SecPlatformPosition position = platformPosition as App60SecPlatformPosition;
-                if (position == null)
-                {
-                    continue;
-                }
                 GUISixtySecListItem item = new GUISixtySecListItem(app);
                 item.ParentList = parentList;
                 item.FillFromPosition(position);
-                items.Add(item);
-            }
-            return items;
+                return new GUIComponent[] { item };
+            });
         }
 
         #endregion
@@ -235,44 +206,30 @@ namespace AssemblyCSharp
 
         public static List<GUIComponent> FromExpiredBinaryPositions(PrivotiaApplicationBase app, IEnumerable<AppExpiredBinaryPosition> positions, GUIScrollList parentList)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (AppExpiredBinaryPosition position in positions)
+            return Rows(positions.Where(e => e != null && e.IsValid()), position =>
             {
-                if (position == null || !position.IsValid())
-                {
-                    continue;
-                }
                 GUIExpiredPositionListItem item = new GUIExpiredPositionListItem(app);
                 GUIExpiredCollapseItem collapse = new GUIExpiredCollapseItem(app);
                 item.ParentList = parentList;
                 item.CollapseItem = collapse;
                 item.FillFromExpiredPosition(position);
                 collapse.FillFromPosition(position);
-                items.Add(item);
-                items.Add(collapse);
-            }
-            return items;
+                return new GUIComponent[] { item, collapse };
+            });
         }
 
         public static List<GUIComponent> FromExpiredRates(PrivotiaApplicationBase app, IEnumerable<AppExpiredRatesInnerObject> rates, GUIScrollList parentList)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (AppExpiredRatesInnerObject rate in rates)
+            return Rows(rates.Where(e => e != null && e.IsValid()), rate =>
             {
-                if (rate == null || !rate.IsValid())
-                {
-                    continue;
-                }
                 GUIExpiredRateListItem item = new GUIExpiredRateListItem(app);
                 GUIExpiredRateCollapseItem collapse = new GUIExpiredRateCollapseItem(app);
                 item.ParentList = parentList;
                 item.CollapseItem = collapse;
                 item.FillFromExpiredRate(rate);
                 collapse.FillFromRate(rate);
-                items.Add(item);
-                items.Add(collapse);
-            }
-            return items;
+                return new GUIComponent[] { item, collapse };
+            });
         }
 
         #endregion
@@ -282,21 +239,14 @@ namespace AssemblyCSharp
         // A row per transaction, and its receipt (asked for when the row is opened) under it.
         public static List<GUIComponent> FromBankingHistory(PrivotiaApplicationBase app, BankingHistoryItem[] history)
         {
-            List<GUIComponent> items = new List<GUIComponent>();
-            foreach (BankingHistoryItem entry in history)
+            return Rows(history.Where(e => e != null && e.IsValid()), entry =>
             {
-                if (entry == null || !entry.IsValid())
-                {
-                    continue;
-                }
                 GUIBankingHistoryListItem item = new GUIBankingHistoryListItem(app);
                 GUIBankingHistoryCollapseItem collapse = new GUIBankingHistoryCollapseItem(app);
                 item.CollapseItem = collapse;
                 item.FillFromBankingHistoryItem(entry);
-                items.Add(item);
-                items.Add(collapse);
-            }
-            return items;
+                return new GUIComponent[] { item, collapse };
+            });
         }
 
         #endregion
@@ -350,5 +300,16 @@ namespace AssemblyCSharp
         }
 
         #endregion
+
+        // The rows of each entry: a row, and its collapse item under it where it has one.
+        private static List<GUIComponent> Rows<T>(IEnumerable<T> entries, Func<T, GUIComponent[]> rows)
+        {
+            List<GUIComponent> items = new List<GUIComponent>();
+            foreach (T entry in entries)
+            {
+                items.AddRange(rows(entry));
+            }
+            return items;
+        }
     }
 }
