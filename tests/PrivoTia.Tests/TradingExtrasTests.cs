@@ -145,8 +145,16 @@ namespace PrivoTia.Tests
 			ClickInRow(p, winning, "Rollover");
 			p.Frames(10);
 			Assert.False(p.Shows("New expiry"));
-			ClickInRow(p, losing, "Rollover");
-			p.WaitFor("New expiry");
+			// the rate moves: a row near its strike may change sides before the click, so the losing one is clicked again
+			p.WaitUntil(() =>
+			{
+				losing = Rows(p).FirstOrDefault(r => Row(p, r).Any(t => t.Text == "$0.00"));
+				if (losing != null)
+				{
+					ClickInRow(p, losing, "Rollover");
+				}
+				return StandIn.RunUntil(() => p.Shows("New expiry"), 1f);
+			}, "the losing position's rollover");
 			p.WaitFor("$30.00");
 			p.Click("Approve");
 			p.WaitUntil(() => Balance(p) == 9945m, "the balance to pay the 20%");
