@@ -168,6 +168,11 @@ namespace PrivoTia.Tests
 			p.Click("Update");
 			p.WaitUntil(() => !p.Shows("Update"), "the form to lock");
 			Assert.True(p.Shows("trader@privotia.local"));
+			// Update hides at once, before the answer; logging out before it comes would end the session under it
+			using (HttpClient client = TestProgram.Client())
+			{
+				p.WaitUntil(() => TestProgram.Post(client, p.Server.BaseUrl + "/PlatformAjax/login", "email", "trader@privotia.local", "password", "demo1234").Contains("loggedIn"), "the server to have the new email");
+			}
 
 			LogOut(p);
 			p.LogInAs("trader@privotia.local", "demo1234", "Demo Trader");
