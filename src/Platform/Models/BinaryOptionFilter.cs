@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace AssemblyCSharp
 {
@@ -7,17 +6,13 @@ namespace AssemblyCSharp
 	/// The options of one of the binary games: the platform sends binary, long term and pairs options in one list,
 	/// told apart by their optionType (1 binary, 2 long term, 3 pairs).
 	/// </summary>
-	public class BinaryOptionFilter : IOptionFilter
+	public class BinaryOptionFilter : OptionFilterBase<AppPlatformBinaryOption>
 	{
-		private IPlatformConnection mConnection;
 		private BinaryMode mMode;
-		private Dictionary<string, AppPlatformBinaryOption> mOptions = new Dictionary<string, AppPlatformBinaryOption>();
-		private List<AppPlatformBinaryOption> mSortedOptions = new List<AppPlatformBinaryOption>();
-		private AppPlatformAssetData[] mAssets = new AppPlatformAssetData[0];
 
 		public BinaryOptionFilter(IPlatformConnection connection, BinaryMode mode)
+			: base(connection)
 		{
-			mConnection = connection;
 			mMode = mode;
 		}
 
@@ -37,7 +32,7 @@ namespace AssemblyCSharp
 			}
 		}
 
-		private string GameName
+		protected override string GameName
 		{
 			get
 			{
@@ -53,41 +48,19 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public void FilterOptions(AppPlatformData data)
+		protected override AppPlatformBinaryOption[] Options(AppPlatformInnerData data)
 		{
-			mOptions.Clear();
-			mSortedOptions.Clear();
-
-			if (data == null || data.data == null)
-			{
-				return;
-			}
-
-			mAssets = data.data.assets ?? new AppPlatformAssetData[0];
-
-			if (data.data.binaryOptions == null)
-			{
-				return;
-			}
-
 			int type = OptionType;
-			foreach (AppPlatformBinaryOption option in data.data.binaryOptions)
-			{
-				if (option == null || !option.IsValid() || option.optionType != type)
-				{
-					continue;
-				}
+			return data.binaryOptions == null ? null : Array.FindAll(data.binaryOptions, option => option != null && option.optionType == type);
+		}
 
-				option.GameId = GameName;
-				mOptions[option.GetId()] = option;
-				mSortedOptions.Add(option);
-			}
-
-			mSortedOptions.Sort((a, b) => a.endDateTimestamp.Value.CompareTo(b.endDateTimestamp.Value));
+		protected override long SortTime(AppPlatformBinaryOption option)
+		{
+			return option.endDateTimestamp.Value;
 		}
 
 		// open for new positions now: started, not ended, not suspended
-		private bool IsAvailable(AppPlatformBinaryOption option, DateTime now)
+		protected override bool IsAvailable(AppPlatformBinaryOption option, DateTime now)
 		{
 			if (option.suspended == true)
 			{
@@ -98,53 +71,14 @@ namespace AssemblyCSharp
 				&& now < GameCommon.UnixTimeStampToDateTime(option.endDateTimestamp.Value);
 		}
 
-		public AppPlatformOptionBase OptionById(string optionId)
+		protected override int? AssetId(AppPlatformBinaryOption option)
 		{
-			AppPlatformBinaryOption option;
-			if (optionId == null || !mOptions.TryGetValue(optionId, out option))
-			{
-				return null;
-			}
-
-			return option;
+			return option.assetId;
 		}
 
-		public IEnumerable<AppPlatformOptionBase> AllOptions()
+		protected override bool IsSuspended(AppPlatformAssetData asset)
 		{
-			return mSortedOptions.ToArray();
-		}
-
-		public IEnumerable<AppPlatformOptionBase> AllAvailableOptions()
-		{
-			DateTime now = mConnection.Time.UtcNow;
-			return mSortedOptions.FindAll(option => IsAvailable(option, now)).ToArray();
-		}
-
-		public IEnumerable<AppPlatformOptionBase> AssetAvailableOptions(int assetId)
-		{
-			DateTime now = mConnection.Time.UtcNow;
-			return mSortedOptions.FindAll(option => option.assetId == assetId && IsAvailable(option, now)).ToArray();
-		}
-
-		public IEnumerable<AppPlatformAssetData> TradableAssets()
-		{
-			DateTime now = mConnection.Time.UtcNow;
-			List<AppPlatformAssetData> assets = new List<AppPlatformAssetData>();
-
-			foreach (AppPlatformAssetData asset in mAssets)
-			{
-				if (asset == null || !asset.id.HasValue || asset.isTradeable == false || asset.regularSuspended == true)
-				{
-					continue;
-				}
-
-				if (mSortedOptions.Exists(option => option.assetId == asset.id.Value && IsAvailable(option, now)))
-				{
-					assets.Add(asset);
-				}
-			}
-
-			return assets;
+			return asset.regularSuspended == true;
 		}
 	}
 }

@@ -7,33 +7,20 @@ namespace AssemblyCSharp
 	/// The options of the 60 seconds game are its rules (one per asset and period); the platform's 60 seconds option
 	/// of a rule carries the rule id and stands for the rule in graphs and positions.
 	/// </summary>
-	public class SixtySecOptionFilter : IOptionFilter
+	public class SixtySecOptionFilter : OptionFilterBase<AppPlatfrom60SecRule>
 	{
-		private IPlatformConnection mConnection;
-		private Dictionary<string, AppPlatfrom60SecRule> mRules = new Dictionary<string, AppPlatfrom60SecRule>();
-		private List<AppPlatfrom60SecRule> mSortedRules = new List<AppPlatfrom60SecRule>();
 		private Dictionary<long, long> mRuleOptions = new Dictionary<long, long>();
-		private AppPlatformAssetData[] mAssets = new AppPlatformAssetData[0];
 
 		public SixtySecOptionFilter(IPlatformConnection connection)
+			: base(connection)
 		{
-			mConnection = connection;
 		}
 
-		public void FilterOptions(AppPlatformData data)
+		public override void FilterOptions(AppPlatformData data)
 		{
-			mRules.Clear();
-			mSortedRules.Clear();
 			mRuleOptions.Clear();
 
-			if (data == null || data.data == null)
-			{
-				return;
-			}
-
-			mAssets = data.data.assets ?? new AppPlatformAssetData[0];
-
-			if (data.data.sixtySecondsOptions != null)
+			if (data != null && data.data != null && data.data.sixtySecondsOptions != null)
 			{
 				foreach (AppPlatformBinaryOption option in data.data.sixtySecondsOptions)
 				{
@@ -44,24 +31,22 @@ namespace AssemblyCSharp
 				}
 			}
 
-			if (data.data.rulesSixtySeconds == null)
-			{
-				return;
-			}
+			base.FilterOptions(data);
+		}
 
-			foreach (AppPlatfrom60SecRule rule in data.data.rulesSixtySeconds)
-			{
-				if (rule == null || !rule.IsValid())
-				{
-					continue;
-				}
+		protected override AppPlatfrom60SecRule[] Options(AppPlatformInnerData data)
+		{
+			return data.rulesSixtySeconds;
+		}
 
-				rule.GameId = PlatformGameNames.SixtySeconds;
-				mRules[rule.GetId()] = rule;
-				mSortedRules.Add(rule);
-			}
+		protected override string GameName
+		{
+			get { return PlatformGameNames.SixtySeconds; }
+		}
 
-			mSortedRules.Sort((a, b) => a.startTimeTimestamp.Value.CompareTo(b.startTimeTimestamp.Value));
+		protected override long SortTime(AppPlatfrom60SecRule rule)
+		{
+			return rule.startTimeTimestamp.Value;
 		}
 
 		/// <summary>
@@ -79,60 +64,21 @@ namespace AssemblyCSharp
 		}
 
 		// a rule takes positions while it runs and the platform has its option open
-		private bool IsAvailable(AppPlatfrom60SecRule rule, DateTime now)
+		protected override bool IsAvailable(AppPlatfrom60SecRule rule, DateTime now)
 		{
 			return mRuleOptions.ContainsKey(rule.id.Value)
 				&& GameCommon.UnixTimeStampToDateTime(rule.startTimeTimestamp.Value) <= now
 				&& now < GameCommon.UnixTimeStampToDateTime(rule.endTimeTimestamp.Value);
 		}
 
-		public AppPlatformOptionBase OptionById(string optionId)
+		protected override int? AssetId(AppPlatfrom60SecRule rule)
 		{
-			AppPlatfrom60SecRule rule;
-			if (optionId == null || !mRules.TryGetValue(optionId, out rule))
-			{
-				return null;
-			}
-
-			return rule;
+			return rule.assetId;
 		}
 
-		public IEnumerable<AppPlatformOptionBase> AllOptions()
+		protected override bool IsSuspended(AppPlatformAssetData asset)
 		{
-			return mSortedRules.ToArray();
-		}
-
-		public IEnumerable<AppPlatformOptionBase> AllAvailableOptions()
-		{
-			DateTime now = mConnection.Time.UtcNow;
-			return mSortedRules.FindAll(rule => IsAvailable(rule, now)).ToArray();
-		}
-
-		public IEnumerable<AppPlatformOptionBase> AssetAvailableOptions(int assetId)
-		{
-			DateTime now = mConnection.Time.UtcNow;
-			return mSortedRules.FindAll(rule => rule.assetId == assetId && IsAvailable(rule, now)).ToArray();
-		}
-
-		public IEnumerable<AppPlatformAssetData> TradableAssets()
-		{
-			DateTime now = mConnection.Time.UtcNow;
-			List<AppPlatformAssetData> assets = new List<AppPlatformAssetData>();
-
-			foreach (AppPlatformAssetData asset in mAssets)
-			{
-				if (asset == null || !asset.id.HasValue || asset.isTradeable == false || asset.sixtySuspended == true)
-				{
-					continue;
-				}
-
-				if (mSortedRules.Exists(rule => rule.assetId == asset.id.Value && IsAvailable(rule, now)))
-				{
-					assets.Add(asset);
-				}
-			}
-
-			return assets;
+			return asset.sixtySuspended == true;
 		}
 	}
 }
