@@ -26,10 +26,14 @@ namespace PrivoTia.Host
 
 		// Runs frames (about 60 a second) until the program quits (Escape, or the quit command), carrying out the
 		// commands that nextCommand gives between frames (null: none now); then Unity's quit messages.
+		// Each URL the program asks to open is printed once, as "open <url>".
 		public static void Run(Func<string> nextCommand)
 		{
+			int opened = 0;
 			while (!StandIn.QuitRequested)
 			{
+				lock (StandIn.OpenedUrls)
+					for (; opened < StandIn.OpenedUrls.Count; opened++) Console.WriteLine("open " + StandIn.OpenedUrls[opened]);
 				string line;
 				while (nextCommand != null && (line = nextCommand()) != null)
 				{
@@ -42,7 +46,8 @@ namespace PrivoTia.Host
 		}
 
 		// What a person does through the console, since the stand-in draws nothing:
-		// screen | click <text> | clickat <x> <y> | type <text> | key <KeyCode> | quit. Returns the answer.
+		// screen | click <text> | clickat <x> <y> | scroll <x> <y> <delta> | type <text> | key <KeyCode> | quit.
+		// Returns the answer.
 		public static string Command(string line)
 		{
 			string[] parts = line.Trim().Split(new[] { ' ' }, 2);
@@ -60,17 +65,24 @@ namespace PrivoTia.Host
 					string[] xy = arg.Split(' ');
 					StandIn.Click(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
 					return "clicked " + arg;
+				case "scroll":
+					string[] xyd = arg.Split(' ');
+					StandIn.Scroll(new Vector2(float.Parse(xyd[0], CultureInfo.InvariantCulture), float.Parse(xyd[1], CultureInfo.InvariantCulture)),
+						float.Parse(xyd[2], CultureInfo.InvariantCulture));
+					return "scrolled " + arg;
 				case "type":
 					StandIn.Type(arg);
 					return "typed " + arg;
 				case "key":
-					StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+					KeyCode code;
+					if (!Enum.TryParse(arg, true, out code) || !Enum.IsDefined(typeof(KeyCode), code)) break;
+					StandIn.Key(code);
 					return "key " + arg;
 				case "quit":
 					Application.Quit();
 					return "quit";
 			}
-			return "commands: screen | click <text> | clickat <x> <y> | type <text> | key <KeyCode> | quit";
+			return "commands: screen | click <text> | clickat <x> <y> | scroll <x> <y> <delta> | type <text> | key <KeyCode> | quit";
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
 
 		// PlayerPrefs and Application.persistentDataPath live here (default: ~/.local/share/PrivoTia).
 		public static string PersistentPath { get; set; } =
-			Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PrivoTia");
+			Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "PrivoTia");
 
 		// Set by Application.Quit; the host decides to call Quit().
 		public static bool QuitRequested { get; set; }
