@@ -24,6 +24,7 @@ namespace PrivoTia.Tests
 			p.Key(KeyCode.Return);
 			p.WaitFor("Some fields are missing");
 			p.LogInAsDemo();
+			p.WaitFor("$10,000.00"); // the same customer again: the balance is subscribed anew
 			LogOut(p);
 
 			p.Click("Expired positions");

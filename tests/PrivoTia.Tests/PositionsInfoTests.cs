@@ -31,7 +31,9 @@ namespace PrivoTia.Tests
 			Click(p, "Binary option", r => r.y > 600);
 			p.WaitFor("5001");
 
-			// the list is built again when the position is finally approved (which closes an open chart): tap again then
+			// the list is built again when the position is finally approved (which closes an open chart): tap again then;
+			// with no cancel that is when it is taken, and the list is built once more 3 s later
+			StandIn.RunUntil(() => false, 4f);
 			Rect row = p.Find("5001").Rect;
 			p.WaitUntil(() =>
 			{
@@ -42,6 +44,8 @@ namespace PrivoTia.Tests
 				return StandIn.RunUntil(() => StandIn.ScreenText.Any(t => t.Rect.y > row.yMax && t.Rect.x < 1180 && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$")), 1f);
 			}, "the position's chart with its rates");
 			Assert.True(p.Shows("Sell this position before expiry"));
+			// it stays open over the customer data's refreshes (every 15 s at the most) that bring no change of the positions
+			Assert.False(StandIn.RunUntil(() => !p.Shows("Sell this position before expiry"), 20f), "the chart closed by itself");
 			Click(p, "Chart", r => r.y > 600, row.center.y);
 			p.WaitUntil(() => !p.Shows("Sell this position before expiry"), "the chart to close");
 
@@ -49,7 +53,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Find(p, "5001", r => r.y < 600) != null, "the position on the positions screen");
 			Click(p, "Pairs", r => r.y > 150 && r.y < 600);
 			p.WaitUntil(() => !p.Shows("5001"), "the binary position to leave the pairs list");
-		}, "--binary-length", "3600", "--no-position", "0");
+		}, "--binary-length", "3600", "--no-position", "0", "--download-setting", "DisableTakePositionCancel=true");
 
 		// P3: 21 expired positions (one on GBP/USD, then 20 on EUR/USD) on the positions screen: a date with none shows
 		// none, the asset filter keeps GBP/USD's only, and scrolling to the end of the 20 newest brings the 21st.

@@ -98,7 +98,9 @@ namespace PrivoTia.Tests
 			Tap(p, () => ExpiryItems(p).LastOrDefault(), last);
 			p.WaitUntil(() => Expiry(p) == last, "expiry " + last);
 			Assert.True(p.Shows("75%"));
-		}, "--binary-length", "3600", "--no-position", "60");
+			// the choice stays over the platform data's refresh (at each pairs expiry, every 20 s here)
+			Assert.False(StandIn.RunUntil(() => Expiry(p) != last, 25f), "the expiry chosen was forgotten");
+		}, "--binary-length", "3600", "--no-position", "60", "--pairs-length", "20");
 
 		// T5: the amount keeps within the money policy (25–1000): a typed amount outside it is brought to the limit,
 		// + and − step by 5, and the payout follows.
@@ -133,6 +135,10 @@ namespace PrivoTia.Tests
 			Press(p, "Call");
 			p.WaitFor("Approve");
 			Assert.True(p.Shows("Confirmation") && p.Shows("$43.75"));
+			// the asset row's rate is live before Approve
+			string rate = null;
+			p.WaitUntil(() => (rate = ConfirmationRate(p)) != null, "the rate in the confirmation");
+			p.WaitUntil(() => ConfirmationRate(p) != rate, "the confirmation's rate to move from " + rate);
 			Tap(p, "Approve");
 			p.WaitUntil(() => Row(p, "5001").Contains("EUR/USD") && Row(p, "5001").Contains("$25.00"), "the position among the open ones");
 			p.WaitUntil(() => p.Balance() == "$5.00", "the balance to drop to $5.00");
@@ -273,6 +279,15 @@ namespace PrivoTia.Tests
 		{
 			ScreenText shown = TopRow(p, "Investment");
 			return shown == null ? string.Empty : shown.Text;
+		}
+
+		// The rate in the confirmation's asset row (beside its direction), or null.
+		private static string ConfirmationRate(TestProgram p)
+		{
+			ScreenText title = p.Find("Confirmation");
+			ScreenText call = title == null ? null : StandIn.ScreenText.FirstOrDefault(t => t.Text == "Call" && t.Rect.y > title.Rect.y);
+			ScreenText rate = call == null ? null : StandIn.ScreenText.FirstOrDefault(t => t.Rect.y == call.Rect.y && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$"));
+			return rate == null ? null : rate.Text;
 		}
 
 		// The expiry chosen.

@@ -56,6 +56,7 @@ namespace AssemblyCSharp
 		string mSpotSession;
 		string mLastCurrency;
 		string mRegulationStatus;
+		string mPositionsSeen;
 		AppMyAccountDataObject mMyAccountData;
 		DateTime mTimeRequested;
 
@@ -223,8 +224,25 @@ namespace AssemblyCSharp
 				RaiseLoggedIn(new PlatformLoggedInEventArgs());
 			}
 			CheckCurrency();
-			RaisePositionDataRefreshEvent(EventArgs.Empty);
+			// the position lists are rebuilt when the positions changed (taken, settled, sold, rolled over...), not on every answer
+			string seen = PositionsSeen(customer.data);
+			if (seen != mPositionsSeen)
+			{
+				mPositionsSeen = seen;
+				RaisePositionDataRefreshEvent(EventArgs.Empty);
+			}
 			CheckReady();
+		}
+
+		static string PositionsSeen(AppPlatformCustomerInnerData data)
+		{
+			if (data == null)
+			{
+				return string.Empty;
+			}
+			return string.Join(";", (data.binaryPositions ?? new AppBinaryPlatformPosition[0]).Select(p => p.id + "/" + p.optionId + "/" + p.amount + "/" + p.status)
+				.Concat((data.sixtySecondsPositions ?? new App60SecPositionData[0]).Select(p => p.id + "/" + p.status))
+				.Concat((data.forexPositions ?? new AppPlatfromForexPosition[0]).Select(p => p.id + "/" + p.investment + "/" + p.takeProfit)));
 		}
 
 		void CheckReady()
@@ -562,6 +580,7 @@ namespace AssemblyCSharp
 			mAddedFunds.Clear();
 			mRemovedFunds.Clear();
 			mTakenPositions.Clear();
+			mPositionsSeen = null;
 			foreach (GameLogicBase logic in mLogics.Values)
 			{
 				logic.PositionFilter.Clear();

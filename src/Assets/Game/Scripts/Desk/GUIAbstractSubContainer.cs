@@ -106,6 +106,7 @@ namespace AssemblyCSharp
                     return;
                 }
                 mOverrideAsset = false;
+                mCurrentAssetSelection = (int?)asset.Data.id;
                 GameLogger.DebugLog(PlatfromName + "asset selection enter");
                 mAssets[index] = asset.Data;
                 OnAssetSelected(index, asset.Data);

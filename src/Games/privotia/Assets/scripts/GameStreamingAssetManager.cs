@@ -169,6 +169,7 @@ namespace AssemblyCSharp
 			{
 				mCurrentBalanceString = null;
 				mBalance = null;
+				mLabelName = mCustomerId = null;
 				return;
 			}
 			

@@ -280,6 +280,7 @@ namespace AssemblyCSharp
 					return;
 				}
 				mAssetStream = stream;
+				stream.OnStart ();
 				FillAsset (assetData, stream, Game.Model.Time.UtcNow, ((int)data.Direction == 0) ? "call" : "put");
 			}
 			SetDataAmount (3);

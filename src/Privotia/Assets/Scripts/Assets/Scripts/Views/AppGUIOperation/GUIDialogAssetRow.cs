@@ -36,7 +36,6 @@ namespace AssemblyCSharp
 		{
 			FillAsset(asset, now, direction);
 			mStream = stream;
-			mShownRate = null;
 			ShowRate(stream != null ? stream.CurrentRate : null);
 		}
 
@@ -45,7 +44,6 @@ namespace AssemblyCSharp
 		{
 			FillAsset(asset, time, direction);
 			mStream = null;
-			mShownRate = null;
 			ShowRate(rate);
 		}
 
@@ -58,6 +56,8 @@ namespace AssemblyCSharp
 			mDirectionIcon.DrawableName = up ? Game.Resources.SpriteSheetCommon.Unity_Layout_Binary_Positon_Arrow_UP.Name : Game.Resources.SpriteSheetCommon.Unity_Layout_Binary_Positon_Arrow_Down.Name;
 			mDirection.SetResourceText(direction);
 			mTime.Text = Game.Model.Time.FormatDateTime(time, Game.Config.SplitSimpleDateFormat);
+			mShownRate = null;
+			mRate.Text = string.Empty;
 		}
 
 		private void ShowRate(decimal? rate)
