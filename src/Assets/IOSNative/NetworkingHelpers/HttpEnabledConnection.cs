@@ -133,6 +133,7 @@ namespace AssemblyCSharp
 
             }
             requestToMake.SetHeader("User-Agent", "spot_download_app");
+            requestToMake.DontValidateCertificate = !request.ForceValidate || Config.SkipSSLCheck;
 
             requestToMake.Send(SpotRequestEnded, inner);
             TimeMeasurement.ServerRequestSent(inner.Id);
@@ -152,6 +153,11 @@ namespace AssemblyCSharp
             }
 
             Post(ProcessRequestOnMainThread, state);
+            // told after the request's own failure, so its notice pops over the one the failure may pop
+            if (error == Spot.Http.Request.CertificateError)
+            {
+                Post(s => RaiseError(new PlatformErrorEventArgs("SecureCheck", inner.Request.Url)), null);
+            }
 
         }
 

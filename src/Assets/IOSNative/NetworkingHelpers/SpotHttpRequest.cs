@@ -11,7 +11,8 @@ namespace Spot.Http
 	 * One HTTP request on HttpClient. Send returns at once; the callback (data, error, state) runs on a worker
 	 * thread, error is null unless the transport failed or the status is not 2xx. A body is sent form-encoded.
 	 * All requests share one cookie container, so the platform's session cookie lives from request to request.
-	 * Certificates are checked only when DontValidateCertificate is set to false.
+	 * Certificates are checked only when DontValidateCertificate is set to false; one that fails the check (the TLS
+	 * handshake fails) gives the error CertificateError.
 	*/
 	public class Request
 	{
@@ -24,6 +25,8 @@ namespace Spot.Http
 		readonly byte[] mBody;
 		readonly List<KeyValuePair<string, string>> mHeaders = new List<KeyValuePair<string, string>>();
 		bool mDontValidate = true;
+
+		public const string CertificateError = "certificate not valid";
 
 		public Request(string method, string url) : this(method, url, null)
 		{
@@ -83,6 +86,10 @@ namespace Spot.Http
 							error = (int)response.StatusCode + " " + response.ReasonPhrase;
 						}
 					}
+				}
+				catch (HttpRequestException e) when (!mDontValidate && e.HttpRequestError == HttpRequestError.SecureConnectionError)
+				{
+					error = CertificateError;
 				}
 				catch (Exception e)
 				{

@@ -101,6 +101,18 @@ namespace AssemblyCSharp
         }
 
         //
+        // a request whose certificate failed the check (SecureCheck) pops the SSL check notice
+        //
+        protected override void Error(object sender, PlatformErrorEventArgs args)
+        {
+            base.Error(sender, args);
+            if (args.Id == "SecureCheck")
+            {
+                MainScreen.SSLCheckNotification.Pop();
+            }
+        }
+
+        //
         // a logged in user left idle for mTimeToPreserveSession is asked to keep the session
         //
         public override void OnUpdate()

@@ -303,7 +303,7 @@ namespace AssemblyCSharp
         {
         }
 
-        private void Error(object sender, PlatformErrorEventArgs args)
+        protected virtual void Error(object sender, PlatformErrorEventArgs args)
         {
 
             UnityEngine.Debug.Log("error");
