@@ -40,33 +40,7 @@ namespace PrivoTia.Tests
 		[Fact]
 		public void AddsACardAndDepositsWithIt() => TestProgram.Run(p =>
 		{
-			LogIn(p);
-			p.Click("Deposit");
-			OpenCardForm(p);
-			p.ClickAt(IconLeftOf(p.WaitFor("Add a new credit card")));
-			Settled(p, "Card type");
-			ScrollTo(p, "Approve", -5f);
-			Settled(p, "Approve");
-
-			p.ClickAt(RightOf(p.WaitFor("Card type"), 1.83f));
-			Choose(p, "Visa");
-			ScreenText number = p.WaitFor("Credit card number");
-			FillRightOf(p, number, 1.7f, "4111111111111112");
-			FillRightOf(p, Nth(p, "CVV", -1), 1.9f, "123");
-			ScreenText expiry = p.WaitFor("Expiration");
-			p.ClickAt(RightOf(expiry, 1.5f));
-			Choose(p, "February");
-			p.ClickAt(RightOf(expiry, 2.45f));
-			Choose(p, (DateTime.Now.Year + 3).ToString());
-			FillRightOf(p, p.WaitFor("First name"), 1.83f, "Ann");
-			FillRightOf(p, p.WaitFor("Last name"), 1.83f, "Lee");
-			p.ClickAt(RightOf(p.WaitFor("Country"), 1.83f));
-			Choose(p, "United Kingdom");
-			FillRightOf(p, p.WaitFor("City"), 1.83f, "London");
-			FillRightOf(p, p.WaitFor("Address"), 1.83f, "1 High Street");
-			FillRightOf(p, p.WaitFor("Postal code"), 1.83f, "12345");
-			FillRightOf(p, p.WaitFor("Phone number"), 1.83f, "5550123");
-			FillRightOf(p, Nth(p, "Deposit amount", -1), 1.83f, "150");
+			ScreenText number = FillNewCard(p, "4111111111111112");
 			p.Click("Approve");
 			p.WaitFor("Please enter a valid card number");
 			Dismiss(p);
@@ -212,6 +186,40 @@ namespace PrivoTia.Tests
 		{
 			p.LogInAsDemo();
 			p.WaitFor("$10,000.00");
+		}
+
+		// Logs in and fills the form for a new card under the deposit's card list (card number, a deposit of 150), up
+		// to its Approve; gives the card number's caption.
+		internal static ScreenText FillNewCard(TestProgram p, string cardNumber)
+		{
+			LogIn(p);
+			p.Click("Deposit");
+			OpenCardForm(p);
+			p.ClickAt(IconLeftOf(p.WaitFor("Add a new credit card")));
+			Settled(p, "Card type");
+			ScrollTo(p, "Approve", -5f);
+			Settled(p, "Approve");
+
+			p.ClickAt(RightOf(p.WaitFor("Card type"), 1.83f));
+			Choose(p, "Visa");
+			ScreenText number = p.WaitFor("Credit card number");
+			FillRightOf(p, number, 1.7f, cardNumber);
+			FillRightOf(p, Nth(p, "CVV", -1), 1.9f, "123");
+			ScreenText expiry = p.WaitFor("Expiration");
+			p.ClickAt(RightOf(expiry, 1.5f));
+			Choose(p, "February");
+			p.ClickAt(RightOf(expiry, 2.45f));
+			Choose(p, (DateTime.Now.Year + 3).ToString());
+			FillRightOf(p, p.WaitFor("First name"), 1.83f, "Ann");
+			FillRightOf(p, p.WaitFor("Last name"), 1.83f, "Lee");
+			p.ClickAt(RightOf(p.WaitFor("Country"), 1.83f));
+			Choose(p, "United Kingdom");
+			FillRightOf(p, p.WaitFor("City"), 1.83f, "London");
+			FillRightOf(p, p.WaitFor("Address"), 1.83f, "1 High Street");
+			FillRightOf(p, p.WaitFor("Postal code"), 1.83f, "12345");
+			FillRightOf(p, p.WaitFor("Phone number"), 1.83f, "5550123");
+			FillRightOf(p, Nth(p, "Deposit amount", -1), 1.83f, "150");
+			return number;
 		}
 
 		// The text (as Nth, of those that match where) once it has stayed in place for half a second: lists open

@@ -92,6 +92,18 @@ namespace PrivoTia.Tests
 			p.LogInAsDemo();
 		}, "--session-timeout", "3");
 
+		// S6: the stand-in's certificate is self-made; where the settings don't skip the SSL check, adding a card (sent
+		// with the certificate checked) opens the SSL check notice, and no card is added nor deposit made.
+		[Fact]
+		public void AddingACardChecksTheCertificateUnlessTheSettingsSkipIt() => TestProgram.Run(p =>
+		{
+			MoneyTests.FillNewCard(p, "4012888888881881");
+			p.Click("Approve");
+			p.WaitFor("The secure connection to the server could not be verified.");
+			Assert.True(p.Shows("$10,000.00"));
+			Assert.False(p.Shows("Your deposit was approved"));
+		}, "--download-setting", "SkipSSLCheck=false");
+
 		// S7: the general notice opens where the code opens one (here: staying online after the server dropped the session)
 		// with its caption and text, and closes with the X in its caption.
 		[Fact]
