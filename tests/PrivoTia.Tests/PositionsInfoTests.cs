@@ -23,6 +23,8 @@ namespace PrivoTia.Tests
 			Click(p, "Call", r => r.x < 1500);
 			Approve(p);
 			ScreenText id = p.WaitFor("5001");
+			Rect asset = Find(p, "Asset", r => r.y > 600).Rect;
+			Assert.Contains(StandIn.ScreenText, t => t.Text == "EUR/USD" && t.Rect.y == id.Rect.y && t.Rect.x >= asset.x && t.Rect.xMax <= asset.xMax);
 			p.WaitUntil(() => Cell(p, "Payout", "5001") == Right(p, "Total estimated profit"), "the estimated profit to be the row's payout");
 			Assert.Matches(@"^\$\d+\.\d\d$", Right(p, "Total estimated profit"));
 
@@ -64,6 +66,8 @@ namespace PrivoTia.Tests
 			Click(p, "Open positions", r => r.x < 170);
 			Click(p, "Expired positions", r => r.x < 400);
 			p.WaitFor("5021");
+			Rect asset = Find(p, "Asset", r => r.x < 600).Rect;
+			Assert.Contains(StandIn.ScreenText, t => t.Text == "EUR/USD" && t.Rect.y == p.Find("5021").Rect.y && t.Rect.x >= asset.x && t.Rect.xMax <= asset.xMax);
 			Rect date = p.WaitFor("Date").Rect;
 			Choose(p, new Vector2(date.xMax + 60, date.center.y), OtherDay(), r => r.y > date.yMax && r.x < date.x + 400);
 			p.WaitUntil(() => !p.Shows("5021"), "no positions on another day");
