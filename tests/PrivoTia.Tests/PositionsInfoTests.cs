@@ -44,6 +44,7 @@ namespace PrivoTia.Tests
 				return StandIn.RunUntil(() => StandIn.ScreenText.Any(t => t.Rect.y > row.yMax && t.Rect.x < 1180 && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$")), 1f);
 			}, "the position's chart with its rates");
 			Assert.True(p.Shows("Sell this position before expiry"));
+			Assert.DoesNotContain(StandIn.ScreenText, t => t.Rect.y > row.yMax && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$") && t.Rect.xMax > p.Find("Sell this position before expiry").Rect.x);
 			Click(p, "Chart", r => r.y > 600, row.center.y);
 			p.WaitUntil(() => !p.Shows("Sell this position before expiry"), "the chart to close");
 
