@@ -50,6 +50,7 @@ namespace PrivoTia.Tests
 
 			Click(p, "Open positions", r => r.x < 170);
 			p.WaitUntil(() => Find(p, "5001", r => r.y < 600) != null, "the position on the positions screen");
+			Assert.Contains(StandIn.ScreenText, t => t.Text == "1" && Find(p, "Open positions", r => r.x > 170 && r.x < 300).Rect.Contains(t.Rect.center));
 			Click(p, "Pairs", r => r.y > 150 && r.y < 600);
 			p.WaitUntil(() => !p.Shows("5001"), "the binary position to leave the pairs list");
 		}, "--binary-length", "3600", "--no-position", "0");
