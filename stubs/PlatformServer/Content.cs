@@ -191,7 +191,7 @@ public class Content
 				"openPositionConfirmationScreenCountDown", 3, "preconfirmationPopUp", "1"),
 			"funds", J.O("depositTypes", "creditCard", "bankingHistoryEnabled", true),
 			"localization", J.O("allowLocalization", true, "allowLanguageByIP", false, "languages", J.O("en", "English", "es", "Español"), "languagesRTL", J.O("en", "0", "es", "0")),
-			"account", J.O("personalDetailsEditableFields", "FirstName,LastName,Phone,Country,email", "tokenMaxExpirationInterval", 3600),
+			"account", J.O("personalDetailsEditableFields", "phone,country,email", "tokenMaxExpirationInterval", 3600),
 			"newAccount", J.O("campaign", 1, "subCampaign", 0, "defaultCurrency", "USD", "forcedBirthdayFormat", "threefields", "hasRegulationLogin", true),
 			"streamer", J.O("mainPort", w.HttpPort, "alternativePorts", "", "alternativeStreamerUrl", ""),
 			"site", J.O("protocol", "https", "host", $"127.0.0.1:{w.HttpsPort}", "platformAjax", "/PlatformAjax", "timeZone", 0));

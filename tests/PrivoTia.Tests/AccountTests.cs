@@ -165,6 +165,7 @@ namespace PrivoTia.Tests
 			p.Click("OK");
 			p.WaitUntil(() => !p.Shows("Invalid email address"), "the notice to close");
 			p.Fill("demo@", "trader@privotia.local");
+			p.Fill("5550100", "5550199");
 			p.Click("Update");
 			p.WaitUntil(() => !p.Shows("Update"), "the form to lock");
 			Assert.True(p.Shows("trader@privotia.local"));
@@ -172,6 +173,7 @@ namespace PrivoTia.Tests
 			using (HttpClient client = TestProgram.Client())
 			{
 				p.WaitUntil(() => TestProgram.Post(client, p.Server.BaseUrl + "/PlatformAjax/login", "email", "trader@privotia.local", "password", "demo1234").Contains("loggedIn"), "the server to have the new email");
+				Assert.Contains("\"Phone\":\"5550199\"", client.GetStringAsync(p.Server.BaseUrl + "/PlatformAjax/getJsonFile/CustomerData/-/CustomerData.json").Result);
 			}
 
 			LogOut(p);
