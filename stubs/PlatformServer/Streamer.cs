@@ -102,7 +102,7 @@ public class Streamer
 			else if ((m = sAsset.Match(k)).Success && w.Asset(int.Parse(m.Groups[1].Value)) is Asset a)
 			{
 				string rate = J.Rate(a.Rate, a.Tail), at = World.FromUnix(a.Updated).ToString("HH:mm:ss");
-				u[k] = m.Groups[2].Success ? J.O("rate", rate, "pricingRate", rate, "lastUpdated", at) : J.O("rate", rate, "lastUpdated", at);
+				u[k] = J.O("rate", rate, "pricingRate", rate, "lastUpdated", at);
 			}
 			else if ((m = sForex.Match(k)).Success && w.Asset(int.Parse(m.Groups[1].Value)) is Asset f)
 			{
