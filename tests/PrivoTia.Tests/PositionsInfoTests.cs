@@ -23,6 +23,8 @@ namespace PrivoTia.Tests
 			Click(p, "Call", r => r.x < 1500);
 			Approve(p);
 			ScreenText id = p.WaitFor("5001");
+			Rect asset = Find(p, "Asset", r => r.y > 600).Rect;
+			Assert.Contains(StandIn.ScreenText, t => t.Text == "EUR/USD" && t.Rect.y == id.Rect.y && t.Rect.x >= asset.x && t.Rect.xMax <= asset.xMax);
 			p.WaitUntil(() => Cell(p, "Payout", "5001") == Right(p, "Total estimated profit"), "the estimated profit to be the row's payout");
 			Assert.Matches(@"^\$\d+\.\d\d$", Right(p, "Total estimated profit"));
 
@@ -44,6 +46,7 @@ namespace PrivoTia.Tests
 				return StandIn.RunUntil(() => StandIn.ScreenText.Any(t => t.Rect.y > row.yMax && t.Rect.x < 1180 && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$")), 1f);
 			}, "the position's chart with its rates");
 			Assert.True(p.Shows("Sell this position before expiry"));
+			Assert.DoesNotContain(StandIn.ScreenText, t => t.Rect.y > row.yMax && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$") && t.Rect.xMax > p.Find("Sell this position before expiry").Rect.x);
 			// it stays open over the customer data's refreshes (every 15 s at the most) that bring no change of the positions
 			Assert.False(StandIn.RunUntil(() => !p.Shows("Sell this position before expiry"), 20f), "the chart closed by itself");
 			Click(p, "Chart", r => r.y > 600, row.center.y);
@@ -51,6 +54,7 @@ namespace PrivoTia.Tests
 
 			Click(p, "Open positions", r => r.x < 170);
 			p.WaitUntil(() => Find(p, "5001", r => r.y < 600) != null, "the position on the positions screen");
+			Assert.Contains(StandIn.ScreenText, t => t.Text == "1" && Find(p, "Open positions", r => r.x > 170 && r.x < 300).Rect.Contains(t.Rect.center));
 			Click(p, "Pairs", r => r.y > 150 && r.y < 600);
 			p.WaitUntil(() => !p.Shows("5001"), "the binary position to leave the pairs list");
 		}, "--binary-length", "3600", "--no-position", "0", "--download-setting", "DisableTakePositionCancel=true");
@@ -68,6 +72,8 @@ namespace PrivoTia.Tests
 			Click(p, "Open positions", r => r.x < 170);
 			Click(p, "Expired positions", r => r.x < 400);
 			p.WaitFor("5021");
+			Rect asset = Find(p, "Asset", r => r.x < 600).Rect;
+			Assert.Contains(StandIn.ScreenText, t => t.Text == "EUR/USD" && t.Rect.y == p.Find("5021").Rect.y && t.Rect.x >= asset.x && t.Rect.xMax <= asset.xMax);
 			Rect date = p.WaitFor("Date").Rect;
 			Choose(p, new Vector2(date.xMax + 60, date.center.y), OtherDay(), r => r.y > date.yMax && r.x < date.x + 400);
 			p.WaitUntil(() => !p.Shows("5021"), "no positions on another day");
