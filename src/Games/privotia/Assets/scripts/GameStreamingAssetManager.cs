@@ -169,7 +169,7 @@ namespace AssemblyCSharp
 			{
 				mCurrentBalanceString = null;
 				mBalance = null;
-				mLabelName = mCustomerId = null;
+				mCustomerId = null;
 				return;
 			}
 			
