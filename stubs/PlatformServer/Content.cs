@@ -249,7 +249,8 @@ public class Content
 	IResult PlatformData()
 	{
 		long now = World.Now;
-		long ttl = Math.Clamp(w.Options.Where(o => o.Type != 4).Select(o => o.End).DefaultIfEmpty(now + 60).Min() + 1, now + 2, now + 60);
+		long ttl = Math.Clamp(w.Options.Where(o => o.Type != 4).Select(o => o.End - World.Lead + 1 > now ? o.End - World.Lead + 1 : o.End + 1)
+			.DefaultIfEmpty(now + 60).Min(), now + 2, now + 60);
 		var fx = w.FxRules.Where(f => f.End > now).Select(f => J.O("id", f.Id, "assetId", f.AssetId, "startTime", J.Dt(f.Start), "endTime", J.Dt(f.End),
 			"startTimeTimestamp", f.Start, "endTimeTimestamp", f.End, "weekDay", (int)World.FromUnix(f.Start).DayOfWeek + 1,
 			"availableNumContracts", "1,2,5,10", "availableLeverages", "10,50,100,200", "stopLossRange", "10,20,50,100", "spread", f.Spread,

@@ -194,7 +194,10 @@ public class World
 		AddToCandle(a, now, rate);
 	}
 
-	// Options of each product open on a clock: `count` expiries are always open, each ending on a multiple of `length`.
+	// Options of each product open on a clock: `count` expiries are always open, each ending on a multiple of `length`;
+	// the next one opens `Lead` seconds before the nearest ends, so a client that refetches then lists it by that end.
+	public const int Lead = 5;
+
 	void MakeOptions(long now)
 	{
 		foreach (var a in Assets)
@@ -223,13 +226,12 @@ public class World
 	{
 		long first = (now / length + 1) * length;
 		bool longOnes = length >= (type == 2 ? 86400 : 600);
-		for (int k = 0; k < count; k++)
+		for (long end = first; end <= now + Lead + count * (long)length; end += length)
 		{
-			long end = first + k * (long)length;
 			if (Options.Any(o => o.AssetId == a.Id && o.Type == type && o.End == end)) continue;
 			Options.Add(new Option
 			{
-				Id = mNextOption++, AssetId = a.Id, Type = type, Start = end - count * (long)length, End = end, Profit = profit, Loss = loss,
+				Id = mNextOption++, AssetId = a.Id, Type = type, Start = end - Lead - count * (long)length, End = end, Profit = profit, Loss = loss,
 				NoPos = Opt.NoPosition is int m ? m : longOnes ? (type == 2 ? 60 : 2) : 0, NoRoll = longOnes ? (type == 2 ? 120 : 5) : 0,
 				MaxBuyOut = longOnes ? (type == 2 ? 60 : 3) : 0, LastPos = longOnes ? (type == 2 ? 60 : 2) : 0
 			});

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -78,7 +79,8 @@ namespace PrivoTia.Tests
 		}, Open());
 
 		// T4: in the no-position time of the nearest expiry Call does nothing and "Next option" moves on; the combobox
-		// chooses any later expiry.
+		// chooses any later expiry, which stays chosen, with its payout, when the nearest expiry passes; the list then
+		// holds the server's open expiries, the newest among them.
 		[Fact]
 		public void MovesToTheNextOptionInTheNoPositionTimeAndChoosesAnExpiry() => TestProgram.Run(p =>
 		{
@@ -98,9 +100,18 @@ namespace PrivoTia.Tests
 			Tap(p, () => ExpiryItems(p).LastOrDefault(), last);
 			p.WaitUntil(() => Expiry(p) == last, "expiry " + last);
 			Assert.True(p.Shows("75%"));
-			// the choice stays over the platform data's refresh (at each pairs expiry, every 20 s here)
-			Assert.False(StandIn.RunUntil(() => Expiry(p) != last, 25f), "the expiry chosen was forgotten");
-		}, "--binary-length", "3600", "--no-position", "60", "--pairs-length", "20");
+			long nearest = OpenExpiries(p)[0];
+			p.WaitUntil(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() > nearest + 1, "the nearest expiry to pass", 70f);
+			Assert.Equal(last, Expiry(p));
+			Assert.True(p.Shows("75%"), "the chosen expiry lost its option");
+			Tap(p, last);
+			string[] open = OpenExpiries(p).Select(t => DateTimeOffset.FromUnixTimeSeconds(t).ToString("HH:mm")).ToArray();
+			p.WaitUntil(() => ExpiryItems(p).Select(t => t.Text).SequenceEqual(open), "the server's expiries " + string.Join(" ", open), 2f);
+			Tap(p, () => ExpiryItems(p).FirstOrDefault(t => t.Text == last), last);
+			Press(p, "Call");
+			ScreenText title = p.WaitFor("Confirmation");
+			Assert.Contains(StandIn.ScreenText, t => t.Text == last && t.Rect.y > title.Rect.y);
+		}, "--binary-length", "60", "--no-position", "1");
 
 		// T5: the amount keeps within the money policy (25–1000): a typed amount outside it is brought to the limit,
 		// + and − step by 5, and the payout follows.
@@ -288,6 +299,15 @@ namespace PrivoTia.Tests
 			ScreenText call = title == null ? null : StandIn.ScreenText.FirstOrDefault(t => t.Text == "Call" && t.Rect.y > title.Rect.y);
 			ScreenText rate = call == null ? null : StandIn.ScreenText.FirstOrDefault(t => t.Rect.y == call.Rect.y && Regex.IsMatch(t.Text, @"^\d+\.\d{5}$"));
 			return rate == null ? null : rate.Text;
+		}
+
+		// The server's open binary expiries of EUR/USD (unix times), nearest first.
+		private static long[] OpenExpiries(TestProgram p)
+		{
+			string json = TestProgram.Client().GetStringAsync("http://127.0.0.1:" + p.Server.HttpPort + "/PlatformAjax/getJsonFile/PlatformData.json").Result;
+			return JsonDocument.Parse(json).RootElement.GetProperty("data").GetProperty("binaryOptions").EnumerateArray()
+				.Where(o => o.GetProperty("optionType").GetString() == "1" && o.GetProperty("assetId").GetString() == "1")
+				.Select(o => long.Parse(o.GetProperty("endDateTimestamp").GetString())).OrderBy(t => t).ToArray();
 		}
 
 		// The expiry chosen.

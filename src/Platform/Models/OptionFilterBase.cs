@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace AssemblyCSharp
 {
@@ -32,7 +33,9 @@ namespace AssemblyCSharp
 
 		public virtual void FilterOptions(AppPlatformData data)
 		{
-			mOptions.Clear();
+			// an option still offered stays the same object, with the new data's values, so that a screen holding it keeps it
+			Dictionary<string, T> previous = mOptions;
+			mOptions = new Dictionary<string, T>();
 			mSortedOptions.Clear();
 
 			if (data == null || data.data == null)
@@ -48,11 +51,24 @@ namespace AssemblyCSharp
 				return;
 			}
 
-			foreach (T option in options)
+			foreach (T offered in options)
 			{
-				if (option == null || !option.IsValid())
+				if (offered == null || !offered.IsValid())
 				{
 					continue;
+				}
+
+				T option;
+				if (previous.TryGetValue(offered.GetId(), out option))
+				{
+					foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						field.SetValue(option, field.GetValue(offered));
+					}
+				}
+				else
+				{
+					option = offered;
 				}
 
 				option.GameId = GameName;
