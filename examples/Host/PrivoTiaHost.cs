@@ -32,14 +32,14 @@ namespace PrivoTia.Host
 			int opened = 0;
 			while (!StandIn.QuitRequested)
 			{
-				lock (StandIn.OpenedUrls)
-					for (; opened < StandIn.OpenedUrls.Count; opened++) Console.WriteLine("open " + StandIn.OpenedUrls[opened]);
 				string line;
 				while (nextCommand != null && (line = nextCommand()) != null)
 				{
 					Console.WriteLine(Command(line));
 				}
 				StandIn.RunFrame();
+				lock (StandIn.OpenedUrls)
+					for (; opened < StandIn.OpenedUrls.Count; opened++) Console.WriteLine("open " + StandIn.OpenedUrls[opened]);
 				Thread.Sleep(16);
 			}
 			StandIn.Quit();

@@ -107,7 +107,7 @@ public class Streamer
 			else if ((m = sForex.Match(k)).Success && w.Asset(int.Parse(m.Groups[1].Value)) is Asset f)
 			{
 				decimal half = (w.FxRules.FirstOrDefault(r => r.AssetId == f.Id)?.Spread ?? 0) / 2;
-				u[k] = J.O("rate", J.Rate(f.Rate, f.Tail), "bid", J.Rate(f.Rate - half, f.Tail), "ask", J.Rate(f.Rate + half, f.Tail));
+				u[k] = J.O("rate", J.Rate(f.Rate, f.Tail), "pricingRate", J.Rate(f.Rate, f.Tail), "bid", J.Rate(f.Rate - half, f.Tail), "ask", J.Rate(f.Rate + half, f.Tail));
 			}
 			else if ((m = sBalance.Match(k)).Success && w.Customers.TryGetValue(long.Parse(m.Groups[2].Value), out var c))
 				u[k] = J.O("balance", J.Money(c.Balance));
