@@ -249,7 +249,7 @@ public class Content
 	IResult PlatformData()
 	{
 		long now = World.Now;
-		long ttl = Math.Clamp(w.Options.Where(o => o.Type != 4).Select(o => o.End - World.Lead + 1 > now ? o.End - World.Lead + 1 : o.End + 1)
+		long ttl = Math.Clamp(w.Options.Where(o => o.Type != 4).SelectMany(o => new[] { o.End - World.Lead + 1, o.End + 1 }).Where(t => t > now)
 			.DefaultIfEmpty(now + 60).Min(), now + 2, now + 60);
 		var fx = w.FxRules.Where(f => f.End > now).Select(f => J.O("id", f.Id, "assetId", f.AssetId, "startTime", J.Dt(f.Start), "endTime", J.Dt(f.End),
 			"startTimeTimestamp", f.Start, "endTimeTimestamp", f.End, "weekDay", (int)World.FromUnix(f.Start).DayOfWeek + 1,
