@@ -94,6 +94,9 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Expiry(p) != first && p.Shows("75%"), "the next expiry open for positions");
 			Assert.False(p.Shows("Positions can no longer be taken in this option"));
 
+			// the desk renews its list a second before each expiry, and a tap on an item as it does is lost
+			long next = OpenExpiries(p)[0];
+			p.WaitUntil(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() is long now && (now < next - 10 || now > next + 1), "10 s clear of an expiry", 15f);
 			Tap(p, Expiry(p));
 			p.WaitUntil(() => ExpiryItems(p).Length == 4, "the four expiries listed");
 			string last = ExpiryItems(p).Last().Text;
