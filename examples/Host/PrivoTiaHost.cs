@@ -63,12 +63,20 @@ namespace PrivoTia.Host
 					return "clicked " + text;
 				case "clickat":
 					string[] xy = arg.Split(' ');
-					StandIn.Click(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+					float x, y;
+					if (xy.Length < 2
+						|| !float.TryParse(xy[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x)
+						|| !float.TryParse(xy[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y)) break;
+					StandIn.Click(new Vector2(x, y));
 					return "clicked " + arg;
 				case "scroll":
 					string[] xyd = arg.Split(' ');
-					StandIn.Scroll(new Vector2(float.Parse(xyd[0], CultureInfo.InvariantCulture), float.Parse(xyd[1], CultureInfo.InvariantCulture)),
-						float.Parse(xyd[2], CultureInfo.InvariantCulture));
+					float sx, sy, sd;
+					if (xyd.Length < 3
+						|| !float.TryParse(xyd[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out sx)
+						|| !float.TryParse(xyd[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out sy)
+						|| !float.TryParse(xyd[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out sd)) break;
+					StandIn.Scroll(new Vector2(sx, sy), sd);
 					return "scrolled " + arg;
 				case "type":
 					StandIn.Type(arg);
