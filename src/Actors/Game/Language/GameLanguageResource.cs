@@ -24,12 +24,15 @@ namespace AssemblyCSharp
 		
 		public string GetByKey (string key)
 		{
+			string value;
+			if (mStrings.TryGetValue (key, out value))
+				return value;
 			return Terms.GetVaulueByKey(key);
 		}
 		
 		public bool HasKey (string key)
 		{
-			return Terms.HasKey(key);
+			return mStrings.ContainsKey (key) || Terms.HasKey(key);
 		}
 		#endregion
 
