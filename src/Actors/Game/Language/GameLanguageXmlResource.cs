@@ -34,6 +34,9 @@ namespace AssemblyCSharp
 			var actualTags = list2 [0];
 			
 			foreach (XmlNode node in actualTags.ChildNodes) {
+				if (node.NodeType != XmlNodeType.Element) {
+					continue;
+				}
 				var key = node.Name;
 				var value = node.InnerText;
 				
