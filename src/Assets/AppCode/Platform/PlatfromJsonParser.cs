@@ -35,6 +35,7 @@ namespace AssemblyCSharp
             mParsers.Add(typeof(int), IntParser);
             mParsers.Add(typeof(long), LongParser);
             mParsers.Add(typeof(decimal), DecimalParser);
+            mParsers.Add(typeof(float), FloatParser);
             mParsers.Add(typeof(DateTime), DateTimeParser);
             mParsers.Add(typeof(bool), BooleanParser);
 
@@ -197,7 +198,7 @@ namespace AssemblyCSharp
         {
             if (data == null)
                 return null;
-            return decimal.Parse((string)data);
+            return decimal.Parse((string)data, CultureInfo.InvariantCulture);
         }
 
         private object FloatParser(string name, Type t, JsonData data)
