@@ -588,6 +588,7 @@ namespace AssemblyCSharp
 			public void SetOpen (PrivotiaApplicationBase game)
 			{				
 				Done = true;
+				Closing = false;
 				mInterpolator = null;
 				CollapseStart = -1f;
 				CollapseAmount = 1f;
