@@ -30,14 +30,14 @@ namespace AssemblyCSharp
 			Rect pos = Position;
 
 			float frac = mAmount - Mathf.Floor (mAmount);
-			Rect lefRect = new Rect (0, 0, frac * pos.width, pos.height);
+			Rect lefRect = new Rect (pos.x, pos.y, frac * pos.width, pos.height);
 
 			GLRenderer.BeginGroup (lefRect);
 			Position = new Rect ((frac - 1f) * pos.width, 0, pos.width, pos.height);
 			base.OnGUI ();
 			GLRenderer.EndGroup ();
 
-			lefRect = new Rect (frac * pos.width, 0, (-frac + 1) * pos.width, pos.height);
+			lefRect = new Rect (pos.x + frac * pos.width, pos.y, (-frac + 1) * pos.width, pos.height);
 			GLRenderer.BeginGroup (lefRect);
 			Position = new Rect (0, 0, pos.width, pos.height);
 			base.OnGUI ();
