@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -47,7 +48,7 @@ namespace AssemblyCSharp
 					}
 					
 					string name = splitLine [0];
-					Rect rect = new Rect (float.Parse (splitLine [1]), float.Parse (splitLine [2]), float.Parse (splitLine [3]), float.Parse (splitLine [4]));
+					Rect rect = new Rect (float.Parse (splitLine [1], CultureInfo.InvariantCulture), float.Parse (splitLine [2], CultureInfo.InvariantCulture), float.Parse (splitLine [3], CultureInfo.InvariantCulture), float.Parse (splitLine [4], CultureInfo.InvariantCulture));
 					
 					float invertedY = (1f - rect.yMax);
 					
