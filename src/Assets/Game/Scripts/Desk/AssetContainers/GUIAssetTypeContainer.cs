@@ -439,7 +439,10 @@ namespace AssemblyCSharp
             {
                 foreach (AppPlatformAssetData asset in mAssets)
                 {
-                    AddType(asset.type);
+                    if (asset.type != null)
+                    {
+                        AddType(asset.type);
+                    }
                 }
             }
 
