@@ -623,7 +623,7 @@ namespace AssemblyCSharp
 		/// <param name="p">P.</param>
 		public void InsertPoint(GraphPoint p) {
 			// Locate the index where to place p.
-			int shouldInsertAt = -1;
+			int shouldInsertAt = mPoints.Count;
 			for (int i = 0; i < mPoints.Count; i++) {
 				if (p.Time < mPoints[i].Time) {
 					shouldInsertAt = i;
