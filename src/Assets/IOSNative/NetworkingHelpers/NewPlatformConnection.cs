@@ -131,6 +131,7 @@ namespace AssemblyCSharp
 		void SettingsArrived()
 		{
 			AppPlatformSettings settings = Settings;
+			string language = mLanguage;
 			mConfig = new AppDownloadConfig(settings.downloadSettings, settings.mobileSettings);
 			if (settings.languages != null && settings.languages.Current != null)
 			{
@@ -138,13 +139,16 @@ namespace AssemblyCSharp
 			}
 			mLastCurrency = CurrencyType;
 			StartStreamer(settings);
-			RequestItem<AppPlatformTimeData>(() => { mTimeRequested = DateTime.UtcNow; return FormatPlatformUrl("Time"); }, true);
-			RequestItem<AppPlatformData>(() => FormatPlatformUrl("PlatformData"), true);
+			RefreshItem<AppPlatformTimeData>(() => { mTimeRequested = DateTime.UtcNow; return FormatPlatformUrl("Time"); }, true);
+			RefreshItem<AppPlatformData>(() => FormatPlatformUrl("PlatformData"), true);
 			if (mLoggedIn)
 			{
-				RequestItem<AppPlatformCustomerData>(CustomerDataUrl, true);
+				RefreshItem<AppPlatformCustomerData>(CustomerDataUrl, true);
 			}
-			LoadLanguageContent();
+			if (!mInitialized || mLanguage != language)
+			{
+				LoadLanguageContent();
+			}
 		}
 
 		void StartStreamer(AppPlatformSettings settings)
