@@ -117,7 +117,7 @@ namespace AssemblyCSharp
 			}
 			
 			
-			float spot = total * mAmount.Value;
+			float spot = top.yMin + total * mAmount.Value;
 			
 			top.yMax = spot;
 			bottom.yMin = spot + handleHeight;
