@@ -179,6 +179,10 @@ namespace AssemblyCSharp
 			{
 				this.mPoints.Add(appPlatformGraphSeriesObject.GetPoint(j));
 			}
+			if (this.mPoints.Count == 0)
+			{
+				return;
+			}
 			double totalMinutes = (this.mPoints[this.mPoints.Count - 1].Time - this.startTime).TotalMinutes;
 			for (int k = 0; k < this.mPoints.Count; k++)
 			{
@@ -388,6 +392,7 @@ namespace AssemblyCSharp
 			base.Clear();
 			this.mBarQuads.Clear();
 			this.mBarInfos.Clear();
+			this.mPoints.Clear();
 			this.mCleared = true;
 			this.mMaxViewRate = -1m;
 			this.mMinViewRate = -1m;
@@ -428,7 +433,7 @@ namespace AssemblyCSharp
 			{
 				this.mGraphRateLink.Data,
 				": ",
-				this.mBarInfos[num].Rate.ToString("#.##"),
+				string.Format(this.mGraphValueFormat, this.mBarInfos[num].Rate),
 				" ",
 				this.mGraphTimeLink.Data,
 				": ",
