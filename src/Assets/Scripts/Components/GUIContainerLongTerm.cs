@@ -105,7 +105,7 @@ namespace AssemblyCSharp
 			var pricedStream = GetStreamingAsset(0);
 			
 			int unpricedTailDigits = 3;
-			if(data.tailDigits.HasValue)
+			if(data != null && data.tailDigits.HasValue)
 			{
 				unpricedTailDigits = data.tailDigits.Value;
 			}
