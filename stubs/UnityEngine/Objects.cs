@@ -120,8 +120,14 @@ namespace UnityEngine
 		}
 	}
 
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader(); }
+	}
+
 	public class Material : Object
 	{
+		public Material(Shader shader) { }
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
 		public Vector2 mainTextureScale { get; set; }

@@ -87,7 +87,7 @@ namespace AssemblyCSharp
 				Material material;
 				if (!sMaterials.TryGetValue(texture, out material))
 				{
-					material = new Material();
+					material = new Material(Shader.Find("Sprites/Default"));
 					material.mainTexture = texture;
 					sMaterials[texture] = material;
 				}
