@@ -84,6 +84,9 @@ namespace AssemblyCSharp
 			mRects = new LoadingProgressBarRect[Count];
 			mBgRects = new Rect[Count];
 
+			if (mFill == null || mBg == null)
+				return;
+
 			float width = GameCommon.GetWidthProportionalStrech(Position.height, mBg);
 			float height = Position.height;
 
