@@ -68,7 +68,14 @@ namespace AssemblyCSharp {
 			
 			var yearString = ((GUIButton)mYear.SelectedItem).Text;
 			String textToConvert = month.ToString("00") + "/" + day.ToString("00") + "/" + yearString;
-			DateTime convertedDate = Convert.ToDateTime(textToConvert, CultureInfo.InvariantCulture);
+			DateTime convertedDate;
+			if(!DateTime.TryParse(textToConvert, CultureInfo.InvariantCulture, DateTimeStyles.None, out convertedDate)) {
+				mError.SetResourceText("missingFields");
+				mDay.InnerItem.BackgroundDrawable = mFieldDrawableNameError;
+				mMonth.InnerItem.BackgroundDrawable = mFieldDrawableNameError;
+				mYear.InnerItem.BackgroundDrawable = mFieldDrawableNameError;
+				return;
+			}
 			double days = (DateTime.UtcNow - convertedDate).TotalDays;
 			//MinimumAge is 18
 			if(days >= 6574){
