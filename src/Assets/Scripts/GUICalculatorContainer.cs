@@ -165,7 +165,7 @@ namespace AssemblyCSharp {
 							for (int i=0;i<dataRates.Count;i++) { //ciklshi gadaatrialebt gamovitvlit villi chanacerebis ricxvi rac mortga
 								var rate = dataRates[i]["rate"].ToString ();
 								var timestamp = dataRates[i]["timestamp"].ToString ();
-								rates.Add (i,float.Parse(rate));
+								rates.Add (i,float.Parse(rate, System.Globalization.CultureInfo.InvariantCulture));
 							}
 						}
 						if (rates.Count < 11) {
@@ -189,6 +189,8 @@ namespace AssemblyCSharp {
 						} else {
 							mEnd.SetPutButton("strategyRSI", Game.Resources.SpriteSheetCommon.Unity_Strategy_Icon_img2.Name);
 						}
+					} else {
+						NotEnoughData("invalid data");
 					}
 				} else {
 					NotEnoughData("parse json");
@@ -213,7 +215,7 @@ namespace AssemblyCSharp {
 							for (int i=0;i<dataRates.Count;i++) { //ciklshi gadaatrialebt gamovitvlit villi chanacerebis ricxvi rac mortga
 								var rate = dataRates[i]["rate"].ToString ();
 								var timestamp = dataRates[i]["timestamp"].ToString ();
-								rates.Add (i,float.Parse(rate));
+								rates.Add (i,float.Parse(rate, System.Globalization.CultureInfo.InvariantCulture));
 							}
 						}
 						if (rates.Count < 13) { 
@@ -247,6 +249,8 @@ namespace AssemblyCSharp {
 						} else {
 							mEnd.SetCallButton("strategyMovingAverage", Game.Resources.SpriteSheetCommon.Unity_Strategy_Icon_img1.Name);
 						}
+					} else {
+						NotEnoughData("invalid data");
 					}
 				} else {
 					NotEnoughData("parse json");
@@ -272,7 +276,7 @@ namespace AssemblyCSharp {
 							for (int i=0;i<dataRates.Count;i++) { //ciklshi gadaatrialebt gamovitvlit villi chanacerebis ricxvi rac mortga
 								var rate = dataRates[i]["rate"].ToString ();
 								var timestamp = dataRates[i]["timestamp"].ToString ();
-								rates.Add (i,float.Parse(rate));
+								rates.Add (i,float.Parse(rate, System.Globalization.CultureInfo.InvariantCulture));
 							}
 						}
 						if (rates.Count < 10) { 
@@ -314,6 +318,8 @@ namespace AssemblyCSharp {
 						} else {
 							NotEnoughData("bollinger more than max band" + "\ncurrent step=" + bandPositionStep + "\nmax band=6");
 						}
+					} else {
+						NotEnoughData("invalid data");
 					}
 				} else {
 					NotEnoughData("parse json");
