@@ -37,6 +37,7 @@ namespace AssemblyCSharp
 				Game.FrameUpdate -= FrameUpdate;
 			}
 			
+			mPointQueue = new ConcurrentQueue<GameAssetData.AssetChangeEventArgs>();
 			mCurrentAsset = asset;
 			mAssetInfo = data;
 			
