@@ -15,7 +15,7 @@ namespace AssemblyCSharp
 			float width = GameCommon.GetWidthProportionalStrech(Position.height, Drawable);
 			
 			Rect local = new Rect(0, 0, width, Position.height);
-			local.center = Position.center;
+			local.center = new Vector2(Position.width * 0.5f, Position.height * 0.5f);
 			
 			Drawable.Draw(local);
 			
