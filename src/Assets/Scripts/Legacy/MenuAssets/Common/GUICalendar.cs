@@ -59,7 +59,7 @@ namespace AssemblyCSharp
 			}
 			set {
 				mSelected = value.HasValue?(value.Value +  Game.Model.Connection.Time.TimeZoneOffset): (DateTime?)null;
-				mPanel.SetSelected(value);
+				mPanel.SetSelected(mSelected);
 			}
 		}
 		
