@@ -79,6 +79,7 @@ namespace AssemblyCSharp
 			: base (name, game)
 		{
 			mFontInfo = info;
+			mText = text;
 		}
 
 		  public override string GUIType
@@ -298,10 +299,13 @@ namespace AssemblyCSharp
 
 			    widthWrap.x = Math.Max(widthWrap.x, MinWrapWidth);
 			    widthWrap.x += left + right;
-			    float minHeight = Game.ResourceManager.AdjustWidthDimention (mBackground.Width);
 			    widthWrap.y += top + bottom;
-			    minHeight = (widthWrap.y) * (minHeight / mBackground.Height);
-			    widthWrap.x = Math.Max(widthWrap.x,minHeight);
+			    if (mBackground != null)
+			    {
+				    float minHeight = Game.ResourceManager.AdjustWidthDimention (mBackground.Width);
+				    minHeight = (widthWrap.y) * (minHeight / mBackground.Height);
+				    widthWrap.x = Math.Max(widthWrap.x,minHeight);
+			    }
 			    if(mStyle.alignment == TextAnchor.LowerRight || mStyle.alignment == TextAnchor.MiddleRight || mStyle.alignment == TextAnchor.UpperRight)
 			    {
 				    float x = mFinalPosition.xMax;
