@@ -73,7 +73,7 @@ namespace AssemblyCSharp
                 right = 0;
                 top = 0;
                 bottom = 0;
-                return null;
+                return new_ret;
             }
             if (ret as GameTextureSet == null)
             {
