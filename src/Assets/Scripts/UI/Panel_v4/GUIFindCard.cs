@@ -246,6 +246,8 @@ namespace AssemblyCSharp
 					DoField(mCreditError, "fundId", dic);
 					DoField(mCVVError, "CVV2/PIN", dic);
 					DoField(mAmountError, "amount", dic);
+					if(!dic.ContainsKey("fundId") && !dic.ContainsKey("CVV2/PIN") && !dic.ContainsKey("amount"))
+						Game.Model.ShowNotification( "error", request.Message );
 				}catch(Exception ex){
 					GameLogger.ErrorLog(ex.Message);
 					Game.Model.ShowNotification( "error", request.Message );
