@@ -509,7 +509,7 @@ namespace AssemblyCSharp
 			XmlElement imageElement = TryGetElement(name, element);
 			if ( imageElement != null ) {
 				string value = TryGetValue(imageElement, "url", "link", "href");
-				if ( value != null ) {
+				if ( !string.IsNullOrEmpty(value) ) {
 					return value;
 				}
 			}
