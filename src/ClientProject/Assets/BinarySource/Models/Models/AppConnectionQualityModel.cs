@@ -43,13 +43,13 @@ namespace AssemblyCSharp
         {
             string currentVersion = MainModel.App.Version;
 
-            if (currentVersion == null || string.Compare(currentVersion, MainModel.Config.MinVersion) < 0)
+            if (currentVersion == null || CompareVersions(currentVersion, MainModel.Config.MinVersion) < 0)
             {
                 MainModel.App.View.UpdateDialog.OpenModal("Force");
                 return true;
             }
 
-            if (string.Compare(currentVersion, MainModel.Config.DialogVersion) <= 0)
+            if (CompareVersions(currentVersion, MainModel.Config.DialogVersion) <= 0)
             {
                 MainModel.App.View.UpdateDialog.OpenModal("Prompt");
                 return true;
@@ -59,16 +59,35 @@ namespace AssemblyCSharp
 
         }
 
+        private static int CompareVersions(string a, string b)
+        {
+            if (a == null || b == null)
+                return string.Compare(a, b);
+            string[] pa = a.Split('.');
+            string[] pb = b.Split('.');
+            int count = Math.Max(pa.Length, pb.Length);
+            for (int i = 0; i < count; i++)
+            {
+                string sa = i < pa.Length ? pa[i] : "0";
+                string sb = i < pb.Length ? pb[i] : "0";
+                int na, nb;
+                int result = (int.TryParse(sa, out na) && int.TryParse(sb, out nb)) ? na.CompareTo(nb) : string.Compare(sa, sb);
+                if (result != 0)
+                    return result;
+            }
+            return 0;
+        }
+
         public bool CheckVersionWithoutOpenUpdateDialog()
         {
             string currentVersion = MainModel.App.Version;
 
-            if (currentVersion == null || string.Compare(currentVersion, MainModel.Config.MinVersion) < 0)
+            if (currentVersion == null || CompareVersions(currentVersion, MainModel.Config.MinVersion) < 0)
             {
                 return true;
             }
 
-            if (string.Compare(currentVersion, MainModel.Config.DialogVersion) <= 0)
+            if (CompareVersions(currentVersion, MainModel.Config.DialogVersion) <= 0)
             {
                 return true;
             }
