@@ -46,7 +46,7 @@ namespace UnityEngine
 
 	public enum CursorMode { Auto = 0 }
 
-	public enum TextureFormat { ATC_RGBA8 = 36 }
+	public enum TextureFormat { RGBA32 = 4, ATC_RGBA8 = 36 }
 
 	public enum FocusType { Native = 0 }
 

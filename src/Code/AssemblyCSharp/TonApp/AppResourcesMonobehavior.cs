@@ -31,7 +31,7 @@ namespace AssemblyCSharp
 			{
 				Resources = new AppResources();
 			}
-			Fill(Resources, new Texture2D(16, 16, TextureFormat.ATC_RGBA8, false));
+			Fill(Resources, new Texture2D(16, 16, TextureFormat.RGBA32, false));
 			Resources.GraphThickness = 2f;
 			Resources.CandleGraphThickness = 2f;
 			Resources.CandleGraphSpacePercent = 0.8f;
@@ -62,7 +62,7 @@ namespace AssemblyCSharp
 				}
 				else if (value is GameMaterialSet)
 				{
-					((GameMaterialSet)value).X1 = new Material();
+					((GameMaterialSet)value).X1 = new Material(Shader.Find("Sprites/Default"));
 				}
 				Fill(value, blank);
 			}
