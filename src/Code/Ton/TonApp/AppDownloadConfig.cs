@@ -346,7 +346,7 @@ namespace AssemblyCSharp
             {
                
             }
-            if (mConfig != null && mConfig.TermsUrl != null)
+            if (mConfig != null && mConfig.TermsUrl != null && mConfig.TermsUrl.IsString)
             {
                 return (string)mConfig.TermsUrl;
             }
@@ -640,8 +640,12 @@ namespace AssemblyCSharp
             }
             catch
             {
-                return (string)mConfig.PasswordAuthUrl;
+                if (mConfig != null && mConfig.PasswordAuthUrl != null && mConfig.PasswordAuthUrl.IsString)
+                {
+                    return (string)mConfig.PasswordAuthUrl;
+                }
             }
+            return mDefaultConfig.GetPasswordAuthUrl(language);
 
         }
         public bool AllowNonRegulator
