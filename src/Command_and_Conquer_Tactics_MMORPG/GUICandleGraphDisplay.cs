@@ -535,7 +535,7 @@ namespace AssemblyCSharp
 
                 mMinDisplayedIndex = -1;
 
-                for(int i=0;i<mCandels.Count;++i)
+                for(int i=0;i<=mCandels.Count;++i)
                 {
                     var c = mCurrentCandle;
                     if (i < mCandels.Count)
@@ -603,6 +603,7 @@ namespace AssemblyCSharp
             {
                 mCandels.Add(mCurrentCandle = s.GetCandle(x));
             }
+            mCandels.Remove(mCurrentCandle); // the candle in progress is drawn apart from the finished ones, as AssetUpdated keeps it
             Recalculate(mDestination);
 
             mGraphOpenLink = mApp.ResourceManager.GetStringResource("GraphOpen");
