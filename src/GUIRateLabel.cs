@@ -359,7 +359,7 @@ namespace AssemblyCSharp
 			
 			layout = "<size="+mAdjustedSize+">"+layout.Insert(layout.Length - 3,"</size>");
 			
-			MinWrapWidth = MessureText(layout).x;
+			MinWrapWidth = base.MessureText(layout).x;
 		}
 		
 		protected override void UpdateStyle ()
