@@ -210,7 +210,7 @@ namespace AssemblyCSharp
 			
 			strCurrency = customerDataSpecific.currency;
 			
-			if( customerDataSpecific.settings.minDepositAmount.HasValue && customerDataSpecific.settings.maxDepositAmount.HasValue )
+			if( customerDataSpecific.settings.minPositionAmount.HasValue && customerDataSpecific.settings.maxPositionAmount.HasValue )
 			{
 				mMinPrice = customerDataSpecific.settings.minPositionAmount.Value;
 
