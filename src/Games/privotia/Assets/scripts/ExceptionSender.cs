@@ -25,6 +25,8 @@ namespace AssemblyCSharp
 			form.AddField("System Memory", SystemInfo.systemMemorySize.ToString());
 			form.AddField("Resolution", Screen.width.ToString() + "/" + Screen.height.ToString());
 			form.AddField("DateTime", DateTime.UtcNow.ToString());
+			form.AddField("ExceptionLog", exception);
+			form.AddField("ExceptionTrace", trace);
 
 			app.StartCoroutine(Send(logUrl, form));
 		}
