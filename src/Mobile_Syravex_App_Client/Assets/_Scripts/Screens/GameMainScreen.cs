@@ -298,7 +298,7 @@ public class GameMainScreen : GameScreenBase, IGameSelectionInput, IMVCItem, IGa
             }
         }
 
-        if (e.Id == "openpositions")
+        if (e.Id == "MainScreenOpenPositions")
         {
             PositionsContainer.mInnerScreen.mOpenContainer.SetProfitEstimates = true;
             Desk.PositionInfoContainer.mOpen.SetProfitEstimates = false;
