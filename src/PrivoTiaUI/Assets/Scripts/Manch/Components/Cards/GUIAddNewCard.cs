@@ -531,7 +531,7 @@ namespace AssemblyCSharp
                     aligned.EnterErrorMode(string.Empty);
                 
             }
-            else if(aligned == null || !aligned.IsError)
+            else if(aligned == null || !aligned.IsError || dic.Count == 0)
                 field.EnterNormalMode();
         }
 
@@ -543,14 +543,14 @@ namespace AssemblyCSharp
 
                 FillFieldError(mCountry, "Country", dic, mState);
                 FillFieldError(mState, "State", dic, mCountry);
-                FillFieldError(mAmount, "amount", dic, mAmount);
+                FillFieldError(mAmount, "amount", dic, null);
                 FillFieldError(mCity, "City", dic, mAddress);
                 FillFieldError(mZipCode, "postCode", dic, mPhone);
                 FillFieldError(mAddress, "Address", dic, mCity);
                 FillFieldError(mPhone, "Phone", dic, mZipCode);
                 if (Game.Config.ShowNewAccountPersonalId)
                 {
-                    FillFieldError(mId, "id", dic, mId);
+                    FillFieldError(mId, "id", dic, null);
                 }
                 FillFieldError(mFirstName, "FirstName", dic, mLastName);
                 FillFieldError(mLastName, "LastName", dic, mFirstName);
