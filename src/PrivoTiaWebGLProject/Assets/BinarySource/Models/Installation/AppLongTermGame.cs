@@ -44,7 +44,7 @@ namespace AssemblyCSharp
             if (asset == null || asset.AssetData == null)
                 return false;
 
-             if (option.bmoSuspended == null)
+             if (option.bmoSuspended != null)
             {
                 if (true == option.bmoSuspended || null == option.noPositionTime || null == option.endDate || null == option.maxBuyOutTime || null == option.endDateTimestamp)
                     return false;
