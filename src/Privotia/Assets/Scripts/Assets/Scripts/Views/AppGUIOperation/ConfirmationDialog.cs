@@ -21,6 +21,7 @@ namespace AssemblyCSharp
 		float mStartTimeToWaitBeforeButtonAppears;
 		float mTimeToWaitBeforeButtonAppears = 20;
 		bool mIsProcessing;
+		bool mFillFailed;
 
 		public event Action OperationCancelled;
 
@@ -180,6 +181,8 @@ namespace AssemblyCSharp
 		public void EnterCancelMode (AppTakePositionData data)
 		{
 			FillFromData (data);
+			if (mFillFailed)
+				return;
 			mCancelMode = true;
 
 			mCountDownLayout.LoadingAnimation.Visible = false;
@@ -240,11 +243,13 @@ namespace AssemblyCSharp
 
 		void Error ()
 		{
+			mFillFailed = true;
 			MessageAndClose ("errorOperationFailed", 2.0f);
 		}
 
 		void FillFromData (AppTakePositionData data)
 		{
+			mFillFailed = false;
 			try {
 				((PrivotiaApplication)Game).MainScreen.Desk.PositionInfoContainer.Positions.SelectAndInvoke (0);
 				((PrivotiaApplication)Game).MainScreen.Desk.PositionInfoContainer.Games.SelectAndInvoke (Game.Model.GameSelectionModel.SelectedGames.FirstOrDefault ().GameName);
@@ -292,6 +297,8 @@ namespace AssemblyCSharp
 			mIsProcessing = false;
 			mRunCloseButtonTimer = false;
 			FillFromData (data);
+			if (mFillFailed)
+				return;
 
 			mCountDownLayout.CountDown.StopCountDown ();
 			mCountDownLayout.CountDown.Visible = false;
