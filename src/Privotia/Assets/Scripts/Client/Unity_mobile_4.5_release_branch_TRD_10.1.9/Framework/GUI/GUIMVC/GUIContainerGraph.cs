@@ -299,6 +299,7 @@ namespace AssemblyCSharp
 				if (mAttempt >= mTotalAttempts) {
 					GameLogger.ErrorLog ("faild on attempt");
 				
+					mAttempt = 0;
 					mCurrentRequest = null;
 					return;
 				}
