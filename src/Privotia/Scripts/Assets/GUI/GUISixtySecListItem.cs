@@ -314,6 +314,7 @@ namespace AssemblyCSharp
 			mCurrentSecond = int.MaxValue;
 
 			mMode = MODE_NORMAL;
+			mDoNotChangeBgColorAnymore = false;
 			mStatus.Text = string.Empty;
 			mCurrentPrice = null;
 			
