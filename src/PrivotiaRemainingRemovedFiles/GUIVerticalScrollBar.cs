@@ -27,7 +27,7 @@ namespace AssemblyCSharp {
 			}
 			float thumbAmmount = 1.0f / total;
 			thumbAmmount *= Position.height;
-			if (thumbAmmount < mThumb.Height) {
+			if (mThumb != null && thumbAmmount < mThumb.Height) {
 				thumbAmmount = mThumb.Height;
 			}
 			mThumbRect = new Rect(Position.x, 0f, Position.width, thumbAmmount);
