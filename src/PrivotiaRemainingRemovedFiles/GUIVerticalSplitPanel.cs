@@ -90,7 +90,7 @@ namespace AssemblyCSharp {
 			
 			
 			float handleWidth = Math.Max(5, secondRect.xMin - firstRect.xMax);
-			Rect handleRect = new Rect(Position.xMax, firstRect.y, handleWidth, Position.height);
+			Rect handleRect = new Rect(firstRect.xMax, firstRect.y, handleWidth, Position.height);
 			SetHandleRect(handleRect);
 			float totalWidth = secondRect.xMax - firstRect.xMin;
 			this.mTotalWidth = totalWidth;
@@ -102,7 +102,7 @@ namespace AssemblyCSharp {
 			if (!mAmount.HasValue) {
 				return;
 			}
-			float xOffset = totalWidth * mAmount.Value;
+			float xOffset = firstRect.xMin + totalWidth * mAmount.Value;
 			firstRect.xMax = xOffset;
 			secondRect.xMin = xOffset + handleWidth;
 			SetModifiedRect(firstRectIndex, firstRect);
