@@ -64,7 +64,7 @@ namespace AssemblyCSharp
             }
             else
             {
-                result.Orientation = Screen.orientation == ScreenOrientation.LandscapeLeft ? DeviceOrientation.Landscape : DeviceOrientation.Portrait;
+                result.Orientation = (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight) ? DeviceOrientation.Landscape : DeviceOrientation.Portrait;
             }
             
 

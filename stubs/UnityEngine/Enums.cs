@@ -42,7 +42,7 @@ namespace UnityEngine
 
 	public enum TextClipping { Overflow = 0, Clip = 1 }
 
-	public enum ScreenOrientation { LandscapeLeft = 3 }
+	public enum ScreenOrientation { LandscapeLeft = 3, LandscapeRight = 4 }
 
 	public enum CursorMode { Auto = 0 }
 
