@@ -69,11 +69,11 @@ namespace AssemblyCSharp
         public void ClearAll()
         {
             if(mForm != null)
-                for (int i = 0; i < mForm.Children.Count(); i++)
+                for (int i = mForm.Children.Count() - 1; i >= 0; i--)
                 {
                     mForm.RemoveChild(mForm.Children.ElementAt(i));
                 }
-            for (int i = 0; i < this.Children.Count(); i++)
+            for (int i = this.Children.Count() - 1; i >= 0; i--)
             {
                 this.RemoveChild(this.Children.ElementAt(i));
             }
@@ -276,7 +276,7 @@ namespace AssemblyCSharp
             request.KeepAlive = true;
             request.Credentials = CredentialCache.DefaultCredentials;
             request.UserAgent = "docs_download_app";
-            request.ServerCertificateValidationCallback = delegate { return true; }; // not checked, as for the platform's other requests
+            request.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None || Game.Config.SkipSSLCheck; // checked unless the settings skip the SSL check, as for a card
             
             request.Headers["Content-Disposition"] = "form-data; name=\"files[]\"; filename=\"" + fileName + "\"";
 
@@ -310,7 +310,20 @@ namespace AssemblyCSharp
 
             request.ContentLength = stream.Length;
 
-            Stream requestStream = request.GetRequestStream();
+            Stream requestStream = null;
+            try
+            {
+                requestStream = request.GetRequestStream();
+            }
+            catch(Exception ex)
+            {
+                GameLogger.ErrorLog(ex.Message + "\n" + ex.StackTrace);
+                stream.Close();
+                mWebResponseCallbackCaption.SetCheck(false);
+                mWebResponseCallbackButton.ToogleLoading(false);
+                mResponseTempUploadDic[mResponseTempUploadKey]=String.Empty;
+                return;
+            }
 
             stream.Position = 0;
             byte[] tempBuffer = new byte[stream.Length];
@@ -321,30 +334,40 @@ namespace AssemblyCSharp
             requestStream.Write(tempBuffer, 0, tempBuffer.Length);
             requestStream.Close();
 
-            request.BeginGetResponse(new AsyncCallback(FinishWebRequest), request);
+            request.BeginGetResponse(new AsyncCallback(FinishWebRequest), new KeyValuePair<HttpWebRequest, GUISubmitLayout>(request, button));
             request = null;
         }
 
         private void FinishWebRequest(IAsyncResult result)
         {
+            KeyValuePair<HttpWebRequest, GUISubmitLayout> state = (KeyValuePair<HttpWebRequest, GUISubmitLayout>)result.AsyncState;
+            GUISubmitLayout button = state.Value;
             try
             {
-                HttpWebResponse response = (result.AsyncState as HttpWebRequest).EndGetResponse(result) as HttpWebResponse;
-                mResponseStream = response.GetResponseStream();
-                mResponseActionForMainThreadQueue.Enqueue(ResponseOK);
+                HttpWebResponse response = state.Key.EndGetResponse(result) as HttpWebResponse;
+                Stream responseStream = response.GetResponseStream();
+                mResponseStream = responseStream;
+                mResponseActionForMainThreadQueue.Enqueue(s => { SetUploadTarget(button); ResponseOK(responseStream); });
             }
             catch (WebException ex)
             {
 
                 mExc = ex;
-                mResponseExceptionActionForMainThreadQueue.Enqueue(ResponseWebException);
+                mResponseExceptionActionForMainThreadQueue.Enqueue(e => { SetUploadTarget(button); ResponseWebException(ex); });
             }
             catch (Exception ex)
             {
 
                 mExc = ex;
-                mResponseExceptionActionForMainThreadQueue.Enqueue(ResponseException);
+                mResponseExceptionActionForMainThreadQueue.Enqueue(e => { SetUploadTarget(button); ResponseException(ex); });
             }
+        }
+
+        private void SetUploadTarget(GUISubmitLayout button)
+        {
+            mWebResponseCallbackButton = button;
+            mResponseTempUploadKey = button.Equals(OpenFileId) ? "TempId" : "TempAddress";
+            mWebResponseCallbackCaption = button.Equals(OpenFileId) ? mOpenFileIdCaption : mOpenFileAddressCaption;
         }
 
         private void ResponseWebException(Exception ex)
