@@ -48,12 +48,12 @@ namespace AssemblyCSharp
         {
             if (mScrollList != null)
             {
-                for (int i = 0; i < mScrollList.Count; i++)
+                for (int i = mScrollList.Count - 1; i >= 0; i--)
                 {
                     mScrollList.RemoveAt(i, false);
                 }
             }
-            for (int i = 0; i < this.Children.Count(); i++)
+            for (int i = this.Children.Count() - 1; i >= 0; i--)
             {
                 this.RemoveChild(this.Children.ElementAt(i));
             }
