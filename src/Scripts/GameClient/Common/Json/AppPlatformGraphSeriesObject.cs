@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LitJson;
 
 namespace AssemblyCSharp
@@ -31,7 +32,7 @@ namespace AssemblyCSharp
         GraphPoint FromJson(JsonData data)
         {
             DateTime dateTime = GameCommon.UnixTimeStampMsToDateTime(long.Parse((string)data[0]));
-            decimal rate = decimal.Parse((string)data[1]);
+            decimal rate = decimal.Parse((string)data[1], CultureInfo.InvariantCulture);
 
             return new GraphPoint(rate, dateTime);
         }
