@@ -24,7 +24,7 @@ namespace AssemblyCSharp
 
 		public DateTime GetMinTime(IPlatformConnection connection)
 		{
-			if(mfromTime == null || mToTime == null)
+			if(mfromDateTime == null || mToDateTime == null)
 			{
 				mfromDateTime = DateTime.SpecifyKind(DateTime.ParseExact(fromTime, "HHmmss", CultureInfo.InvariantCulture), DateTimeKind.Utc);
 				mToDateTime = DateTime.SpecifyKind(DateTime.ParseExact(toTime, "HHmmss", CultureInfo.InvariantCulture), DateTimeKind.Utc);
