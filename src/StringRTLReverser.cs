@@ -45,7 +45,7 @@ namespace AssemblyCSharp
                         str2 = str[i] + str2;
                     }
                 }
-                if (str[i].ToString() == "\r")
+                if (str3.IndexOf(str[i]) >= 0)
                 {
                     str5 = str5 + str2;
                     str2 = string.Empty;
