@@ -69,7 +69,12 @@ namespace AssemblyCSharp
 			}
 			
 			AppSyndicationDocument doc;
-			if (mDocumentCache.TryGetValue(request.RequestUrl.ToLower(), out doc))
+			bool found;
+			lock (mDocumentCache)
+			{
+				found = mDocumentCache.TryGetValue(request.RequestUrl.ToLower(), out doc);
+			}
+			if (found)
 			{
 				if (DateTime.UtcNow - doc.ParseDate < mExpiryTime)
 				{
@@ -136,7 +141,10 @@ namespace AssemblyCSharp
 				}
 				
 				// cache for the future
-				mDocumentCache[entry.Request.RequestUrl.ToLower()] = parsed;
+				lock (mDocumentCache)
+				{
+					mDocumentCache[entry.Request.RequestUrl.ToLower()] = parsed;
+				}
 				
 				entry.Request.Errors = null;
 				entry.Request.Result = parsed;
