@@ -45,7 +45,9 @@ namespace AssemblyCSharp {
         }
 
         private void lastItemVisible() {
-            this.RequestData();
+            if (this.mHasNext && this.mCurrentRequest == null) {
+                this.RequestData();
+            }
         }
 
         public void Initialize() {
