@@ -295,7 +295,7 @@ namespace AssemblyCSharp
                         }
                         this.mParent.LastLoadTime = a;
                         Texture2D texture = this.Download.texture;
-                        this.New = this.Download.texture;
+                        this.New = texture;
                         this.Download = null;
                         this.mParent.EnqueueSave(this);
                         return true;
