@@ -125,6 +125,7 @@ namespace AssemblyCSharp
                     GameResourceDownload.ResourceEntry ruleEntry = this.ResolveRule(text);
                     if (ruleEntry == null) {
                         AppFatalError.ReportFatalError("Unresolved rule : " + text);
+                        this.mGame.FinishDownloading();
                         yield break;
                     }
                     string path = "http://resources.example/clientdata/" + ruleEntry.fullPath;
