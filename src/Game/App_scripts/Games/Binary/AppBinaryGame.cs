@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace AssemblyCSharp
@@ -166,9 +167,9 @@ namespace AssemblyCSharp
 			try
 			{
 
-				decimal regularMin = Decimal.Parse( ( string )connectionSettings.regularPositionMin[strCurrency]);
+				decimal regularMin = Decimal.Parse( ( string )connectionSettings.regularPositionMin[strCurrency], CultureInfo.InvariantCulture);
 
-				decimal regularMax =Decimal.Parse((string)connectionSettings.regularPositionMax[strCurrency]);
+				decimal regularMax =Decimal.Parse((string)connectionSettings.regularPositionMax[strCurrency], CultureInfo.InvariantCulture);
 
 				mMinPrice = regularMin;
 
@@ -223,9 +224,9 @@ namespace AssemblyCSharp
 				try
 				{
 
-					decimal vipMin = Decimal.Parse( ( string )connectionSettings.minPositionVip[strCurrency]);
+					decimal vipMin = Decimal.Parse( ( string )connectionSettings.minPositionVip[strCurrency], CultureInfo.InvariantCulture);
 				
-					decimal vipMax = Decimal.Parse( ( string )connectionSettings.maxPositionVip[strCurrency] );
+					decimal vipMax = Decimal.Parse( ( string )connectionSettings.maxPositionVip[strCurrency], CultureInfo.InvariantCulture );
 				
 					mMinPrice = vipMin;
 				

@@ -438,7 +438,7 @@ namespace AssemblyCSharp
 									}
 									
 									
-									if(decimal.TryParse((string)asset_dict[str_pricing_rate], out rate))
+									if(decimal.TryParse((string)asset_dict[str_pricing_rate], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out rate))
 									{
 										
 										var time = mTime.UtcNow;
@@ -472,7 +472,7 @@ namespace AssemblyCSharp
 									TimeMeasurement.StreamerMessaged(i.Key);
 
 									decimal balance;
-									if(decimal.TryParse((string)asset_dict["balance"], out balance))
+									if(decimal.TryParse((string)asset_dict["balance"], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out balance))
 									{
 										mBalance = balance;
 									}

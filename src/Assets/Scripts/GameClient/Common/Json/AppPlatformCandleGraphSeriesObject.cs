@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LitJson;
 
 namespace AssemblyCSharp
@@ -31,10 +32,10 @@ namespace AssemblyCSharp
         AppPlatformCandleInfo FromJson(JsonData data)
         {
             DateTime dateTime = GameCommon.UnixTimeStampMsToDateTime(long.Parse((string)data[0]));
-            decimal open = decimal.Parse((string)data[1]);
-            decimal high = decimal.Parse((string)data[2]);
-            decimal low = decimal.Parse((string)data[3]);
-            decimal close = decimal.Parse((string)data[4]);
+            decimal open = decimal.Parse((string)data[1], CultureInfo.InvariantCulture);
+            decimal high = decimal.Parse((string)data[2], CultureInfo.InvariantCulture);
+            decimal low = decimal.Parse((string)data[3], CultureInfo.InvariantCulture);
+            decimal close = decimal.Parse((string)data[4], CultureInfo.InvariantCulture);
 
             return new AppPlatformCandleInfo(open, high, low, close, dateTime);
         }
