@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using UnityEngine;
@@ -103,28 +104,39 @@ namespace PrivoTia.Tests
 			"--download-setting", "DepositRedirectAutoLoginURL=http://127.0.0.1/autoLogin?key={0}&customer={1}&lang={2}",
 			"--mobile-setting", "funds.depositTypes=wire");
 
-		// M5: a withdrawal under the minimum is refused; a right one is recorded as pending and the balance follows.
+		// M5: a withdrawal under the minimum is refused; a right one is recorded as pending and the balance follows, also
+		// where the device writes numbers with a decimal comma (the server's amounts keep their point).
 		[Fact]
 		public void RequestsAWithdrawalAndTheBalanceFollows() => TestProgram.Run(p =>
 		{
-			LogIn(p);
-			p.Click("My account");
-			p.Click("Withdrawal request");
-			p.WaitFor("Apply");
-			ScreenText amount = Nth(p, "Withdrawal request", 1);
-			FillRightOf(p, amount, 1.37f, "5");
-			p.Click("Apply");
-			p.WaitFor("The amount is below the minimum");
-			Dismiss(p);
+			CultureInfo was = CultureInfo.CurrentCulture;
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				LogIn(p);
+				p.Click("My account");
+				p.Click("Withdrawal request");
+				p.WaitFor("Apply");
+				ScreenText amount = Nth(p, "Withdrawal request", 1);
+				FillRightOf(p, amount, 1.37f, "5");
+				p.Click("Apply");
+				p.WaitFor("The amount is below the minimum");
+				Dismiss(p);
 
-			FillRightOf(p, amount, 1.37f, "250");
-			p.Click("Apply");
-			p.WaitFor("Your withdrawal request was received");
-			p.WaitFor("$9,750.00");
-			Dismiss(p);
-			p.Click("Banking history");
-			p.WaitFor("pending");
-			Assert.True(p.Shows("$250.00"));
+				FillRightOf(p, amount, 1.37f, "250");
+				p.Click("Apply");
+				p.WaitFor("Your withdrawal request was received");
+				p.WaitFor("$9,750.00");
+				Dismiss(p);
+				p.Click("Banking history");
+				p.WaitFor("pending");
+				Assert.True(p.Shows("$250.00"));
+			}
+			finally
+			{
+				CultureInfo.DefaultThreadCurrentCulture = null;
+				CultureInfo.CurrentCulture = was;
+			}
 		});
 
 		// M6: the history pages on as it scrolls (every row once), and follows the type and the From date.
