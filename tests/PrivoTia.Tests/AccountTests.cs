@@ -11,7 +11,7 @@ namespace PrivoTia.Tests
 {
 	public class AccountTests
 	{
-		// A1: logged out, Call on the desk and the Expired positions tab open the login (the bottom button is in
+		// Logged out, Call on the desk and the Expired positions tab open the login (the bottom button is in
 		// StartTests); the login checks its empty fields before it asks the server.
 		[Fact]
 		public void CallAndTheExpiredTabAskAGuestToLogIn() => TestProgram.Run(p =>
@@ -31,7 +31,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("Save password");
 		}, "--no-position", "0");
 
-		// A1 with the account number as the login (a setting): the field takes only a number, and the number logs in.
+		// The account number as the login (a setting): the field takes only a number, and the number logs in.
 		[Fact]
 		public void LogsInByAccountNumberWhenTheSettingAsks() => TestProgram.Run(p =>
 		{
@@ -44,7 +44,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("Demo Trader");
 		}, "--download-setting", "loginByCustomerId=true");
 
-		// A2: Exit in the side menu logs out, on the server too: the guest's bottom bar, the desk again, and My account
+		// Exit in the side menu logs out, on the server too: the guest's bottom bar, the desk again, and My account
 		// no longer opens.
 		[Fact]
 		public void ExitLogsOutToTheGuestDesk() => TestProgram.Run(p =>
@@ -66,7 +66,7 @@ namespace PrivoTia.Tests
 			}
 		});
 
-		// A3: a new account from the login's link, with the terms (their text opens them in the browser, the box accepts
+		// A new account from the login's link, with the terms (their text opens them in the browser, the box accepts
 		// them) and the captcha (a wrong code is reported); the new account is logged in at once and can log in again.
 		[Fact]
 		public void OpensAnAccountWithTheCaptchaAndLogsInWithIt() => TestProgram.Run(p =>
@@ -100,7 +100,7 @@ namespace PrivoTia.Tests
 			p.LogInAs("ana@example.com", "secret12", "Ana Lopez");
 		});
 
-		// A4: the forgotten password: email and captcha (a wrong code is reported, the picture is renewed); the server
+		// The forgotten password: email and captcha (a wrong code is reported, the picture is renewed); the server
 		// mails a link that sets a new password, which then logs in.
 		[Fact]
 		public void ResetsAForgottenPasswordThroughTheMailedLink() => TestProgram.Run(p =>
@@ -125,7 +125,7 @@ namespace PrivoTia.Tests
 			p.LogInAs("demo@privotia.local", "fresh123", "Demo Trader");
 		});
 
-		// A5: My account, Change password: a wrong current password is reported; after the change the old password
+		// My account, Change password: a wrong current password is reported; after the change the old password
 		// no longer logs in and the new one does.
 		[Fact]
 		public void ChangesThePasswordAndTheOldOneStopsWorking() => TestProgram.Run(p =>
@@ -149,7 +149,7 @@ namespace PrivoTia.Tests
 			p.LogInAs("demo@privotia.local", "newpass1", "Demo Trader");
 		});
 
-		// A6: My account shows the personal details; Edit, a wrong email is refused by the server, a good one is kept
+		// My account shows the personal details; Edit, a wrong email is refused by the server, a good one is kept
 		// (the form locks again) and logs in.
 		[Fact]
 		public void ShowsAndEditsThePersonalDetails() => TestProgram.Run(p =>
@@ -181,7 +181,7 @@ namespace PrivoTia.Tests
 			p.LogInAs("trader@privotia.local", "demo1234", "Demo Trader");
 		});
 
-		// A7: a customer whose registration is unfinished is reminded at each login; Not now closes the reminder,
+		// A customer whose registration is unfinished is reminded at each login; Not now closes the reminder,
 		// Continue opens the registration at the step the server keeps.
 		[Fact]
 		public void RemindsOfAnUnfinishedRegistrationAtLogin() => TestProgram.Run(p =>
@@ -198,7 +198,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("Step 2");
 		}, "--regulation-phase", "2");
 
-		// A8: the registration from step 1 (the questionnaire; missing fields are reported) through step 2 (the
+		// The registration from step 1 (the questionnaire; missing fields are reported) through step 2 (the
 		// survey) to step 3 (two documents chosen in the file dialog and uploaded); the server then reports it complete.
 		[Fact]
 		public void RegistersInThreeStepsWithTwoDocuments() => TestProgram.Run(p =>

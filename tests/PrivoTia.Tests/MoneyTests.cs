@@ -8,10 +8,10 @@ using Xunit;
 
 namespace PrivoTia.Tests
 {
-	// Issue 11: deposit, cards, withdrawal, banking history, receipt, balance.
+	// Deposit, cards, withdrawal, banking history, receipt, balance.
 	public class MoneyTests
 	{
-		// M1: My account has the deposit list; the bottom bar's Deposit opens it too. An amount under the minimum is
+		// My account has the deposit list; the bottom bar's Deposit opens it too. An amount under the minimum is
 		// refused beside the field; a right one is approved and the balance grows.
 		[Fact]
 		public void DepositsWithTheSavedCardAndTheBalanceGrows() => TestProgram.Run(p =>
@@ -36,7 +36,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("$10,100.00");
 		});
 
-		// M2: a new card through the form under the card list: a card number that fails its check is marked on the
+		// A new card through the form under the card list: a card number that fails its check is marked on the
 		// field; a good one adds the card, makes the deposit and joins the card list.
 		[Fact]
 		public void AddsACardAndDepositsWithIt() => TestProgram.Run(p =>
@@ -57,7 +57,7 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("xxxx-xxxx-1111"));
 		});
 
-		// M3: the chosen card is deleted on the server and leaves the card list.
+		// The chosen card is deleted on the server and leaves the card list.
 		[Fact]
 		public void DeletesTheSavedCardAndTheCardListFollows() => TestProgram.Run(p =>
 		{
@@ -76,7 +76,7 @@ namespace PrivoTia.Tests
 			Assert.False(StandIn.RunUntil(() => p.Shows("xxxx-xxxx-1111"), 2f), "the deleted card is still listed");
 		});
 
-		// M4: where the settings give auto-login pages, the withdrawal and deposit tabs ask the server for a key and
+		// Where the settings give auto-login pages, the withdrawal and deposit tabs ask the server for a key and
 		// have the browser open the page with it; the page takes that key once.
 		[Fact]
 		public void OpensTheWithdrawalAndDepositPagesWithTheServersKey() => TestProgram.Run(p =>
@@ -104,7 +104,7 @@ namespace PrivoTia.Tests
 			"--download-setting", "DepositRedirectAutoLoginURL=http://127.0.0.1/autoLogin?key={0}&customer={1}&lang={2}",
 			"--mobile-setting", "funds.depositTypes=wire");
 
-		// M5: a withdrawal under the minimum is refused; a right one is recorded as pending and the balance follows, also
+		// A withdrawal under the minimum is refused; a right one is recorded as pending and the balance follows, also
 		// where the device writes numbers with a decimal comma (the server's amounts keep their point).
 		[Fact]
 		public void RequestsAWithdrawalAndTheBalanceFollows() => TestProgram.Run(p =>
@@ -139,7 +139,7 @@ namespace PrivoTia.Tests
 			}
 		});
 
-		// M6: the history pages on as it scrolls (every row once), and follows the type and the From date.
+		// The history pages on as it scrolls (every row once), and follows the type and the From date.
 		[Fact]
 		public void BankingHistoryPagesAndFiltersByTypeAndDate() => TestProgram.Run(p =>
 		{
@@ -161,7 +161,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Row("T2") && !Row("T4"), "only today's withdrawal");
 		}, "--history", "30");
 
-		// M7: opening a row fetches its receipt and shows it under the row.
+		// Opening a row fetches its receipt and shows it under the row.
 		[Fact]
 		public void ShowsATransactionsReceiptWhenItsRowIsOpened() => TestProgram.Run(p =>
 		{
@@ -173,7 +173,7 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("xxxx-xxxx-1111"));
 		});
 
-		// M8: the bottom bar's balance follows the streamer (a deposit made elsewhere shows without a click), and its
+		// The bottom bar's balance follows the streamer (a deposit made elsewhere shows without a click), and its
 		// switch hides and shows it.
 		[Fact]
 		public void BalanceFollowsTheServerAndItsSwitchHidesIt() => TestProgram.Run(p =>

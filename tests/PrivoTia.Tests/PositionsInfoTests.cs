@@ -8,10 +8,10 @@ using Xunit;
 
 namespace PrivoTia.Tests
 {
-	// Issue 13: positions and information (P1–P10), each from the start as a user goes through it.
+	// Positions and information, each from the start as a user goes through it.
 	public class PositionsInfoTests
 	{
-		// P1, P2: a call taken on the desk shows in the desk's panel with its estimated profit, only under its own game;
+		// A call taken on the desk shows in the desk's panel with its estimated profit, only under its own game;
 		// its row opens the position's chart; the positions screen lists it by game too.
 		[Fact]
 		public void OpenPositionShowsByGameWithEstimatedProfitAndOpensItsChart() => TestProgram.Run(p =>
@@ -59,7 +59,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("5001"), "the binary position to leave the pairs list");
 		}, "--binary-length", "3600", "--no-position", "0", "--download-setting", "DisableTakePositionCancel=true");
 
-		// P3: 21 expired positions (one on GBP/USD, then 20 on EUR/USD) on the positions screen: a date with none shows
+		// 21 expired positions (one on GBP/USD, then 20 on EUR/USD) on the positions screen: a date with none shows
 		// none, the asset filter keeps GBP/USD's only, and scrolling to the end of the 20 newest brings the 21st.
 		[Fact]
 		public void ExpiredPositionsFilterByDateAndAssetAndPageOnScrolling() => TestProgram.Run(p =>
@@ -93,7 +93,7 @@ namespace PrivoTia.Tests
 			}, "the 21st position after scrolling to the end", 15f);
 		}, "--binary-length", "10");
 
-		// P4: the desk's expiry rates of today list every asset; the asset filter keeps EUR/USD's; another day has none.
+		// The desk's expiry rates of today list every asset; the asset filter keeps EUR/USD's; another day has none.
 		[Fact]
 		public void ExpiryRatesFilterByAssetAndDate() => TestProgram.Run(p =>
 		{
@@ -114,7 +114,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Find(p, "EUR/USD", r => r.y > 800 && r.x < 800) == null, "no rates on another day");
 		}, "--binary-length", "10");
 
-		// P5: the asset index lists each category's assets; a tapped asset shows its description.
+		// The asset index lists each category's assets; a tapped asset shows its description.
 		[Fact]
 		public void AssetIndexListsCategoriesAndDescribesAnAsset() => TestProgram.Run(p =>
 		{
@@ -128,7 +128,7 @@ namespace PrivoTia.Tests
 			p.WaitFor("Gold, quoted in US dollars per troy ounce.");
 		});
 
-		// P6: the FAQ (shown while no asset is chosen) keeps the questions that match the search; a tapped question shows
+		// The FAQ (shown while no asset is chosen) keeps the questions that match the search; a tapped question shows
 		// its answer; a search with no match leaves none.
 		[Fact]
 		public void FaqSearchKeepsMatchingQuestions() => TestProgram.Run(p =>
@@ -151,7 +151,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("What is a rollover?") && !p.Shows("Moving a losing position"), "no question for zzz");
 		});
 
-		// P7: the news reader shows the chosen feed's stories.
+		// The news reader shows the chosen feed's stories.
 		[Fact]
 		public void NewsReaderShowsTheChosenFeed() => TestProgram.Run(p =>
 		{
@@ -163,7 +163,7 @@ namespace PrivoTia.Tests
 			Assert.False(p.Shows("in the last hour, now"));
 		}, "--binary-length", "10");
 
-		// P8, P9: a long term call on EUR/USD turns its traders' choice to calls; GBP/USD's stays even; the market
+		// A long term call on EUR/USD turns its traders' choice to calls; GBP/USD's stays even; the market
 		// directions calendar shows this month for the chosen asset and goes with it.
 		[Fact]
 		public void TradersChoiceAndMarketDirectionsFollowTheChosenAsset() => TestProgram.Run(p =>
@@ -184,7 +184,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("Market directions") && !p.Shows("Today's traders' choice"), "no asset, no trends");
 		}, "--binary-length", "10", "--no-position", "0");
 
-		// P10: the bottom bar's clock runs on the platform's time (UTC here) and shows the user's name once logged in.
+		// The bottom bar's clock runs on the platform's time (UTC here) and shows the user's name once logged in.
 		[Fact]
 		public void ClockRunsOnPlatformTimeAndNameShowsOnLogin() => TestProgram.Run(p =>
 		{

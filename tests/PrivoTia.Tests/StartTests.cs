@@ -7,8 +7,8 @@ namespace PrivoTia.Tests
 {
 	public class StartTests
 	{
-		// Issue 9: the main screen is built, terms load, the login opens; a wrong password is reported by the login
-		// dialog, the right one logs in and the desk shows assets and a live rate; Escape ends the program (S10).
+		// The main screen is built, terms load, the login opens; a wrong password is reported by the login
+		// dialog, the right one logs in and the desk shows assets and a live rate; Escape ends the program.
 		[Fact]
 		public void LogsInToADeskWithLiveRatesAndQuitsOnEscape() => TestProgram.Run(p =>
 		{

@@ -6,10 +6,10 @@ using Xunit;
 
 namespace PrivoTia.Tests
 {
-	// Issue 10, system jobs (S1 start and S10 quit are in StartTests).
+	// System jobs (the start and the quit are in StartTests).
 	public class SystemTests
 	{
-		// S2: the server goes away and the retry dialog opens; Reload while it is still away only brings the dialog back;
+		// The server goes away and the retry dialog opens; Reload while it is still away only brings the dialog back;
 		// once it is back, Reload reconnects and the user logs in.
 		[Fact]
 		public void ReloadReconnectsOnceTheServerIsBack() => TestProgram.Run(p =>
@@ -28,7 +28,7 @@ namespace PrivoTia.Tests
 			Assert.False(p.Shows("Network error"));
 		}, "--download-setting", "AssetRetryTime=1", "--binary-length", "10");
 
-		// S3: a server that requires a newer version (MinVersion) gets the forced dialog: no Close and no login behind it;
+		// A server that requires a newer version (MinVersion) gets the forced dialog: no Close and no login behind it;
 		// Update opens the new version's page and quits. One that only offers it (DialogVersion) gets the prompt; closing
 		// it goes on to the login.
 		[Fact]
@@ -55,7 +55,7 @@ namespace PrivoTia.Tests
 			}, "--download-setting", "DialogVersion=1.0.0");
 		}
 
-		// S4: a logged-in user idle for the time the code keeps (10 min, skipped ahead; a click starts it again) is asked to
+		// A logged-in user idle for the time the code keeps (10 min, skipped ahead; a click starts it again) is asked to
 		// stay online; approving keeps the session alive on the server, which drops it only its timeout after the approval.
 		[Fact]
 		public void StayingOnlineKeepsTheSessionOnTheServer() => TestProgram.Run(p =>
@@ -79,7 +79,7 @@ namespace PrivoTia.Tests
 			Assert.True(kept.Elapsed.TotalSeconds > 5.5, "dropped " + kept.Elapsed.TotalSeconds + " s after staying online");
 		}, "--session-timeout", "6");
 
-		// S5: the server drops an idle session (timeout 3 s); at its next look at the customer's data the program tells the
+		// The server drops an idle session (timeout 3 s); at its next look at the customer's data the program tells the
 		// user and is logged out; logging in again works.
 		[Fact]
 		public void ADroppedSessionIsReportedAndTheUserLogsInAgain() => TestProgram.Run(p =>
@@ -92,7 +92,7 @@ namespace PrivoTia.Tests
 			p.LogInAsDemo();
 		}, "--session-timeout", "3");
 
-		// S6: the stand-in's certificate is self-made; where the settings don't skip the SSL check, adding a card (sent
+		// The stand-in's certificate is self-made; where the settings don't skip the SSL check, adding a card (sent
 		// with the certificate checked) opens the SSL check notice, and no card is added nor deposit made.
 		[Fact]
 		public void AddingACardChecksTheCertificateUnlessTheSettingsSkipIt() => TestProgram.Run(p =>
@@ -104,7 +104,7 @@ namespace PrivoTia.Tests
 			Assert.False(p.Shows("Your deposit was approved"));
 		}, "--download-setting", "SkipSSLCheck=false");
 
-		// S7: the general notice opens where the code opens one (here: staying online after the server dropped the session)
+		// The general notice opens where the code opens one (here: staying online after the server dropped the session)
 		// with its caption and text, and closes with the X in its caption.
 		[Fact]
 		public void ANoticeOpensWithItsCaptionAndClosesWithItsX() => TestProgram.Run(p =>
@@ -120,7 +120,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !p.Shows("Your session has ended"), "the notice to close");
 		}, "--session-timeout", "2");
 
-		// S8: the flag at the top right drops down the languages the server offers (en, es); choosing the current one
+		// The flag at the top right drops down the languages the server offers (en, es); choosing the current one
 		// changes nothing, choosing Spanish reloads the terms and the screen's text is Spanish.
 		[Fact]
 		public void ChoosingSpanishFromTheFlagsChangesTheScreensText() => TestProgram.Run(p =>
@@ -136,7 +136,7 @@ namespace PrivoTia.Tests
 			Assert.False(p.Shows("Binary option"));
 		});
 
-		// S9: five taps on the version label within the 7 s the code allows send the logs to the server, which keeps and
+		// Five taps on the version label within the 7 s the code allows send the logs to the server, which keeps and
 		// prints them, and write them to a file that is opened; taps spread over more than 7 s send nothing.
 		[Fact]
 		public void FiveTapsOnTheVersionSendTheLogsToTheServer() => TestProgram.Run(p =>

@@ -8,11 +8,11 @@ using Xunit;
 
 namespace PrivoTia.Tests
 {
-	// Issue 12, second half: 60 seconds, forex, the strategy calculator, selling, rolling over and doubling up an open
+	// 60 seconds, forex, the strategy calculator, selling, rolling over and doubling up an open
 	// option, and the live graph.
 	public class TradingExtrasTests
 	{
-		// T10: a 60-second call of the largest amount offered ("+" stops there), for 5 seconds: its row counts down,
+		// A 60-second call of the largest amount offered ("+" stops there), for 5 seconds: its row counts down,
 		// then it settles (leaves the open positions, the balance has its result, the expired positions list it).
 		[Fact]
 		public void SixtySecondCallCountsDownAndSettles() => TestProgram.Run(p =>
@@ -56,7 +56,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => new[] { "Won", "Lost", "Tie" }.Any(r => StandIn.ScreenText.Any(t => t.Text == r)), "its result");
 		}, "--sixty-expiries", "5,10,60");
 
-		// T11: forex BUY: the investment is held within its limits (5000 becomes 1000), leverage 1:200 on 100 makes
+		// Forex BUY: the investment is held within its limits (5000 becomes 1000), leverage 1:200 on 100 makes
 		// 2 contracts; the stop loss lies below the rate and the take profit above; approving takes the investment.
 		[Fact]
 		public void ForexBuyWithLeverageStopLossAndTakeProfit() => TestProgram.Run(p =>
@@ -91,7 +91,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Balance(p) == 9900m, "the investment to be taken");
 		});
 
-		// T13: the strategy advisor's moving average gives a call or a put; taking it opens that direction's confirmation.
+		// The strategy advisor's moving average gives a call or a put; taking it opens that direction's confirmation.
 		[Fact]
 		public void StrategyAdvisorSuggestsADirectionAndTakesIt() => TestProgram.Run(p =>
 		{
@@ -110,7 +110,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Balance(p) == 9975m, "the position to be taken");
 		});
 
-		// T14: the row's Sell asks a price; once it is stale the dialog offers only to reload it; the reloaded price is paid.
+		// The row's Sell asks a price; once it is stale the dialog offers only to reload it; the reloaded price is paid.
 		[Fact]
 		public void SellsAnOpenOptionAtTheQuotedPrice() => TestProgram.Run(p =>
 		{
@@ -129,7 +129,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => !Rows(p).Any(), "the sold position to leave");
 		});
 
-		// T15: of a call and a put, only the losing one rolls over: to a later expiry, for 20% more.
+		// Of a call and a put, only the losing one rolls over: to a later expiry, for 20% more.
 		[Fact]
 		public void RollsOverOnlyALosingOption() => TestProgram.Run(p =>
 		{
@@ -162,7 +162,7 @@ namespace PrivoTia.Tests
 				&& Row(p, r).Any(t => Within(t, Caption(p, "Expiry date")) && t.Text != expiry)), "the position at a later expiry");
 		});
 
-		// T16: double up: a second position of the same amount, direction and expiry.
+		// Double up: a second position of the same amount, direction and expiry.
 		[Fact]
 		public void DoublesUpAnOpenOption() => TestProgram.Run(p =>
 		{
@@ -179,7 +179,7 @@ namespace PrivoTia.Tests
 			Assert.Equal(expiries[0], expiries[1]);
 		});
 
-		// T17: the graph's time frames (line: 30m by 3 minutes, 1h by 6; candles: M, H, D, H over days) and its rate label
+		// The graph's time frames (line: 30m by 3 minutes, 1h by 6; candles: M, H, D, H over days) and its rate label
 		// moving with the streamed rate.
 		[Fact]
 		public void GraphShowsTimeFramesLineAndCandlesAndMovesWithTheRate() => TestProgram.Run(p =>

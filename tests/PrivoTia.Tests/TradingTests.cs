@@ -7,10 +7,10 @@ using Xunit;
 
 namespace PrivoTia.Tests
 {
-	// Issue 12, T1–T9: products, assets, favourites, expiry, amount, and taking/cancelling binary, long-term and pairs positions.
+	// Products, assets, favourites, expiry, amount, and taking/cancelling binary, long-term and pairs positions.
 	public class TradingTests
 	{
-		// T1: each top-menu product shows its own platform under its own caption.
+		// Each top-menu product shows its own platform under its own caption.
 		[Fact]
 		public void ChoosesEachProductFromTheTopMenuAndSeesItsPlatform() => TestProgram.Run(p =>
 		{
@@ -38,7 +38,7 @@ namespace PrivoTia.Tests
 			Assert.True(p.Shows("Stop loss") && p.Shows("Take profit"));
 		}, Open());
 
-		// T2: an asset type from the combobox narrows the list; a typed name narrows it while typing (a name that matches
+		// An asset type from the combobox narrows the list; a typed name narrows it while typing (a name that matches
 		// nothing empties it; Enter ends the search on all assets again); a click in the list selects the asset.
 		[Fact]
 		public void FindsAnAssetByTypeAndByNameAndSelectsIt() => TestProgram.Run(p =>
@@ -59,7 +59,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Shown(p) == "USD/JPY", "USD/JPY selected");
 		}, Open());
 
-		// T3: "My assets" is empty until a star is set; then it lists just the favourite, and the desk trades it.
+		// "My assets" is empty until a star is set; then it lists just the favourite, and the desk trades it.
 		[Fact]
 		public void MarksAFavouriteAssetAndFindsItUnderMyAssets() => TestProgram.Run(p =>
 		{
@@ -78,7 +78,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Shown(p) == "GBP/USD", "GBP/USD selected");
 		}, Open());
 
-		// T4: in the no-position time of the nearest expiry Call does nothing and "Next option" moves on; the combobox
+		// In the no-position time of the nearest expiry Call does nothing and "Next option" moves on; the combobox
 		// chooses any later expiry, which stays chosen, with its payout, when the nearest expiry passes; the list then
 		// holds the server's open expiries, the newest among them.
 		[Fact]
@@ -116,7 +116,7 @@ namespace PrivoTia.Tests
 			Assert.Contains(StandIn.ScreenText, t => t.Text == last && t.Rect.y > title.Rect.y);
 		}, "--binary-length", "60", "--no-position", "1");
 
-		// T5: the amount keeps within the money policy (25–1000): a typed amount outside it is brought to the limit,
+		// The amount keeps within the money policy (25–1000): a typed amount outside it is brought to the limit,
 		// + and − step by 5, and the payout follows.
 		[Fact]
 		public void SetsTheAmountWithinTheLimits() => TestProgram.Run(p =>
@@ -140,7 +140,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Amount(p) == "$25", "$25 after -");
 		}, Open());
 
-		// T6: a call through the confirmation dialog is listed among the open positions and takes the amount from the
+		// A call through the confirmation dialog is listed among the open positions and takes the amount from the
 		// balance; a put the balance can't cover is refused.
 		[Fact]
 		public void TakesABinaryCallThroughTheConfirmationUntilTheFundsRunOut() => TestProgram.Run(p =>
@@ -165,7 +165,7 @@ namespace PrivoTia.Tests
 			Assert.Equal("$5.00", p.Balance());
 		}, Open("--balance", "30"));
 
-		// T6: where the configuration skips the confirmation, Put takes the position at once; the amount chosen stays
+		// Where the configuration skips the confirmation, Put takes the position at once; the amount chosen stays
 		// chosen when the data refresh after it rebuilds the money policy.
 		[Fact]
 		public void TakesBinaryPutsStraightThroughWhereTheConfirmationIsOff() => TestProgram.Run(p =>
@@ -185,7 +185,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => p.Balance() == "$9,800.00", "the balance to drop by $100 again");
 		}, Open("--mobile-setting", "tradeSettings.preconfirmationPopUp=0"));
 
-		// T7: Cancel during the countdown gives the position back; once the server's cancel window has passed the server
+		// Cancel during the countdown gives the position back; once the server's cancel window has passed the server
 		// refuses and the position stays (the dialog still says Canceled: it doesn't wait for the answer).
 		[Fact]
 		public void CancelsAPositionDuringTheCountdown() => TestProgram.Run(p =>
@@ -208,7 +208,7 @@ namespace PrivoTia.Tests
 			Assert.Equal("$9,975.00", p.Balance());
 		}, Open("--mobile-setting", "tradeSettings.openPositionConfirmationScreenCountDown=10", "--cancel-window", "2"));
 
-		// T8: a long-term call (its expiry a date), the same way.
+		// A long-term call (its expiry a date), the same way.
 		[Fact]
 		public void TakesALongTermCall() => TestProgram.Run(p =>
 		{
@@ -222,7 +222,7 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => p.Balance() == "$9,975.00", "the balance to drop");
 		}, Open());
 
-		// T9: a pairs put (on the second asset of the pair), the same way.
+		// A pairs put (on the second asset of the pair), the same way.
 		[Fact]
 		public void TakesAPairsPut() => TestProgram.Run(p =>
 		{
