@@ -80,7 +80,7 @@ namespace AssemblyCSharp
 	
 	public class GUIAssetIndexListItem : GUIDataListItemBase
 	{
-		GUIImage mEnvelop;
+		GUIImage mLogo;
 		GUIImage mArrow;
 		GUILabel mLabel;
 		#region implemented abstract members of GUIDataListItemBase	
@@ -90,7 +90,7 @@ namespace AssemblyCSharp
 				app.Resources.SpriteSheetCommon.Unity_Layout_Expendable_Line.Name)
 		{
 			AddChild(mTap = new GUIButton(app,"Fill",null));
-			AddChild(mEnvelop = new GUIImage(app,AppLayoutNames.Unity_Image_Logo,null));
+			AddChild(mLogo = new GUIImage(app,AppLayoutNames.Unity_Image_Logo,null));
 			AddChild(mArrow = new GUIImage(app,AppLayoutNames.Unity_Image_Collapse_Arrow,
 				app.Resources.SpriteSheetCommon.Unity_Button_Arrow_down.Name));
 			
@@ -119,7 +119,7 @@ namespace AssemblyCSharp
 		{
 			name = GameCommon.StripHtml(name);
 			mLabel.Text = name;
-			mEnvelop.DrawableName = Game.Model.GetAssetDrawable( Game.Model.GetAssetIdFromName(name),0,"assetIcon");
+			mLogo.DrawableName = Game.Model.GetAssetDrawable( Game.Model.GetAssetIdFromName(name),0,"assetIcon");
 		}
 		
 		public string GetName()

@@ -705,7 +705,7 @@ namespace AssemblyCSharp
 
 				Vector2 pp = new Vector2(x, Screen.height - y);
 
-				Vector2 pPoo;
+				Vector2 edgeStart;
 
 				if (first && mIsMain) {
 					first = false;
@@ -730,8 +730,8 @@ namespace AssemblyCSharp
 				if (lastPoint == null) {
 					lastPoint = pp;
 					if (mIsMain) {
-						pPoo = new Vector2(0, pp.y);
-						AddLine(pPoo, pp, mHalfLineThickness, interpolatedY, interpolatedY);
+						edgeStart = new Vector2(0, pp.y);
+						AddLine(edgeStart, pp, mHalfLineThickness, interpolatedY, interpolatedY);
 					}
 
 				} else {
@@ -830,7 +830,7 @@ namespace AssemblyCSharp
 
 			bool first = mPoints.Count == 0;
 
-			Vector2? pPoo = null;
+			Vector2? prevPoint = null;
 			bool firstConditionMeet = false;
 
 			GraphPoint lastPoint = new GraphPoint();
@@ -868,35 +868,35 @@ namespace AssemblyCSharp
 			x = (float) ((lastPoint.Time - startTime).TotalMilliseconds * TimeToX);
 			
 			float lastInterp = 1-normalizedDiff * interpY;
-			pPoo = new Vector2(x, Screen.height - y);
+			prevPoint = new Vector2(x, Screen.height - y);
 
 			if (firstConditionMeet && mIsMain && !first) {
-				var ret = GameCommon.SegmenetVerticalIntersection(pPoo.Value, pp, 0);
+				var ret = GameCommon.SegmenetVerticalIntersection(prevPoint.Value, pp, 0);
 				if (ret != null) {
-					pPoo = ret;
+					prevPoint = ret;
 				}
 			}
 
 			if (first) {
 				mPoints.Add(point);
-				Vector2 pPooxx = new Vector2(mDestination.xMin, pp.y);
+				Vector2 edgeStart = new Vector2(mDestination.xMin, pp.y);
 
 				if (mIsMain) {
-					AddLine(pPooxx, pp, mHalfLineThickness, interpolatedY, interpolatedY);
+					AddLine(edgeStart, pp, mHalfLineThickness, interpolatedY, interpolatedY);
 				}
 
-				AddLine(pPooxx, pp, mHalfLineThickness, interpolatedY, interpolatedY);
+				AddLine(edgeStart, pp, mHalfLineThickness, interpolatedY, interpolatedY);
 				return;
 			}
 
-			SetLastLine(pPoo.Value, pp, mHalfLineThickness, lastInterp, interpolatedY);
+			SetLastLine(prevPoint.Value, pp, mHalfLineThickness, lastInterp, interpolatedY);
 
 
 			mLastIsSet = true;
 
 			if (point.Time - lastPoint.Time > Parent.GraphDensity) {
 				mPoints.Add(point);
-				AddLine (pPoo.Value, pp, mHalfLineThickness, lastInterp, interpolatedY);
+				AddLine (prevPoint.Value, pp, mHalfLineThickness, lastInterp, interpolatedY);
 				mLastIsSet = false;
 			}
 

@@ -135,7 +135,7 @@ namespace AssemblyCSharp
                                         app.Resources.SpriteSheetCommon.Unity_Layout_Positon_RollOver.Name));
 
             this.AddChild(
-                this.il = new GUIButton(app,
+                this.mDoubleUpButton = new GUIButton(app,
                                         AppLayoutNames.Unity_Layout_Positon_Double,
                                         app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Double.Name));
 
@@ -152,7 +152,7 @@ namespace AssemblyCSharp
             this.mTap.OnClick += (this.selected);
             this.mSell.OnClick += SellClick;
             this.mRollover.OnClick += RolloverClick;
-            this.il.OnClick += DoubleUp;
+            this.mDoubleUpButton.OnClick += DoubleUp;
         }
 
         #endregion
@@ -176,7 +176,7 @@ namespace AssemblyCSharp
         {
             this.SetButtonAlpha(this.mSell, 0.3f, false);
             this.SetButtonAlpha(this.mRollover, 0.3f, false);
-            this.SetButtonAlpha(this.il, 0.3f, false);
+            this.SetButtonAlpha(this.mDoubleUpButton, 0.3f, false);
         }
 
         protected override void DoubleupInnerProcedure(decimal? rate)
@@ -236,11 +236,11 @@ namespace AssemblyCSharp
             }
             if (g.CanDoubleUp(this.PlatformPosition, v.Value))
             {
-                this.SetButtonAlpha(this.il, 1, true);
+                this.SetButtonAlpha(this.mDoubleUpButton, 1, true);
             }
             else
             {
-                this.SetButtonAlpha(this.il, 0.3f, false);
+                this.SetButtonAlpha(this.mDoubleUpButton, 0.3f, false);
             }
         }
 

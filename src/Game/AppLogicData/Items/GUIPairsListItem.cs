@@ -46,7 +46,7 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
 
         AddChild(mSell = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_Sell, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Sell.Name));
         AddChild(mRollover = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_RollOver, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_RollOver.Name));
-        AddChild(il = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_Double, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Double.Name));
+        AddChild(mDoubleUpButton = new GUIButton(app, AppLayoutNames.Unity_Layout_Positon_Double, app.Resources.SpriteSheetCommon.Unity_Layout_Positon_Double.Name));
         AddChild(mChart = new GUIImage(app, AppLayoutNames.Unity_Layout_Binary_Positon_Chart, app.Resources.SpriteSheetCommon.Unity_Layout_Binary_Positon_Detailed.Name));
 
         AddChild(mTap = new GUIButton(app, AppLayoutNames.Unity_Layout_Binary_Positon_Chart)); // whole item
@@ -55,7 +55,7 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
         mTap.OnClick += selected;  // selected in GUIListItemBase
         mSell.OnClick += SellClick;
         mRollover.OnClick += RolloverClick;
-        il.OnClick += DoubleUp;
+        mDoubleUpButton.OnClick += DoubleUp;
     }
     protected override bool IsOptionEndDate()
     {
@@ -72,7 +72,7 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
     {
         SetButtonAlpha(mSell, ((GUIPairsCollapseListItem)CollapseItem).Sell, .3f, false);
         SetButtonAlpha(mRollover, ((GUIPairsCollapseListItem)CollapseItem).RollOver, .3f, false);
-        SetButtonAlpha(il, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
+        SetButtonAlpha(mDoubleUpButton, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
     }
     public override void DoButtons()
     {
@@ -88,8 +88,8 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
             DisableAll();
             return;
         }
-        AppPairsGame ltg = Game.Model.PairsGameModel;
-        if (ltg.CanSell(PlatformPosition, cp.Value))
+        AppPairsGame pairsGame = Game.Model.PairsGameModel;
+        if (pairsGame.CanSell(PlatformPosition, cp.Value))
         {
             SetButtonAlpha(mSell, ((GUIPairsCollapseListItem)CollapseItem).Sell, 1, true);
         }
@@ -97,7 +97,7 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
         {
             SetButtonAlpha(mSell, ((GUIPairsCollapseListItem)CollapseItem).Sell, .3f, false);
         }
-        if (ltg.CanRollover(PlatformPosition, cp.Value))
+        if (pairsGame.CanRollover(PlatformPosition, cp.Value))
         {
             SetButtonAlpha(mRollover, ((GUIPairsCollapseListItem)CollapseItem).RollOver, 1f, true);
         }
@@ -105,13 +105,13 @@ public class GUIPairsListItem : GUIStreamingListItemBase, IGUIClickable, IScroll
         {
             SetButtonAlpha(mRollover, ((GUIPairsCollapseListItem)CollapseItem).RollOver, .3f, false);
         }
-        if (ltg.CanDoubleUp(PlatformPosition, cp.Value))
+        if (pairsGame.CanDoubleUp(PlatformPosition, cp.Value))
         {
-            SetButtonAlpha(il, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, 1f, true);
+            SetButtonAlpha(mDoubleUpButton, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, 1f, true);
         }
         else
         {
-            SetButtonAlpha(il, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
+            SetButtonAlpha(mDoubleUpButton, ((GUIPairsCollapseListItem)CollapseItem).DoubleUp, .3f, false);
         }
     }
 

@@ -43,15 +43,15 @@ public static class GameFontInfoUtility
 
                 if (obj is GameFontInfo)
                 {
-                    var obja = obj as GameFontInfo;
+                    var fontInfo = obj as GameFontInfo;
                     var vals = new JsonData();
 
-                    vals["FontName"] = obja.FontName;
-                    vals["Size"] = obja.Size;
-                    vals["BigSize"] = obja.BigSize;
-                    vals["color"] = ColorToHex(obja.color);
-                    vals["selectedColor"] = ColorToHex(obja.selectedColor);
-                    vals["SecondaryColor"] = ColorToHex(obja.SecondaryColor);
+                    vals["FontName"] = fontInfo.FontName;
+                    vals["Size"] = fontInfo.Size;
+                    vals["BigSize"] = fontInfo.BigSize;
+                    vals["color"] = ColorToHex(fontInfo.color);
+                    vals["selectedColor"] = ColorToHex(fontInfo.selectedColor);
+                    vals["SecondaryColor"] = ColorToHex(fontInfo.SecondaryColor);
 
                     result[item.Name] = vals;
                 }
@@ -77,18 +77,18 @@ public static class GameFontInfoUtility
 
             if (obj is GameFontInfo)
             {
-                var obja = obj as GameFontInfo;
+                var fontInfo = obj as GameFontInfo;
 
-                obja.FontName = json[item.Name]["FontName"].ToString();
-                obja.Size = int.Parse(json[item.Name]["Size"].ToString());
-                obja.BigSize = int.Parse(json[item.Name]["BigSize"].ToString());
-                obja.color = HexToColor(Convert.ToUInt32(json[item.Name]["color"].ToString().Replace("#", string.Empty), 16));
-                obja.selectedColor = HexToColor(Convert.ToUInt32(json[item.Name]["selectedColor"].ToString()
+                fontInfo.FontName = json[item.Name]["FontName"].ToString();
+                fontInfo.Size = int.Parse(json[item.Name]["Size"].ToString());
+                fontInfo.BigSize = int.Parse(json[item.Name]["BigSize"].ToString());
+                fontInfo.color = HexToColor(Convert.ToUInt32(json[item.Name]["color"].ToString().Replace("#", string.Empty), 16));
+                fontInfo.selectedColor = HexToColor(Convert.ToUInt32(json[item.Name]["selectedColor"].ToString()
                     .Replace("#", string.Empty), 16));
-                obja.SecondaryColor = HexToColor(Convert.ToUInt32(json[item.Name]["SecondaryColor"].ToString()
+                fontInfo.SecondaryColor = HexToColor(Convert.ToUInt32(json[item.Name]["SecondaryColor"].ToString()
                     .Replace("#", string.Empty), 16));
 
-                item.SetValue(res, obja);
+                item.SetValue(res, fontInfo);
             }
             }
             catch (Exception)

@@ -615,14 +615,14 @@ namespace AssemblyCSharp
 				return false;
 			}
 			
-			DateTime utcTset = mConnection.Time.UtcNow;
+			DateTime utcNow = mConnection.Time.UtcNow;
 			
-			if(utcTset + TimeSpan.FromMinutes(binaryOptionData.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) )
+			if(utcNow + TimeSpan.FromMinutes(binaryOptionData.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) )
 			{				
 				return false;
 			}
 
-			if(GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) < utcTset + TimeSpan.FromMinutes(binaryOptionData.noRolloverTime.Value) )
+			if(GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) < utcNow + TimeSpan.FromMinutes(binaryOptionData.noRolloverTime.Value) )
 			{				
 				return false;
 			}
@@ -668,9 +668,9 @@ namespace AssemblyCSharp
 				}
 			}
 			
-			DateTime utcTset = mConnection.Time.UtcNow;
+			DateTime utcNow = mConnection.Time.UtcNow;
 			
-			if(utcTset + TimeSpan.FromMinutes(binaryOptionData.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) )
+			if(utcNow + TimeSpan.FromMinutes(binaryOptionData.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) )
 			{				
 				return false;
 			}
@@ -722,9 +722,9 @@ namespace AssemblyCSharp
 				return false;
 			}
 			
-			DateTime utcTset = mConnection.Time.UtcNow;
+			DateTime utcNow = mConnection.Time.UtcNow;
 			
-			if(utcTset + TimeSpan.FromMinutes(binaryOptionData.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) )
+			if(utcNow + TimeSpan.FromMinutes(binaryOptionData.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOptionData.endDateTimestamp.Value) )
 			{				
 				return false;
 			}
@@ -776,9 +776,9 @@ namespace AssemblyCSharp
 				return false;
 			}
 			
-			DateTime utcTset = mConnection.Time.UtcNow;
+			DateTime utcNow = mConnection.Time.UtcNow;
 			
-			if(utcTset + TimeSpan.FromMinutes(binaryOption.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOption.endDateTimestamp.Value) )
+			if(utcNow + TimeSpan.FromMinutes(binaryOption.noPositionTime.Value) > GameCommon.UnixTimeStampToDateTime(binaryOption.endDateTimestamp.Value) )
 			{				
 				return true;
 			}

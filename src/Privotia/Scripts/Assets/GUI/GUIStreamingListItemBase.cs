@@ -36,7 +36,7 @@ namespace AssemblyCSharp
 		protected AppPlatformOptionBase mOption;
 		
 		protected GUIButton mSell;
-		protected GUIButton il;
+		protected GUIButton mDoubleUpButton;
 		protected GUIButton mRollover;
 		protected GUIRateLabel mCurrentRate;
 		protected decimal? mCurrentPrice;

@@ -314,11 +314,11 @@ namespace AssemblyCSharp
 				
 			mAttempt = 0;
 		
-			AppGraphData kirin = req.Result;
+			AppGraphData graphData = req.Result;
 		
 		
 			GameLogger.DebugLog ("graph", "data available");
-			if (kirin == null || kirin.Request == null || kirin.GraphHistory == null) {
+			if (graphData == null || graphData.Request == null || graphData.GraphHistory == null) {
 				GameLogger.ErrorLog ("faild on null");
 				if (GraphDataNull != null)
 					GraphDataNull ();
@@ -329,15 +329,15 @@ namespace AssemblyCSharp
 	
 			decimal min;
 			decimal max;
-			kirin.GraphHistory.GetMinMax (TimeSpan.MaxValue, out min, out max);
+			graphData.GraphHistory.GetMinMax (TimeSpan.MaxValue, out min, out max);
 				
-			GraphView.SetGraphData (kirin.GraphHistory);
+			GraphView.SetGraphData (graphData.GraphHistory);
 			if (this.AdjustTime) {
 				try {
 					
-					TimeSpan txt = kirin.GraphHistory.TotalTime ();
-					SetViewTime (txt, false);
-					GraphView.OverrideEndDate = kirin.GraphHistory.LastPoint ().Time;
+					TimeSpan totalTime = graphData.GraphHistory.TotalTime ();
+					SetViewTime (totalTime, false);
+					GraphView.OverrideEndDate = graphData.GraphHistory.LastPoint ().Time;
 				} catch (Exception e) {
 					GameLogger.ErrorLog (e.Message);
 				}
@@ -366,9 +366,9 @@ namespace AssemblyCSharp
 			
 			mDataLabel.Visible = true;
 		
-			if (Streaming && kirin.StreamingData != null) {
+			if (Streaming && graphData.StreamingData != null) {
 				
-				mAsset = kirin.StreamingData;
+				mAsset = graphData.StreamingData;
 				mAsset.ApplyHistory (null);
 				mAsset.OnStart ();
 			}
