@@ -106,7 +106,6 @@ namespace AssemblyCSharp
 		public GUIStyle Style { get; private set;}
 		
 		private string mText = string.Empty;
-		private string blaText = string.Empty;
 		public string Text
 		{
 			get { return mText;}
