@@ -11,52 +11,51 @@ namespace AssemblyCSharp
 
         public static string ReverseIt(string inputStr)
         {
-            string str = inputStr;
-            string str2 = string.Empty;
-            string str3 = "\n\r";
-            string str4 = "0123456789./:-ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
-            string str5 = string.Empty;
-            string str6 = string.Empty;
+            string line = string.Empty;
+            string lineBreaks = "\n\r";
+            string leftToRight = "0123456789./:-ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
+            string result = string.Empty;
+            string run = string.Empty;
             int length = inputStr.Length;
             for (int i = 0; i < length; i++)
             {
-                if (str3.IndexOf(inputStr[i]) >= 0)
+                if (lineBreaks.IndexOf(inputStr[i]) >= 0)
                 {
-                    if (str6 != string.Empty)
+                    if (run != string.Empty)
                     {
-                        str2 = str6 + str2;
-                        str6 = string.Empty;
+                        line = run + line;
+                        run = string.Empty;
                     }
-                    str2 = str2 + str[i];
+                    line = line + inputStr[i];
                 }
                 else
                 {
-                    if (str4.IndexOf(str[i]) >= 0)
+                    if (leftToRight.IndexOf(inputStr[i]) >= 0)
                     {
-                        str6 = str6 + str[i];
+                        run = run + inputStr[i];
                     }
                     else
                     {
-                        if (str6 != string.Empty)
+                        if (run != string.Empty)
                         {
-                            str2 = str6 + str2;
-                            str6 = string.Empty;
+                            line = run + line;
+                            run = string.Empty;
                         }
-                        str2 = str[i] + str2;
+                        line = inputStr[i] + line;
                     }
                 }
-                if (str3.IndexOf(str[i]) >= 0)
+                if (lineBreaks.IndexOf(inputStr[i]) >= 0)
                 {
-                    str5 = str5 + str2;
-                    str2 = string.Empty;
+                    result = result + line;
+                    line = string.Empty;
                 }
             }
-            if (str6 != string.Empty)
+            if (run != string.Empty)
             {
-                str2 = str6 + str2;
-                str6 = string.Empty;
+                line = run + line;
+                run = string.Empty;
             }
-            return (str5 + str2);
+            return (result + line);
         }
     }
 }

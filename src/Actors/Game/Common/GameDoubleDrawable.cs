@@ -19,7 +19,7 @@ namespace AssemblyCSharp
 			mHeight = (mOriginal.Height + mSmall.Height) *.5f;
 		}
 		
-		#region IGamegDrawable implementation
+		#region IGameDrawable implementation
 		public void Draw (Rect position)
 		{
 			if (position.width < mWidth || position.height < mHeight) {

@@ -45,7 +45,7 @@ namespace AssemblyCSharp
 			return src;
 		}
 
-		#region IGamegDrawable implementation
+		#region IGameDrawable implementation
 
 		public void Draw(Rect position)
 		{
@@ -96,7 +96,7 @@ namespace AssemblyCSharp
 		
 		#endregion
 
-		#region IGamegDrawable implementation
+		#region IGameDrawable implementation
 
 		public int Width {
 			get {

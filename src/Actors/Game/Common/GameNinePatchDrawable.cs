@@ -57,7 +57,7 @@ namespace AssemblyCSharp
 			return new Rect (position.x + padLeft, position.y + padTop, position.width - padLeft - padRight, position.height - padTop - padBottom);
 		}
 
-		#region IGamegDrawable implementation
+		#region IGameDrawable implementation
 		public void Draw (Rect position)
 		{
 			if (Event.current.type != EventType.Repaint) {
