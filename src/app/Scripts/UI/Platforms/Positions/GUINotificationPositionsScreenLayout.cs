@@ -4,7 +4,7 @@ using UnityEngine;
 namespace AssemblyCSharp
 {
     // Lies over the tabs of the positions screen: the notification mark on the open positions tab, with the number of
-    // open positions of all products (hidden while there are none).
+    // open positions of the products the tab lists, forex aside (hidden while there are none).
     public class GUINotificationPositionsScreenLayout : GUILayoutPanel
     {
         private static readonly string[] sGames = { "binary", "longTerm", "pairs", "sixtySeconds" };
