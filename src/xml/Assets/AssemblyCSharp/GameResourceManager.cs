@@ -110,11 +110,11 @@ namespace AssemblyCSharp
 
         public IGameDrawable GetNinePatchDrawable(string Name, Rect dest, float edgeSizeX, float edgeSizeY, bool smart, bool mirror)
         {
-            float num;
-            float num2;
-            float num3;
-            float num4;
-            IGameDrawable drawable = this.mResources.GetDrawableByName(Name, dest, out num, out num2, out num3, out num4);
+            float left;
+            float top;
+            float right;
+            float bottom;
+            IGameDrawable drawable = this.mResources.GetDrawableByName(Name, dest, out left, out top, out right, out bottom);
             if (drawable == null) {
                 throw new NotImplementedException();
             }
@@ -122,7 +122,7 @@ namespace AssemblyCSharp
                 drawable = new GameMirrorDrawable(drawable);
             }
             if (smart) {
-                return new GameSmartNinePatchDrawable(drawable, edgeSizeX, edgeSizeY, num, num2, num3, num4);
+                return new GameSmartNinePatchDrawable(drawable, edgeSizeX, edgeSizeY, left, top, right, bottom);
             }
             Rect subset = new Rect(0f, 0f, 1f, 1f);
             if (drawable is GameSubsetDrawable) {
@@ -130,7 +130,7 @@ namespace AssemblyCSharp
                 subset = gameSubsetDrawable.Subset;
                 drawable = gameSubsetDrawable.BaseDrawable;
             }
-            return new GameNinePatchDrawable(this, drawable, edgeSizeX, edgeSizeY, num, num2, num3, num4, subset);
+            return new GameNinePatchDrawable(this, drawable, edgeSizeX, edgeSizeY, left, top, right, bottom, subset);
         }
 
         public IGameDrawable GetHorizontalStrechDrawable(string Name, Rect dest, float edgeSize, bool mirror)

@@ -24,13 +24,13 @@ namespace AssemblyCSharp
             this.mChosenConfiguration = default(ScreenConfiguration?);
             ScreenConfiguration screenConfiguration = ScreenConfiguration.CreateFromResulotion();
             float screenRatio = screenConfiguration.ScreenRatio;
-            float num = float.PositiveInfinity;
+            float bestDistance = float.PositiveInfinity;
             ScreenConfiguration[] supportedConfigurations = this.SupportedConfigurations;
-            foreach (ScreenConfiguration screenConfiguration2 in supportedConfigurations) {
-                float num2 = GameCommon.Distance(screenConfiguration2.ScreenRatio, screenRatio);
-                if (num2 < num) {
-                    num = num2;
-                    this.mChosenConfiguration = new ScreenConfiguration?(screenConfiguration2);
+            foreach (ScreenConfiguration configuration in supportedConfigurations) {
+                float distance = GameCommon.Distance(configuration.ScreenRatio, screenRatio);
+                if (distance < bestDistance) {
+                    bestDistance = distance;
+                    this.mChosenConfiguration = new ScreenConfiguration?(configuration);
                 }
             }
         }
