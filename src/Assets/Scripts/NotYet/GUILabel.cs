@@ -27,7 +27,7 @@ namespace AssemblyCSharp
 		private string mBackgroundDrawableName;
 		private Rect mFinalPosition;
 		private Rect mFinalBackPosition;
-		private GameLayoutConfiguration mLayoutConfiguration;
+		protected GameLayoutConfiguration mLayoutConfiguration;
 		private IGameLayoutScreenMatcher mMatcher;
 		private bool mLayoutMirror;
         private GUILabelCounter mCounter;

@@ -9,8 +9,6 @@ namespace AssemblyCSharp
             {
             }
 
-            private GameLayoutConfiguration mLayoutConfiguration;
-
             public int DefaultSizeX
             {
                   get { return mLayoutConfiguration.OriginalConfiguration.PixelsX; }
