@@ -140,6 +140,17 @@ namespace PrivoTia.Tests
 			p.WaitUntil(() => Amount(p) == "$25", "$25 after -");
 		}, Open());
 
+		// The settings' money policy for binary options sets the step of + (10 here, where the default is 5).
+		[Fact]
+		public void TheSettingsMoneyPolicySetsTheAmountsStep() => TestProgram.Run(p =>
+		{
+			LogIn(p, "$10,000.00");
+			p.WaitUntil(() => Amount(p) == "$25", "the smallest amount");
+			Rect amount = p.Steady(() => TopRow(p, "Investment"), "the amount").Rect;
+			p.ClickAt(new Vector2(amount.xMax + 26, amount.center.y));
+			p.WaitUntil(() => Amount(p) == "$35", "$35 after +");
+		}, Open("--download-setting", "MoneyPolicyInfo.binary.decimalPoints=2", "--download-setting", "MoneyPolicyInfo.binary.step=10"));
+
 		// A call through the confirmation dialog is listed among the open positions and takes the amount from the
 		// balance; a put the balance can't cover is refused.
 		[Fact]

@@ -44,7 +44,7 @@ namespace AssemblyCSharp
                 try
                 {
                     int MinAmount = int.Parse((string)pair.Value["decimalPoints"]);
-                    decimal Tail = decimal.Parse((string)pair.Value["decimalPoints"]);
+                    decimal Tail = decimal.Parse((string)pair.Value["step"], System.Globalization.CultureInfo.InvariantCulture);
                     policyConfig = new AppMoneyPolicyConfig(Tail, MinAmount);
                 }
                 catch
