@@ -186,7 +186,7 @@ namespace AssemblyCSharp
 			double totalMinutes = (this.mPoints[this.mPoints.Count - 1].Time - this.startTime).TotalMinutes;
 			for (int k = 0; k < this.mPoints.Count; k++)
 			{
-				this.mBarInfos.Add(this.CalcBarFromTime(this.startTime.Add(TimeSpan.FromMinutes((double)k / 60.0 * totalMinutes))));
+				this.mBarInfos.Add(this.CalcBarFromTime(this.startTime.Add(TimeSpan.FromMinutes((double)k / this.mPoints.Count * totalMinutes))));
 			}
 			this.Recalculate(this.mDestination);
 			this.mGraphRateLink = this.mApp.ResourceManager.GetStringResource("GraphRate");
